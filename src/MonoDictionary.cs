@@ -1,0 +1,170 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+
+public abstract class MonoDicBase : MonoBehaviour { }
+
+/// <summary>
+/// 管理语言Mono的Dictionary类
+/// </summary>
+public abstract class MonoDictionary<TKey, TValue> : MonoDicBase, IDictionary<TKey, TValue>
+{ 
+    [SerializeField, HideInInspector]
+    List<TKey> _key;
+
+    [SerializeField, HideInInspector]
+    List<TValue> _value;
+
+    public List<TKey> Keys
+    {
+        get
+        {
+            if (_key == null)
+            {
+                _key = new List<TKey>();
+            }
+            return _key;
+        }
+    }
+
+    public List<TValue> Values
+    {
+        get
+        {
+            if (_value == null)
+            {
+                _value = new List<TValue>();
+            }
+            return _value;
+        }
+    }
+
+	public int Count => Values.Count;
+
+	public bool Contains(TKey str) => Keys.Contains(str);
+	public bool ContainsKey(TKey str) => Keys.Contains(str);
+
+    public void Add(TKey key, TValue value)
+    {
+        if (!Keys.Contains(key))
+        {
+            Keys.Add(key);
+            Values.Add(value);
+        }
+    }
+
+    public bool TryGetValue(TKey key, out TValue value)
+    {
+        value = default(TValue);
+        var index = Keys.IndexOf(key);
+        if (index == -1) return false;
+
+        value = Values[index];
+        return true;
+
+    }
+
+    public bool Remove(TKey key)
+    {
+        return Remove(Keys.IndexOf(key));
+    }
+
+    public bool Remove(int index)
+    {
+        if (index >= 0)
+        {
+            Keys.RemoveAt(index);
+            Values.RemoveAt(index);
+            return true;
+        }
+        return false;
+    }
+
+    #region IDictionary
+
+    /// <summary>
+    /// Unlike SerializedDictionary, the setter never adds; an unknown key gives index -1 and
+    /// throws.
+    /// </summary>
+    public TValue this[TKey key]
+    {
+        get { return _value[Keys.IndexOf(key)]; }
+        set { _value[Keys.IndexOf(key)] = value; }
+    }
+
+    ICollection<TKey> IDictionary<TKey, TValue>.Keys => _key;
+    ICollection<TValue> IDictionary<TKey, TValue>.Values => _value;
+
+    #endregion
+
+    #region ICollection
+
+    /// <summary>
+    /// Appends without a duplicate check, so it can break key uniqueness.
+    /// </summary>
+    public void Add(KeyValuePair<TKey, TValue> item)
+    {
+        _key.Add(item.Key);
+        _value.Add(item.Value);
+    }
+
+    /// <summary>
+    /// Replaces both lists rather than clearing them, so lists taken earlier from Keys or Values
+    /// keep the old entries.
+    /// </summary>
+    public void Clear()
+    {
+        _key = new List<TKey>();
+        _value = new List<TValue>();
+    }
+
+    public bool Contains(KeyValuePair<TKey, TValue> item)
+    {
+        if (TryGetValue(item.Key, out TValue value))
+            if (Equals(item.Value, value))
+                return true;
+        return false;
+    }
+
+    public void CopyTo(KeyValuePair<TKey, TValue>[] array, int arrayIndex)
+    {
+        for(int i = arrayIndex; i < Count; i++)
+        {
+            array[i] = new KeyValuePair<TKey, TValue>(Keys[i], Values[i]);
+        }
+    }
+
+    public bool IsReadOnly { get; set; }
+
+    public bool Remove(KeyValuePair<TKey, TValue> item)
+    {
+        var index = Keys.IndexOf(item.Key);
+        if(index >= 0 && Equals(item.Value, Values[index]))
+        {
+            _key.RemoveAt(index);
+            _value.RemoveAt(index);
+            return true;
+        }
+        return false;
+    }
+
+    #endregion
+
+    public IEnumerator<KeyValuePair<TKey, TValue>> GetEnumerator()
+    {
+        for (int i = 0; i < Count; i++)
+        {
+            yield return new KeyValuePair<TKey, TValue>(Keys[i], Values[i]);
+        }
+    }
+
+    IEnumerator IEnumerable.GetEnumerator()
+    {
+        for (int i = 0; i < Count; i++)
+        {
+            yield return new KeyValuePair<TKey, TValue>(Keys[i], Values[i]);
+        }
+    }
+}

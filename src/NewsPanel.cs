@@ -1,0 +1,36 @@
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+
+public class NewsPanel : MonoBehaviour
+{
+    public UILabel label;
+    public ItemPanel panel;
+
+    private List<UIWidget> spawnWidget = new List<UIWidget>();
+
+    /// <summary>
+    /// Shows one label per line of the news file for the current language. If the file is missing,
+    /// nothing changes. Calling it twice without a disable appends both.
+    /// </summary>
+    public void Set(string id)
+    {
+        string file = $"{Application.streamingAssetsPath}/Story/{Config.language}/News/{id}.news";
+
+        if (!File.Exists(file)) return;
+
+        foreach (string i in File.ReadAllLines(file))
+        {
+            UILabel g = PoolManager.Create(label, panel.transform);
+            Director.SetText(g, i);
+            spawnWidget.Add(g);
+        }
+        panel.Reposition();
+        panel.Resize();
+    }
+
+    void OnDisable()
+    {
+        spawnWidget.Recycle();
+    }
+}

@@ -1,0 +1,74 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class OrderPrint : Order
+{
+    public override Line type => Line.Print;
+
+    /// <summary>
+    /// 表情
+    /// </summary>
+    public string[] faceExp;
+
+    /// <summary>
+    /// 发话内容
+    /// </summary>
+    public string[] contents;
+
+    public string content;
+
+    public string fileName = "";
+
+    public string name = "";
+
+    private bool waitText;
+
+    public OrderPrint(string fullLine) : base(fullLine)
+    {
+        // Splits on both the full-width and ASCII colon; a line with no colon is narration with an
+        // empty name, and any text after a second colon is dropped.
+        var Strs = fullLine.Split('：', ':');
+        if (Strs.Length > 1)
+        {
+            name = Strs[0];
+            content = Strs[1];
+        }
+        else
+        {
+            content = Strs[0];
+        }
+    }
+
+    public override IEnumerator Excute(TextScript script)
+    {
+        yield return base.Excute(script);
+
+        // The flag is set before listening and broadcasting, so a "TextEnds" raised during the
+        // broadcast still ends the wait.
+        waitText = true;
+        Messager.AddListener("TextEnds", Continue);
+        Messager.AddListener("SkipStory", Continue);
+        Messager.Broadcast("ShowText", this);
+
+        // Global.skip also ends the wait, so skipping never waits for the text display.
+        while (waitText && !Global.skip)
+            yield return null;
+
+        // Listeners are removed after every wait so later text events do not reach this finished
+        // order.
+        Messager.RemoveListener("TextEnds", Continue);
+        Messager.RemoveListener("SkipStory", Continue);
+
+        // Even after the text ends, the script stays here while TextScript.pause is set.
+        yield return new WaitWhile(() => TextScript.pause);
+        
+    }
+
+    public override IEnumerator Resume()
+    {
+        yield return null;
+    }
+
+    public void Continue() => waitText = false;
+}

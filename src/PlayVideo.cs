@@ -1,0 +1,35 @@
+using UnityEngine;
+using UnityEngine.Video;
+
+public class PlayVideo : MonoBehaviour
+{
+    public VideoPlayer player;
+    public AudioSource audioSource;
+
+    /// <summary>
+    /// args is "video|audio" under Resources/video; without a "|" reading strs[1] throws.
+    /// </summary>
+    public void Play(string args)
+    {
+        var strs = args.Split('|');
+        player.targetTexture = new RenderTexture(Global.width, Global.height, 24);
+        ImageSystem.instance.GetLayer(1).mainTexture = player.targetTexture;
+        ImageSystem.instance.Regular();
+        audioSource.clip = Resources.Load<AudioClip>($"video/{strs[1]}");
+        var videoClip = Resources.LoadAsync<VideoClip>($"video/{strs[0]}");
+        videoClip.completed += (op) =>
+        {
+            player.clip = videoClip.asset as VideoClip; player.gameObject.SetActive(true); player.Prepare();
+        };
+        // The handler is added on every call, so repeated Play calls make it, and the audio start
+        // it adds, run more than once.
+        player.prepareCompleted += OnPrepared;
+    }
+
+    void OnPrepared(VideoPlayer player)
+    {
+        // Audio waits for the first frame so sound and picture start together.
+        player.started += (p) => audioSource.Play();
+        player.Play();
+    }
+}

@@ -1,0 +1,120 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class Scene : MonoBehaviour
+{
+
+    /// <summary>
+    /// Static, so all Scene instances share it. Every enable broadcasts it as SetCamera.
+    /// </summary>
+    public static string bd;
+    public string sceneName;
+    public GameObject sceneObj;
+    public bool activeOnReset = false;
+    public System.Action onReset = null;
+    bool active = false;
+    public Material skyBox
+    {
+        set
+        {
+            RenderSettings.skybox = value;
+        }
+    }
+
+    /// <summary>
+    /// These listeners live from Awake to OnDestroy, so they still fire while the object is
+    /// disabled. SetDaytime is only heard while it is enabled.
+    /// </summary>
+    private void Awake()
+    {
+        SceneManager.activeSceneChanged += SceneChange;
+        Messager.AddListener<OrderShift>("ShiftStage", Shift);
+        Messager.AddListener("Reset", DestorySelf);
+    }
+    private void OnDestroy()
+    {
+        SceneManager.activeSceneChanged -= SceneChange;
+        Messager.RemoveListener<OrderShift>("ShiftStage", Shift);
+        Messager.RemoveListener("Reset", DestorySelf);
+    }
+
+    void DestorySelf()
+    {
+        if (sceneObj != null)
+        {
+            Destroy(sceneObj);
+        }
+    }
+
+    /// <summary>
+    /// Only scenes flagged activeOnReset react. They listen for a single ShiftFinish and then
+    /// unsubscribe.
+    /// </summary>
+    void Shift(OrderShift order)
+    {
+        if (activeOnReset)
+        {
+            Messager.AddListener("ShiftFinish", OnShiftFinish);
+        }
+    }
+    void OnShiftFinish()
+    {
+        Messager.RemoveListener("ShiftFinish", OnShiftFinish);
+        sceneObj.SetActive(active);
+        if (active)
+            onReset?.Invoke();
+    }
+
+    void SceneChange(UnityEngine.SceneManagement.Scene scene1, UnityEngine.SceneManagement.Scene scene2)
+    {
+        if (sceneObj != null)
+        {
+            // sceneObj is shown only while the active Unity scene's name equals sceneName.
+            sceneObj.SetActive(scene2.name == sceneName);
+        }
+        if (scene2.name == sceneName)
+        {
+            SetTime(DataManager.Instance.PlayerData.SceneData.now);
+        }
+    }
+
+    void OnEnable()
+    {
+        Messager.AddListener<Daytime>("SetDaytime", SetTime);
+        SetTime(DataManager.Instance.PlayerData.SceneData.now);
+        Messager.Broadcast("SetCamera", bd);
+        Messager.Broadcast("SetDate", new OrderDate(DataManager.Instance.PlayerData.SceneData.date));
+    }
+    void OnDisable()
+    {
+        Messager.RemoveListener<Daytime>("SetDaytime", SetTime);
+        // Set only fires entries whose time matches, so only entries tagged Daytime.alltime apply
+        // on disable.
+        foreach (var item in sourandingSettings)
+        {
+            item.Set(Daytime.alltime);
+        }
+    }
+
+    public SourandingSetting[] sourandingSettings;
+
+    [ContextMenu("Reset")]
+    public void Reset()
+    {
+        // GetComponentsInChildren includes this transform at index 0, which is skipped. For
+        // example, 5 results give 4 entries in preSet.
+        Transform[] temp = GetComponentsInChildren<Transform>();
+        preSet = new Transform[temp.Length - 1];
+        System.Array.Copy(temp, 1, preSet, 0, preSet.Length);
+    }
+
+    public Transform[] preSet;
+    public void SetTime(Daytime now)
+    {
+        foreach (var item in sourandingSettings)
+        {
+            item.Set(now);
+        }
+    }
+
+}

@@ -1,0 +1,44 @@
+using System.Linq;
+using UnityEngine;
+
+public class SetObjects : MonoBehaviour
+{
+
+    public string eventName;
+    public GameObject[] array;
+
+    void Awake()
+    {
+        Messager.AddListener<string>(eventName, SetActive);
+    }
+
+    private void OnDestroy()
+    {
+        Messager.RemoveListener<string>(eventName, SetActive);
+    }
+
+    /// <summary>
+    /// Args is a '|'-separated list of GameObject names. Listed ones are activated and all others
+    /// deactivated. Null, empty or "null" deactivates all.
+    /// </summary>
+    public void SetActive(string args)
+    {
+        string[] s;
+        if (string.IsNullOrEmpty(args) || args == "null")
+        {
+            foreach (var item in array)
+            {
+                item.SetActive(false);
+            }
+            return;
+        }
+        else
+        {
+            s = args.Split('|');
+        }
+        foreach (var item in array)
+        {
+            item.SetActive(s.Any(x => x == item.name));
+        }
+    }
+}

@@ -1,0 +1,328 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+/// <summary>
+/// Script variables as parallel key and value lists, which Unity can serialize unlike a dictionary.
+/// </summary>
+[System.Serializable]
+public struct userVar
+{
+    [SerializeField]
+    private List<string> _key;
+    [SerializeField]
+    private List<int> _value;
+
+    public List<string> Key
+    {
+        get
+        {
+            if (_key == null) _key = new List<string>();
+            return _key;
+        }
+    }
+    public List<int> Value
+    {
+        get
+        {
+            if (_value == null) _value = new List<int>();
+            return _value;
+        }
+    }
+
+    /// <summary>
+    /// Reading an unknown name returns -1; writing one creates it.
+    /// </summary>
+    public int this[string key]
+    {
+        get
+        {
+            if (Key.Contains(key))
+                return _value[Key.IndexOf(key)];
+            else return -1;
+        }
+        set
+        {
+            if (Key.Contains(key))
+                Value[Key.IndexOf(key)] = value;
+            else Add(key, value);
+        }
+    }
+
+    /// <summary>
+    /// Only the first operator splits the text, so "a=b+1" assigns b+1 to a; text without '=' is
+    /// ignored.
+    /// </summary>
+    public void EqualTo(string str)
+    {
+        char[] separator = { '=', '+', '-', '*', '/' };
+        if (str.Contains('='))
+        {
+            string[] strList = str.Split(separator, 2, StringSplitOptions.RemoveEmptyEntries);
+            strList[0] = strList[0].Trim();
+            strList[1] = strList[1].Trim();
+            EqualTo(strList[0], strList[1]);
+        }
+    }
+
+    /// <summary>
+    /// Assigning to an undeclared name only logs a warning; variables must be added first.
+    /// </summary>
+    public void EqualTo(string key, int value)
+    {
+        if (Contains(key))
+        {
+            var i = Key.IndexOf(key);
+            if (i >= 0)
+                Value[i] = value;
+        }
+        else Debug.LogWarning("不存在<" + key + ">的定义。");
+    }
+
+    void EqualTo(string str1, string str2)
+    {
+        str1 = str1.Trim();
+        str2 = str2.Trim();
+        if (Contains(str1))
+            EqualTo(str1, Math(str2));
+    }
+
+    public int Count { get { return Key.Count; } }
+
+    /// <summary>
+    /// Evaluates conditions such as "(a&gt;1)&amp;&amp;b==2"; bracketed parts are resolved first,
+    /// then "!", "&amp;&amp;", "||", then a comparison.
+    /// </summary>
+    public bool Logic(string str)
+    {
+        if (!IsLogic(str))
+            return false;
+
+        string line = string.Empty;
+        if (str.StartsWith("("))
+        {
+            line = str.TrimStart('(').TrimEnd(')');
+            return Logic(line.Trim());
+        }
+
+        if (str.Contains(")"))
+        {
+            char[] separator = { ')' };
+            string[] strList = str.Split(separator, 2, StringSplitOptions.RemoveEmptyEntries);
+            strList[0] = strList[0].Trim();
+            strList[1] = strList[1].Trim();
+
+            // A bracket holding arithmetic is computed and its number is put back in front of the
+            // rest of the text.
+            if (!IsLogic(strList[0]))
+                return Logic(Math(strList[0]) + strList[1]);
+            else
+            {
+                if (strList[1].StartsWith("&&"))
+                    return Logic(strList[0]) && Logic(strList[1].TrimStart('&').Trim());
+                else
+                    return Logic(strList[0]) || Logic(strList[1].TrimStart('|').Trim());
+            }
+        }
+        if (str.StartsWith("!"))
+        {
+            line = str.TrimStart('!');
+            return !Logic(line.Trim());
+        }
+        char[] operatorsPlus = { '|' };
+        char[] operatorsMultiply = { '&' };
+        char[] separator1 = { '>', '<', '!', '=' };
+        if (str.Contains("&&"))
+        {
+            string[] strList = str.Split(operatorsMultiply, 2, StringSplitOptions.RemoveEmptyEntries);
+            strList[1] = strList[1].TrimStart('&').Trim();
+            strList[0] = strList[0].Trim();
+
+            return Logic(strList[1]) && Logic(strList[0]);
+        }
+        if (str.Contains("||"))
+        {
+            string[] strList = str.Split(operatorsPlus, 2, StringSplitOptions.RemoveEmptyEntries);
+            strList[1] = strList[1].TrimStart('|').Trim();
+            strList[0] = strList[0].Trim();
+
+            return Logic(strList[1]) || Logic(strList[0]);
+        }
+        int num1 = 0, num2 = 0;
+        string[] strList1 = str.Split(separator1, 2, StringSplitOptions.RemoveEmptyEntries);
+        strList1[0] = strList1[0].Trim();
+        strList1[1] = strList1[1].TrimStart(separator1).Trim();
+        num1 = Math(strList1[0]);
+        num2 = Math(strList1[1]);
+        // Two-character operators are tested first, since ">=" also contains '>' and '='.
+        if (str.Contains(">="))
+            return num1 >= num2;
+        if (str.Contains("<="))
+            return num1 <= num2;
+        if (str.Contains("!="))
+            return num1 != num2;
+        if (str.Contains(">"))
+            return num1 > num2;
+        if (str.Contains("<"))
+            return num1 < num2;
+        if (str.Contains("="))
+            return num1 == num2;
+
+        return false;
+    }
+
+    /// <summary>
+    /// Evaluates integer expressions; anything unparsable yields 0. An embedded '=' also assigns,
+    /// so "x=3" sets x and returns 3.
+    /// </summary>
+    public int Math(string str)
+    {
+        int num = 0;
+        if (int.TryParse(str, out num))
+            return num;
+
+        if (TryGetValue(str, out num))
+            return num;
+
+        if (str.Contains("="))
+        {
+            char[] separator2 = { '=' };
+            string[] strs = str.Split(separator2, 2, StringSplitOptions.RemoveEmptyEntries);
+            strs[0] = strs[0].Trim();
+            strs[1] = strs[1].Trim();
+            EqualTo(strs[0], strs[1]);
+            return Math(strs[0]);
+        }
+
+        string tempstr = string.Empty;
+        //去掉首尾错误括号
+        if (str.StartsWith("("))
+        {
+            tempstr = str.TrimStart('(').TrimEnd(')').Trim();
+            return Math(tempstr);
+        }
+
+        //数学公式
+        if (str.Contains(")"))
+        {
+            char[] separator = { ')' };
+            string[] strList = str.Split(separator, 2, StringSplitOptions.RemoveEmptyEntries);
+            int num1 = Math(strList[0]);
+            tempstr = num1.ToString() + strList[1];
+            tempstr = tempstr.Trim();
+
+            return Math(tempstr);
+        }
+        // Splitting on the first '+' then first '-' makes "10-2-3" read as 10-(2-3) = 11.
+        if (str.Contains("+"))
+        {
+            char[] separator = { '+' };
+            string[] strList = str.Split(separator, 2, StringSplitOptions.RemoveEmptyEntries);
+
+            return Math(strList[0].Trim()) + Math(strList[1].Trim());
+        }
+        if (str.Contains("-"))
+        {
+            char[] separator = { '-' };
+            string[] strList = str.Split(separator, 2, StringSplitOptions.RemoveEmptyEntries);
+
+            return Math(strList[0].Trim()) - Math(strList[1].Trim());
+        }
+        if (str.Contains("*") || str.Contains("/"))
+        {
+            char[] separator = { '*', '/' };
+            // The last '*' or '/' is split first, so "8/4*2" gives (8/4)*2 = 4.
+            var index = str.LastIndexOfAny(separator);
+            var _str1 = str.Remove(index);
+            var str2 = str.Substring(index + 1);
+            int num1 = Math(_str1.Trim());
+            int num2 = Math(str2.Trim());
+            if (str[index] == '*') return num1 * num2;
+            if (str[index] == '/')
+            {
+                // Division by zero gives 0 instead of throwing.
+                if (num2 == 0) return 0;
+                return num1 / num2;
+            }
+        }
+
+        return 0;
+    }
+
+    /// <summary>
+    /// Any of these characters marks text as a condition, so a single '=' alone counts as
+    /// arithmetic.
+    /// </summary>
+    public static bool IsLogic(string str)
+    {
+        string[] operators = { ">", "<", "!", "==", "&", "|" };
+        return System.Array.Exists(operators, x => str.Contains(x));
+    }
+
+    public bool TryGetValue(string key, out int value)
+    {
+        if (key != null)
+        {
+            if (Contains(key))
+            {
+                var i = Key.IndexOf(key);
+                value = Value[i];
+                return true;
+            }
+            value = 0;
+            return false;
+        }
+        value = 0;
+        return false;
+    }
+
+    /// <summary>
+    /// "name=5" declares with that value, plain "name" with 0; an existing name keeps its value.
+    /// </summary>
+    public void Add(string str)
+    {
+        if (!Key.Contains(str))
+        {
+            if (str.Contains('='))
+            {
+                string[] list = str.Split('=');
+                list[0] = list[0].Trim();
+                list[1] = list[1].Trim();
+                int v = int.Parse(list[1]);
+                Add(list[0], v);
+            }
+            else Add(str, 0);
+        }
+    }
+
+    public void Add(string str, int value)
+    {
+        if (!Contains(str))
+        {
+            Key.Add(str);
+            Value.Add(value);
+        }
+    }
+
+    public bool Contains(string str)
+    {
+        if (Key != null)
+        {
+            return Key.Contains(str);
+        }
+        return false;
+    }
+
+    public void Update(string key, int value)
+    {
+        if (Contains(key)) EqualTo(key, value);
+        else Add(key, value);
+    }
+
+    /// <summary>
+    /// Removes leading and trailing keyword characters, brackets and operator symbols around an
+    /// expression.
+    /// </summary>
+    public static string Trim(string str) { char[] cs = { '如', '果', '表', '达', '式', '&', '|', '或', '并', '且', '-', '[', '【', '】', ']' }; return str.TrimStart(cs).TrimEnd(cs).Trim(); }
+}
