@@ -271,7 +271,7 @@ public class BackGround : MonoBehaviour
         return stage;
     }
 
-    static Dictionary<string, Scene> scenePool = new Dictionary<string, Scene>();
+    static Dictionary<string, UnityEngine.SceneManagement.Scene> scenePool = new Dictionary<string, UnityEngine.SceneManagement.Scene>();
     public static AsyncOperation async = new AsyncOperation();
 
     private void Start()
@@ -289,7 +289,7 @@ public class BackGround : MonoBehaviour
 
         // Every additively loaded scene is recorded by name so that UnLoadScenes can unload it
         // later.
-        SceneManager.sceneLoaded += new UnityAction<Scene, LoadSceneMode>((scene, mode) => scenePool[scene.name] = scene);
+        SceneManager.sceneLoaded += new UnityAction<UnityEngine.SceneManagement.Scene, LoadSceneMode>((scene, mode) => scenePool[scene.name] = scene);
         GetSize();
         tween.time = this.delay;
         Messager.AddListener<OrderShift>("ShiftStage", Shift);

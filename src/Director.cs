@@ -20,7 +20,7 @@ public class Director : MonoSingleton<Director>
         SE.type = global::AudioType.SE;
         SE.transform.parent = transform;
         var BGM = new GameObject("MusicPlayer").AddComponent<AudioPlayer>();
-        BGM.type = global::AudioType.BGM;
+        BGM.type = global::AudioType.Music;
         BGM.transform.parent = transform;
     }
 

@@ -24,6 +24,11 @@ public class OrderPrint : Order
 
     private bool waitText;
 
+    /// <summary>
+    /// The TextLabel that shows this line: the main one, or "topText" for a parallel script.
+    /// </summary>
+    private string label;
+
     public OrderPrint(string fullLine) : base(fullLine)
     {
         // Splits on both the full-width and ASCII colon; a line with no colon is narration with an
@@ -38,6 +43,7 @@ public class OrderPrint : Order
         {
             content = Strs[0];
         }
+        contents = new[] { content };
     }
 
     public override IEnumerator Excute(TextScript script)
@@ -47,9 +53,12 @@ public class OrderPrint : Order
         // The flag is set before listening and broadcasting, so a "TextEnds" raised during the
         // broadcast still ends the wait.
         waitText = true;
+        label = script.mainRoutine ? "mainText" : "topText";
         Messager.AddListener("TextEnds", Continue);
+        Messager.AddListener<string>("TextEnds", Continue);
         Messager.AddListener("SkipStory", Continue);
         Messager.Broadcast("ShowText", this);
+        Messager.Broadcast("ShowText", label, this);
 
         // Global.skip also ends the wait, so skipping never waits for the text display.
         while (waitText && !Global.skip)
@@ -58,6 +67,7 @@ public class OrderPrint : Order
         // Listeners are removed after every wait so later text events do not reach this finished
         // order.
         Messager.RemoveListener("TextEnds", Continue);
+        Messager.RemoveListener<string>("TextEnds", Continue);
         Messager.RemoveListener("SkipStory", Continue);
 
         // Even after the text ends, the script stays here while TextScript.pause is set.
@@ -71,4 +81,12 @@ public class OrderPrint : Order
     }
 
     public void Continue() => waitText = false;
+
+    /// <summary>
+    /// A TextLabel's end counts only for the label this line was sent to.
+    /// </summary>
+    public void Continue(string name)
+    {
+        if (name == label) waitText = false;
+    }
 }

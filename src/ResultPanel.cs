@@ -1,5 +1,3 @@
-using COMTool;
-using DG.Tweening;
 using Newtonsoft.Json;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using VrFrame.Message;
 /// <summary>
 /// Reads the first touch, or the left mouse button in the Windows editor; the drag start is shared
 /// by all three drag readers, so mixing them in one frame moves each other's anchor.

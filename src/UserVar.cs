@@ -214,7 +214,6 @@ public struct userVar
 
             return Math(tempstr);
         }
-        // Splitting on the first '+' then first '-' makes "10-2-3" read as 10-(2-3) = 11.
         if (str.Contains("+"))
         {
             char[] separator = { '+' };
@@ -224,10 +223,8 @@ public struct userVar
         }
         if (str.Contains("-"))
         {
-            char[] separator = { '-' };
-            string[] strList = str.Split(separator, 2, StringSplitOptions.RemoveEmptyEntries);
-
-            return Math(strList[0].Trim()) - Math(strList[1].Trim());
+            var index = str.LastIndexOf('-');
+            return Math(str.Remove(index).Trim()) - Math(str.Substring(index + 1).Trim());
         }
         if (str.Contains("*") || str.Contains("/"))
         {

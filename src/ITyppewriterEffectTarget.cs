@@ -1,0 +1,7 @@
+/// <summary>
+/// What a TypewriterEffect types out: the target's text.
+/// </summary>
+public interface ITyppewriterEffectTarget
+{
+    string text { get; set; }
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Input mode of the build.
+/// </summary>
+public enum Platform
+{
+    Standalone,
+    Mobile
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// How a TweenIntensity plays.
+/// </summary>
+public enum mode
+{
+    Once,
+    Loop,
+    PingPong,
+    Return
+}

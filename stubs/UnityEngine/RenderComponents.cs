@@ -1,0 +1,135 @@
+// Stand-in for the Unity engine's Light, Renderer, MeshRenderer, Collider, BoxCollider, Animator and TextMesh (UnityEngine): plain C# components holding their state.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    /// <summary>A light source: its brightness.</summary>
+    public class Light : Behaviour
+    {
+        public float intensity = 1f;
+    }
+
+    /// <summary>Draws its object with materials; reading material gives it its own copy, as in Unity.</summary>
+    public class Renderer : Component
+    {
+        Material[] shared = new Material[0];
+        bool ownMaterials;
+
+        public bool enabled = true;
+
+        public Material sharedMaterial
+        {
+            get { return shared.Length > 0 ? shared[0] : null; }
+            set
+            {
+                shared = new[] { value };
+                ownMaterials = false;
+            }
+        }
+
+        Material[] sharedMaterials
+        {
+            get { return (Material[])shared.Clone(); }
+            set
+            {
+                shared = value == null ? new Material[0] : (Material[])value.Clone();
+                ownMaterials = false;
+            }
+        }
+
+        public Material material
+        {
+            get
+            {
+                MakeOwn();
+                return sharedMaterial;
+            }
+            set { sharedMaterial = value; }
+        }
+
+        public Material[] materials
+        {
+            get
+            {
+                MakeOwn();
+                return sharedMaterials;
+            }
+            set { sharedMaterials = value; }
+        }
+
+        /// <summary>Copies the shared materials the first time this renderer's own ones are asked for.</summary>
+        void MakeOwn()
+        {
+            if (ownMaterials)
+            {
+                return;
+            }
+            if (shared.Length == 0)
+            {
+                shared = new[] { new Material() };
+            }
+            for (int i = 0; i < shared.Length; i++)
+            {
+                shared[i] = shared[i] == null ? null : new Material(shared[i]);
+            }
+            ownMaterials = true;
+        }
+    }
+
+    public class MeshRenderer : Renderer
+    {
+    }
+
+    /// <summary>A physics shape; the stand-in keeps only whether it is on.</summary>
+    public class Collider : Component
+    {
+        public bool enabled = true;
+    }
+
+    /// <summary>A box shape: centre and size in local space.</summary>
+    public class BoxCollider : Collider
+    {
+        public Vector3 center;
+        public Vector3 size = Vector3.one;
+    }
+
+    /// <summary>Keeps the parameters, triggers and state it is given (no animation runs).</summary>
+    public class Animator : Behaviour
+    {
+        readonly Dictionary<string, int> integers = new Dictionary<string, int>();
+
+        /// <summary>The state last started with Play (stand-in only).</summary>
+        public string currentState { get; private set; }
+
+        /// <summary>The trigger last set (stand-in only).</summary>
+        public string lastTrigger { get; private set; }
+
+        public void SetInteger(string name, int value)
+        {
+            integers[name] = value;
+        }
+
+        public int GetInteger(string name)
+        {
+            int v;
+            integers.TryGetValue(name, out v);
+            return v;
+        }
+
+        public void SetTrigger(string name)
+        {
+            lastTrigger = name;
+        }
+
+        public void Play(string stateName)
+        {
+            currentState = stateName;
+        }
+    }
+
+    /// <summary>3D text: its string.</summary>
+    public class TextMesh : Component
+    {
+        public string text;
+    }
+}
