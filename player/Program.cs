@@ -37,7 +37,7 @@ public static partial class Player
         var root = Directory.GetCurrentDirectory();
         while (root != null && !Directory.Exists(root + "/Assets/StreamingAssets"))
             root = System.IO.Path.GetDirectoryName(root);
-        root = root ?? AppContext.BaseDirectory + "/../../../..";
+        root = root ?? System.IO.Path.GetDirectoryName(System.IO.Path.GetDirectoryName(SourceFile()));
         Application.dataPath = root.TrimEnd('/') + "/Assets";
         Application.persistentDataPath = saveFolder ?? root.TrimEnd('/') + "/Saves";
         Directory.CreateDirectory(Application.persistentDataPath);
@@ -47,6 +47,8 @@ public static partial class Player
         EngineLoop.Run(0.5f);
         shown = Screen();
     }
+
+    static string SourceFile([System.Runtime.CompilerServices.CallerFilePath] string file = "") => file;
 
     /// <summary>
     /// Runs one command per line until "quit" or the end of input, printing the changes after each.
@@ -100,12 +102,16 @@ public static partial class Player
             case "wait":
                 EngineLoop.Run(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture));
                 break;
+            case "story":
+                MonoSingleton<Director>.Instance.ShowScenario(words[1] + (words.Length > 2 ? " " + words[2] : ""));
+                EngineLoop.Run(0.1f);
+                break;
             case "look":
                 if (words.Length > 1) LookAt(string.Join(" ", words.Skip(1)), output);
                 else foreach (var line in Screen()) output.WriteLine("  " + line);
                 break;
             default:
-                output.WriteLine("commands: click NAME, mouse [BUTTON], key CODE, type NAME TEXT, wait SECONDS, look [NAME], quit");
+                output.WriteLine("commands: click NAME, mouse [BUTTON], key CODE, type NAME TEXT, wait SECONDS, look [NAME], story FILE, quit");
                 break;
         }
         return true;
@@ -143,11 +149,19 @@ public static partial class Player
         foreach (var source in Object.FindObjectsOfType<AudioSource>())
             if (source.isPlaying && source.clip != null)
                 lines.Add($"sound {source.name}: {source.clip.name} volume {source.volume:0.##}{(source.loop ? " loop" : "")}");
-        LookMore(lines);
+        foreach (var look in Looks) look(lines);
         return lines;
     }
 
-    static partial void LookMore(List<string> lines);
+    /// <summary>
+    /// More of what shows, added by the jobs' parts of the scene.
+    /// </summary>
+    public static List<Action<List<string>>> Looks = new List<Action<List<string>>>();
+
+    /// <summary>
+    /// What "look NAME" tells of a component, added by the jobs' parts of the scene.
+    /// </summary>
+    public static List<Func<Component, string>> Describers = new List<Func<Component, string>>();
 
     /// <summary>
     /// One object's state: active, pose and what its components hold.
@@ -164,12 +178,8 @@ public static partial class Player
 
     static string Describe(Component c)
     {
-        var text = "";
-        DescribeMore(c, ref text);
-        return text;
+        return string.Concat(Describers.Select(d => d(c)));
     }
-
-    static partial void DescribeMore(Component c, ref string text);
 
     // ---- building the scene ----
 
@@ -178,6 +188,8 @@ public static partial class Player
     /// </summary>
     static void BuildScene()
     {
+        Looks.Clear();
+        Describers.Clear();
         Prefabs = new GameObject("Prefabs");
         Prefabs.SetActive(false);
         Object.DontDestroyOnLoad(Prefabs);
@@ -230,12 +242,27 @@ public static partial class Player
             new MonoListener { gameEvent = "Wave", ev = Event(() => events.DelayDo(0)) },
         };
 
-        BuildJobs();
+        BuildStage();
+        BuildSound();
+        BuildSave();
+        BuildConference();
+        BuildPhone();
+        BuildExtras();
+        BuildSteam();
+        BuildProps();
         main.SetActive(true);
         UI.SetActive(true);
     }
 
-    static partial void BuildJobs();
+    // Each job's part of the scene, in its own file.
+    static partial void BuildStage();
+    static partial void BuildSound();
+    static partial void BuildSave();
+    static partial void BuildConference();
+    static partial void BuildPhone();
+    static partial void BuildExtras();
+    static partial void BuildSteam();
+    static partial void BuildProps();
 
     public static UnityEngine.Events.UnityEvent Event(UnityEngine.Events.UnityAction action)
     {

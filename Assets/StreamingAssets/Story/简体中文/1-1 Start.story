@@ -1,3 +1,5 @@
+【地点|office】
+[BGM:theme]
 [Var:score=0]
 [Var:loops=0]
 旁白：新的一天开始了。
@@ -51,7 +53,8 @@
 [Delay 0.2]
 远处传来钟声。
 【关闭协程】
-[MultiWeek:played=1]
+[MultiWeek:played]
+[MultiWeek:played=played+1]
 [Task|Wave]
 旁白：挥手结束了。
 [Call:side.story]

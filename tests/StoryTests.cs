@@ -1,0 +1,122 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// The story-script engine: orders read back, variables, the message bus, and scripts run through the
+/// player's own scene.
+/// </summary>
+public class StoryTests
+{
+    /// <summary>
+    /// Boots the player's scene with saves and prefs in a fresh folder.
+    /// </summary>
+    internal static void Boot()
+    {
+        var dir = Path.Combine(Path.GetTempPath(), "story-tests-" + Guid.NewGuid().ToString("N"));
+        Player.Boot(dir);
+    }
+
+    [Fact]
+    public void RecordedLinesReadBackUnchanged()
+    {
+        string[] lines =
+        {
+            "【转场|classroom|淡出】", "[BGM:theme|80|2]", "[Date|3|15|9|30]", "[Daytime|night]",
+            "[Image|101|0,0,1,1,0.5|door]", "[Alice|登场|1]", "[Alice|MoveTo|2|0.5]", "【时钟】",
+            "[Camera|震动]", "[QQ|me|hello]", "【Message|SetOptions|Yes|No】",
+        };
+        foreach (var line in lines)
+        {
+            var text = Order.Factory(line).ToString();
+            var again = Order.Factory(text);
+            Assert.Equal(Order.Factory(line).GetType(), again.GetType());
+            Assert.Equal(text, again.ToString());
+        }
+    }
+
+    [Fact]
+    public void UserVarLogicAndArithmetic()
+    {
+        var v = new userVar();
+        v.Add("a=4");
+        v.Add("b");
+        Assert.Equal(5, v.Math("10-2-3"));
+        Assert.Equal(4, v.Math("8/4*2"));
+        Assert.Equal(9, v.Math("a+10-5"));
+        Assert.Equal(7, v.Math("b=a+3"));
+        Assert.True(v.Logic("b>a"));
+        Assert.False(v.Logic("a==5"));
+    }
+
+    [Fact]
+    public void MessagerReachesEachSignatureAndSurvivesRemoval()
+    {
+        var heard = new List<string>();
+        Callback first = null;
+        first = () => { heard.Add("none"); Messager.RemoveListener("TestEvent", first); };
+        Callback<string> one = s => heard.Add(s);
+        Callback<string, int> two = (s, i) => heard.Add(s + i);
+        Messager.AddListener("TestEvent", first);
+        Messager.AddListener("TestEvent", () => heard.Add("none2"));
+        Messager.AddListener("TestEvent", one);
+        Messager.AddListener("TestEvent", two);
+        Messager.Broadcast("TestEvent");
+        Messager.Broadcast("TestEvent");
+        Messager.Broadcast("TestEvent", "x");
+        Messager.Broadcast("TestEvent", "y", 2);
+        Messager.Broadcast("NobodyHears", 1);
+        Assert.Equal(new[] { "none", "none2", "none2", "x", "y2" }, heard);
+    }
+
+    [Fact]
+    public void ScriptRunsToItsEndWithItsVariables()
+    {
+        Boot();
+        var file = Path.Combine(Application.persistentDataPath, "t.story");
+        File.WriteAllLines(file, new[] { "[Var:n=1]", "[Math|n=n*5]", "<if n>3>", "[Var:big=1]", "<END>", "[Math|n=n+1]" });
+        var script = new TextScript { title = "t.story", fileName = file };
+        script.updateOrders();
+        DataManager.Instance.script = script;
+        var run = MonoSingleton<Director>.Instance.StartCoroutine(script.mRun(0));
+        EngineLoop.RunUntil(() => script.index >= script.Order.Count, 5);
+        Assert.Equal(6, DataManager.Instance.PlayerData.var["n"]);
+        Assert.Equal(1, DataManager.Instance.PlayerData.var["big"]);
+    }
+
+    [Fact]
+    public void SampleStoryPlaysFromNewGameToItsEnd()
+    {
+        Boot();
+        var said = new List<string>();
+        Player.Looks.Add(lines => said.AddRange(lines.Where(l => l.StartsWith("label mainText") || l.StartsWith("label topText"))));
+        Player.Do("click NewGame", TextWriter.Null);
+        for (int i = 0; i < 200 && !said.Contains("label mainText: 【旁白】故事结束。"); i++)
+        {
+            if (Player.Find("Yes") != null && said.Contains("label mainText: 分数现在是5。") && !said.Contains("label mainText: 【记者】您选择了是。"))
+                Player.Do("click Yes", TextWriter.Null);
+            else if (Player.Find("Left") != null)
+                Player.Do("click Left", TextWriter.Null);
+            else if (Player.Find("Yes") != null)
+                Player.Do("wait 1", TextWriter.Null);
+            else
+                Player.Do("mouse", TextWriter.Null);
+            Player.Screen();
+        }
+        var shown = said.Distinct().ToList();
+        foreach (var line in new[] { "分数现在是5。", "【记者】您选择了是。", "【旁白】分数大于5。", "【记者】时间到了，您没有回答。",
+            "【旁白】您走向左边。", "【旁白】绕了2圈。", "【助手】这是被调用的剧本。", "【旁白】第二个剧本继续了，分数是6。", "【旁白】故事结束。" })
+            Assert.Contains("label mainText: " + line, shown);
+        Assert.Contains("label topText: 远处传来钟声。", shown);
+        Assert.DoesNotContain("label mainText: 【旁白】这一行被跳过了。", shown);
+        Assert.Equal(6, DataManager.Instance.PlayerData.var["score"]);
+        Assert.Equal(1, PlayerData.GlobleData.userData["played"]);
+        EngineLoop.Run(1);
+        Assert.True(Global.control);
+    }
+}
