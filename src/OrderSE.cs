@@ -35,10 +35,10 @@ public class OrderSE : OrderClip
 
         if (fullLine.Contains('|'))
         {
-            // A numeric second field replaces Int with two values, the second defaulting to 1; a
-            // non-number leaves the single default 60.
+            // A numeric second field replaces Int with two values, the second defaulting to 0 (play
+            // once); a non-number leaves the single default 60.
             if (int.TryParse(Strs[1], out int r))
-                Int = new int[2] { r, 1 };
+                Int = new int[2] { r, 0 };
 
             if (Strs.Length >= 3 && int.TryParse(Strs[2], out int x))
                 this.Int[1] = x;

@@ -22,7 +22,7 @@ public class OrderShift : Order
 
         // A "地点" line defaults to a fade-out transition unless a third field names the type.
         if (fullLine.Contains("地点"))
-            type = "|淡出";
+            type = "淡出";
 
         string[] subs = fullLine.Split(Order.splitChars, System.StringSplitOptions.RemoveEmptyEntries);
         if (subs.Length > 2)
@@ -55,9 +55,9 @@ public class OrderShift : Order
         yield return ImageSystem.instance.LoadImage(Strs[1]);
         // Subscribes before broadcasting so a same-frame "ShiftFinish" is still caught.
         Messager.AddListener("ShiftFinish", ShiftFinish);
+        waitShift = true;
 
         Messager.Broadcast<OrderShift>("ShiftStage", this);
-        waitShift = true;
         while (waitShift)
         {
             yield return null;

@@ -44,7 +44,7 @@ public class SavePrefab : MonoBehaviour
             // The title is expected as "<code> <name>". The first digit of the code is the
             // episode, and the part after '-' is the chapter number. For example, "1-3 Start"
             // gives "第3话 Start" and "Episode 1".
-            string[] strings = Singleton<DataManager>.Instance.script.title.Split(new char[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+            string[] strings = Path.GetFileNameWithoutExtension(Singleton<DataManager>.Instance.script.title).Split(new char[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
             // Only the first character is parsed, so episodes above 9 cannot be shown.
             int num = int.Parse(strings[0][0].ToString());
             string text2 = "第{0}话 {1}";

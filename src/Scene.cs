@@ -7,7 +7,7 @@ public class Scene : MonoBehaviour
     /// <summary>
     /// Static, so all Scene instances share it. Every enable broadcasts it as SetCamera.
     /// </summary>
-    public static string bd;
+    public static string bd = "";
     public string sceneName;
     public GameObject sceneObj;
     public bool activeOnReset = false;

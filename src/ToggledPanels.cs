@@ -64,9 +64,9 @@ public class ToggledPanels : UIItem
         // Set can run before Init supplies a list, so the load waits for it.
         yield return new WaitWhile(() => argList == null);
 
-        // The page is the first toggle that is on; with none on, FindIndex returns -1 and the
-        // indices go negative.
+        // The page is the first toggle that is on; none is on while a grouped toggle turns off.
         page = Array.FindIndex(toggles, x => x.value);
+        if (page < 0) yield break;
         int count = items.Count;
         for (int i = 0; i < count; i++)
         {

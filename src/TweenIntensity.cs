@@ -150,12 +150,12 @@ public class TweenIntensity : MonoBehaviour
     }
 
     /// <summary>
-    /// Disabling the component runs OnDisable, which resets to defaultValue and turns the light off
-    /// before the fixed intensity is set.
+    /// Stops the tween (OnDisable turns the light off) and lights it at the time of day's intensity.
     /// </summary>
     public void setlight()
     {
         enabled = false;
+        _light.enabled = true;
         switch (DataManager.Instance.PlayerData.SceneData.now)
         {
             case Daytime.morning:

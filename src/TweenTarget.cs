@@ -21,6 +21,31 @@ public class TweenTarget : MonoBehaviour
         TryInit();
     }
 
+    void OnEnable()
+    {
+        Messager.AddListener<OrderCamera>("CameraSet", Camera);
+    }
+
+    void OnDisable()
+    {
+        Messager.RemoveListener<OrderCamera>("CameraSet", Camera);
+    }
+
+    /// <summary>
+    /// Camera orders: a position jumps to the pose, a move eases to it over the order's seconds, a
+    /// waypoint order runs the pose's group.
+    /// </summary>
+    void Camera(OrderCamera order)
+    {
+        if (order.camType == OrderCamera.Type.Position)
+            Set(order.Strs[2]);
+        else if (order.camType == OrderCamera.Type.Move || order.camType == OrderCamera.Type.Rotine)
+        {
+            StopAllCoroutines();
+            StartCoroutine(order.camType == OrderCamera.Type.Move ? MoveTo(order.Strs[2], order.Float[0]) : Excute(order.Strs[2]));
+        }
+    }
+
     /// <summary>
     /// Lerps from the target back toward the start as timer counts down, then snaps to the exact
     /// target once under two frames remain.

@@ -107,6 +107,7 @@ public class TwitterPanel : MonoBehaviour
     public void ShowButtons(List<Twitter> list)
     {
         Clear();
+        buttonPanel.gameObject.SetActive(true);
         foreach (Twitter twitter in list)
         {
             UIButton t = PoolManager.Create(topic_btnPrefab, buttonParent.transform);
@@ -124,7 +125,6 @@ public class TwitterPanel : MonoBehaviour
             spawnedBtns.Add(t);
         }
 
-        buttonPanel.gameObject.SetActive(true);
         buttonParent.Reposition();
         buttonParent.Resize();
     }

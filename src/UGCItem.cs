@@ -38,6 +38,8 @@ public class UGCItem : MonoBehaviour
                     voteState = EWorkshopVote.k_EWorkshopVoteFor;
                     voteUp_mark.SetActive(true);
                     voteDown_mark.SetActive(false);
+                    recomm += 1;
+                    voteUp.text = recomm.ToString();
                     SteamUGC.SetUserItemVote(data.m_nPublishedFileId, true);
                     break;
                 case EWorkshopVote.k_EWorkshopVoteFor:
@@ -66,6 +68,8 @@ public class UGCItem : MonoBehaviour
                     voteState = EWorkshopVote.k_EWorkshopVoteAgainst;
                     voteUp_mark.SetActive(false);
                     voteDown_mark.SetActive(true);
+                    nonrecomm += 1;
+                    voteDown.text = nonrecomm.ToString();
                     SteamUGC.SetUserItemVote(data.m_nPublishedFileId, false);
                     break;
                 case EWorkshopVote.k_EWorkshopVoteFor:

@@ -8,8 +8,8 @@ namespace UnityEngine
 {
     /// <summary>
     /// Runs frames: each Step advances Time by FrameTime, then runs pending loads, Start, FixedUpdate,
-    /// Update, due Invokes, coroutines, LateUpdate, end-of-frame coroutines and due Destroys, and
-    /// finally clears the frame's input.
+    /// trigger contacts, Update, due Invokes, coroutines, LateUpdate, end-of-frame coroutines and due
+    /// Destroys, and finally clears the frame's input.
     /// </summary>
     public static class EngineLoop
     {
@@ -38,6 +38,7 @@ namespace UnityEngine
                 if (r is IEnumerator routine && c is MonoBehaviour mb) mb.StartCoroutine(routine);
             }
             Run(snap, h => h.FixedUpdate);
+            TriggerContacts.Tick();
             Run(snap, h => h.Update);
             Invokes.Tick();
             Coroutines.Tick(false);

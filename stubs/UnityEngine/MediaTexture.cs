@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Texture, Texture2D, RenderTexture, Material and RenderSettings (UnityEngine): plain C# that reads image sizes and writes real PNG files.
+// Stand-in for the Unity engine's Texture, Texture2D, RenderTexture, Material, RenderSettings and ScreenCapture (UnityEngine): plain C# that reads image sizes and writes real PNG files.
 using System.IO;
 using System.IO.Compression;
 
@@ -205,5 +205,11 @@ namespace UnityEngine
     public static class RenderSettings
     {
         public static Material skybox;
+    }
+
+    /// <summary>Pictures of the screen: a blank texture of the screen's size.</summary>
+    public static class ScreenCapture
+    {
+        public static Texture2D CaptureScreenshotAsTexture() => new Texture2D(Screen.width, Screen.height);
     }
 }

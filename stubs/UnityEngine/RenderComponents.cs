@@ -84,6 +84,7 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled = true;
+        public bool isTrigger;
     }
 
     /// <summary>A box shape: centre and size in local space.</summary>

@@ -1,0 +1,2 @@
+Narrator: A new day begins.
+[Call:side.story]

@@ -1,0 +1,1 @@
+Aide: This is the called script.

@@ -1,0 +1,5 @@
+[Message|Staff|clear]
+[Message|Staff|Credits]
+[Message|Staff|space]
+[Message|Staff|Script: Wang]
+[Message|Staff|Thanks for playing]

@@ -1,0 +1,7 @@
+[Message|Staff|clear]
+[Message|Staff|制作人员]
+[Message|Staff|space]
+[Message|Staff|剧本：小王]
+[Delay 0.5]
+[Message|Staff|程序：小李]
+[Message|Staff|感谢游玩]

@@ -1,0 +1,38 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Steam Workshop through the player's windows: publishing a story, finding its card, voting.
+/// </summary>
+public class SteamTests
+{
+    [Fact]
+    public void PublishedStoryIsFoundWithItsTitleSizeAndVotes()
+    {
+        var dir = Path.Combine(Path.GetTempPath(), "steam-tests-" + Guid.NewGuid().ToString("N"));
+        Player.Boot(dir);
+        Global.InstallPath = dir;
+        File.Copy(Application.streamingAssetsPath + "/Graphic/default.png", dir + "/preview.png");
+        Directory.CreateDirectory(dir + "/Workshop/Story/Old");
+        File.WriteAllText(dir + "/Workshop/Story/Old/1.story", new string('a', 5000));
+
+        foreach (var command in new[] { "click Workshop", "wait 0.5", "type Title Tale", "click Check", "click Commit", "wait 0.5", "click Back", "click ViewWorkshop", "type Search Tale", "click SearchButton", "wait 0.5" })
+            Player.Do(command, TextWriter.Null);
+
+        Assert.True(File.Exists(dir + "/Workshop/Story/Tale/1.story"));
+        long size = new DirectoryInfo(dir + "/Workshop").EnumerateFiles("*", SearchOption.AllDirectories).Sum(f => f.Length);
+        var screen = Player.Screen();
+        Assert.Contains("label CardTitle: Tale", screen);
+        Assert.Contains($"label Size: {size / 1024}.{size % 1024 / 100}k", screen);
+        Assert.Contains(screen, l => l.StartsWith("texture Picture:"));
+
+        Player.Do("click VoteUp", TextWriter.Null);
+        Assert.Contains("label VotesUp: 1", Player.Screen());
+        Player.Do("click VoteDown", TextWriter.Null);
+        Assert.Contains("label VotesUp: 0", Player.Screen());
+        Assert.Contains("label VotesDown: 1", Player.Screen());
+    }
+}
