@@ -139,7 +139,7 @@ public static partial class Player
     {
         var lines = new List<string>();
         foreach (var label in Object.FindObjectsOfType<UILabel>())
-            if (label.enabled && !string.IsNullOrEmpty(label.shownText))
+            if (label.enabled && label.alpha > 0 && !string.IsNullOrEmpty(label.shownText))
                 lines.Add($"label {label.name}: {label.shownText.Replace("\n", "\\n")}");
         foreach (var texture in Object.FindObjectsOfType<UITexture>())
             if (texture.enabled && texture.mainTexture != null && texture.alpha > 0)
