@@ -89,8 +89,17 @@ public static partial class Player
                 Input.PressMouse(words.Length > 1 ? int.Parse(words[1]) : 0);
                 EngineLoop.Run(0.1f);
                 break;
+            case "point":
+                Input.mousePosition = new Vector3(float.Parse(words[1]), float.Parse(words[2]));
+                EngineLoop.Run(0.1f);
+                break;
+            case "axis":
+                Input.SetAxis(words[1], float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture));
+                EngineLoop.Run(0.1f);
+                break;
             case "key":
-                Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true));
+                if (Enum.TryParse(words[1], true, out KeyCode key)) Input.PressKey(key);
+                else output.WriteLine("no key " + words[1]);
                 EngineLoop.Run(0.1f);
                 break;
             case "type":
@@ -111,7 +120,7 @@ public static partial class Player
                 else foreach (var line in Screen()) output.WriteLine("  " + line);
                 break;
             default:
-                output.WriteLine("commands: click NAME, mouse [BUTTON], key CODE, type NAME TEXT, wait SECONDS, look [NAME], story FILE, quit");
+                output.WriteLine("commands: click NAME, mouse [BUTTON], point X Y, axis NAME VALUE, key CODE, type NAME TEXT, wait SECONDS, look [NAME], story FILE, quit");
                 break;
         }
         return true;
@@ -243,7 +252,6 @@ public static partial class Player
         };
 
         BuildStage();
-        BuildSound();
         BuildSave();
         BuildConference();
         BuildPhone();
@@ -256,7 +264,6 @@ public static partial class Player
 
     // Each job's part of the scene, in its own file.
     static partial void BuildStage();
-    static partial void BuildSound();
     static partial void BuildSave();
     static partial void BuildConference();
     static partial void BuildPhone();

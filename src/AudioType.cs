@@ -4,6 +4,5 @@
 public enum AudioType
 {
     SE,
-    Music,
-    BGM
+    Music
 }

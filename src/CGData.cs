@@ -1,14 +1,13 @@
 using UnityEngine;
 
 /// <summary>
-/// One picture of the CG gallery: its name (file name without extension), file and folder.
+/// One picture of the CG gallery: its name (file name without extension) and file.
 /// </summary>
 [System.Serializable]
 public class CGData
 {
     public string name;
     public string path;
-    public string dir;
 
     /// <summary>
     /// Shown once the story has displayed the picture.

@@ -23,7 +23,7 @@ public class GameDataBase : ScriptableSingleton<GameDataBase>
     /// </summary>
     public void AddCG(string dirp, string fileName, string path)
     {
-        var data = new CGData { name = fileName, path = path, dir = dirp };
+        var data = new CGData { name = fileName, path = path };
         var index = CG.FindIndex(x => x.name == fileName);
         if (index >= 0)
             CG[index] = data;

@@ -10,7 +10,6 @@ public abstract class GamePanelBase : MonoBehaviour
     public static int Day
     {
         get { return DataManager.Instance.PlayerData.var["Day"]; }
-        set { DataManager.Instance.PlayerData.var["Day"] = value; }
     }
 
     public static int Support

@@ -29,14 +29,13 @@ public class StoryTests
         {
             "【转场|classroom|淡出】", "[BGM:theme|80|2]", "[Date|3|15|9|30]", "[Daytime|night]",
             "[Image|101|0,0,1,1,0.5|door]", "[Alice|登场|1]", "[Alice|MoveTo|2|0.5]", "【时钟】",
-            "[Camera|震动]", "[QQ|me|hello]", "【Message|SetOptions|Yes|No】",
+            "[Camera|震动]", "[Camera|移动|door|1]", "[QQ|me|hello]", "【Message|SetOptions|Yes|No】",
         };
         foreach (var line in lines)
         {
-            var text = Order.Factory(line).ToString();
-            var again = Order.Factory(text);
-            Assert.Equal(Order.Factory(line).GetType(), again.GetType());
-            Assert.Equal(text, again.ToString());
+            var order = Order.Factory(line);
+            Assert.Equal(line, order.ToString());
+            Assert.Equal(order.type, Order.Factory(order.ToString()).type);
         }
     }
 
@@ -62,16 +61,19 @@ public class StoryTests
         first = () => { heard.Add("none"); Messager.RemoveListener("TestEvent", first); };
         Callback<string> one = s => heard.Add(s);
         Callback<string, int> two = (s, i) => heard.Add(s + i);
+        Callback<string, int, bool> three = (s, i, b) => heard.Add(s + i + b);
         Messager.AddListener("TestEvent", first);
         Messager.AddListener("TestEvent", () => heard.Add("none2"));
         Messager.AddListener("TestEvent", one);
         Messager.AddListener("TestEvent", two);
+        Messager.AddListener("TestEvent", three);
         Messager.Broadcast("TestEvent");
         Messager.Broadcast("TestEvent");
         Messager.Broadcast("TestEvent", "x");
         Messager.Broadcast("TestEvent", "y", 2);
+        Messager.Broadcast("TestEvent", "z", 3, true);
         Messager.Broadcast("NobodyHears", 1);
-        Assert.Equal(new[] { "none", "none2", "none2", "x", "y2" }, heard);
+        Assert.Equal(new[] { "none", "none2", "none2", "x", "y2", "z3True" }, heard);
     }
 
     [Fact]
@@ -82,8 +84,10 @@ public class StoryTests
         File.WriteAllLines(file, new[] { "[Var:n=1]", "[Math|n=n*5]", "<if n>3>", "[Var:big=1]", "<END>", "[Math|n=n+1]" });
         var script = new TextScript { title = "t.story", fileName = file };
         script.updateOrders();
-        DataManager.Instance.script = script;
-        var run = MonoSingleton<Director>.Instance.StartCoroutine(script.mRun(0));
+        DataManager.Instance.storyData.stories[script.title] = script;
+        var data = DataManager.Instance.PlayerData;
+        data.process = new Process { title = script.title };
+        MonoSingleton<Director>.Instance.StartCoroutine(DataManager.Instance.Load(data, false));
         EngineLoop.RunUntil(() => script.index >= script.Order.Count, 5);
         Assert.Equal(6, DataManager.Instance.PlayerData.var["n"]);
         Assert.Equal(1, DataManager.Instance.PlayerData.var["big"]);

@@ -9,14 +9,8 @@ public class TweenScale : UITweener
     public Vector3 from = Vector3.one;
     public Vector3 to = Vector3.one;
 
-    public Vector3 value
-    {
-        get { return transform.localScale; }
-        set { transform.localScale = value; }
-    }
-
     protected override void OnUpdate(float factor)
     {
-        value = from * (1f - factor) + to * factor;
+        transform.localScale = from * (1f - factor) + to * factor;
     }
 }

@@ -25,14 +25,6 @@ public class TypewriterEffect : MonoBehaviour
     [System.NonSerialized] bool mActive;
     [System.NonSerialized] float mOffset;
 
-    /// <summary>
-    /// True while typing.
-    /// </summary>
-    public bool isActive
-    {
-        get { return mActive; }
-    }
-
     protected void OnEnable()
     {
         ResetToBeginning();

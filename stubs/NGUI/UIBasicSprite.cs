@@ -9,18 +9,13 @@ public abstract class UIBasicSprite : UIWidget
     public enum Type
     {
         Simple,
-        Sliced,
-        Tiled,
         Filled,
-        Advanced,
     }
 
     public enum FillDirection
     {
         Horizontal,
         Vertical,
-        Radial90,
-        Radial180,
         Radial360,
     }
 

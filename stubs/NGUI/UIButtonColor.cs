@@ -2,15 +2,13 @@
 using UnityEngine;
 
 /// <summary>
-/// Button state (normal, hover, pressed, disabled) tinting the widget on the same object.
+/// Button state (normal, disabled) tinting the widget on the same object.
 /// </summary>
 public class UIButtonColor : MonoBehaviour
 {
     public enum State
     {
         Normal,
-        Hover,
-        Pressed,
         Disabled,
     }
 
@@ -45,8 +43,7 @@ public class UIButtonColor : MonoBehaviour
     }
 
     /// <summary>
-    /// Normal shows the default colour and Disabled the disabled colour; hover and pressed keep
-    /// the widget's colour.
+    /// Normal shows the default colour and Disabled the disabled colour.
     /// </summary>
     public virtual void SetState(State state, bool immediate)
     {

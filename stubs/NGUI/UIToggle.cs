@@ -10,11 +10,6 @@ public class UIToggle : MonoBehaviour
 {
     static List<UIToggle> list = new List<UIToggle>();
 
-    /// <summary>
-    /// The toggle whose onChange list is running.
-    /// </summary>
-    public static UIToggle current;
-
     public int group = 0;
 
     public List<EventDelegate> onChange = new List<EventDelegate>();
@@ -41,10 +36,7 @@ public class UIToggle : MonoBehaviour
             }
         }
         mIsActive = state;
-        UIToggle prev = current;
-        current = this;
         EventDelegate.Execute(onChange);
-        current = prev;
     }
 
     protected void OnEnable()

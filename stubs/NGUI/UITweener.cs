@@ -2,7 +2,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Base of the tweens: while enabled it moves tweenFactor toward 1 (forward) or 0 (reverse) over
+/// Base of the tweens: while enabled it moves its factor toward 1 (forward) or 0 (reverse) over
 /// duration seconds, applies it each frame, and disables itself at the end.
 /// </summary>
 public abstract class UITweener : MonoBehaviour
@@ -11,19 +11,6 @@ public abstract class UITweener : MonoBehaviour
 
     [SerializeField] protected float mFactor = 0f;
     [SerializeField] protected float mDirection = 1f;
-
-    /// <summary>
-    /// Progress from 0 (from) to 1 (to).
-    /// </summary>
-    public float tweenFactor
-    {
-        get { return mFactor; }
-        set
-        {
-            mFactor = Mathf.Clamp01(value);
-            OnUpdate(mFactor);
-        }
-    }
 
     public void PlayForward()
     {

@@ -91,8 +91,6 @@ namespace Steamworks
     public enum EResult
     {
         k_EResultOK = 1,
-        k_EResultFail = 2,
-        k_EResultInvalidParam = 8,
         k_EResultFileNotFound = 9,
         k_EResultAccessDenied = 15,
     }
@@ -153,7 +151,6 @@ namespace Steamworks
         public ERemoteStoragePublishedFileVisibility m_eVisibility;
         public bool m_bBanned;
         public int m_nFileSize;
-        public int m_nPreviewFileSize;
         public uint m_unVotesUp;
         public uint m_unVotesDown;
     }
@@ -167,7 +164,6 @@ namespace Steamworks
     public struct SubmitItemUpdateResult_t
     {
         public EResult m_eResult;
-        public PublishedFileId_t m_nPublishedFileId;
     }
 
     public struct SteamUGCQueryCompleted_t
@@ -175,33 +171,12 @@ namespace Steamworks
         public UGCQueryHandle_t m_handle;
         public EResult m_eResult;
         public uint m_unNumResultsReturned;
-        public uint m_unTotalMatchingResults;
-    }
-
-    public struct SetUserItemVoteResult_t
-    {
-        public PublishedFileId_t m_nPublishedFileId;
-        public EResult m_eResult;
-        public bool m_bVoteUp;
     }
 
     public struct GetUserItemVoteResult_t
     {
-        public PublishedFileId_t m_nPublishedFileId;
         public EResult m_eResult;
         public bool m_bVotedUp;
         public bool m_bVotedDown;
-    }
-
-    public struct RemoteStorageSubscribePublishedFileResult_t
-    {
-        public EResult m_eResult;
-        public PublishedFileId_t m_nPublishedFileId;
-    }
-
-    public struct RemoteStorageUnsubscribePublishedFileResult_t
-    {
-        public EResult m_eResult;
-        public PublishedFileId_t m_nPublishedFileId;
     }
 }

@@ -18,11 +18,8 @@ namespace Steamworks
             public string Title = "";
             public string Description = "";
             public ERemoteStoragePublishedFileVisibility Visibility = ERemoteStoragePublishedFileVisibility.k_ERemoteStoragePublishedFileVisibilityPrivate;
-            public string ContentFolder;
             public int FileSize;
-            public string PreviewPath;
             public string PreviewUrl = "";
-            public int PreviewFileSize;
             public uint VotesUp;
             public uint VotesDown;
             /// <summary>The signed-in user's vote: 1 up, -1 down, 0 none.</summary>
@@ -52,9 +49,6 @@ namespace Steamworks
         private static readonly Dictionary<ulong, Update> updates = new Dictionary<ulong, Update>();
         private static readonly Dictionary<ulong, Query> queries = new Dictionary<ulong, Query>();
         private static ulong nextItem = 1000, nextHandle = 1;
-
-        /// <summary>The store, for inspection.</summary>
-        public static IReadOnlyList<StoredItem> Items => items;
 
         private static StoredItem Find(PublishedFileId_t id)
         {
@@ -139,21 +133,17 @@ namespace Steamworks
                 if (update.Visibility != null) item.Visibility = update.Visibility.Value;
                 if (update.Content != null)
                 {
-                    item.ContentFolder = update.Content;
                     item.FileSize = (int)new DirectoryInfo(update.Content)
                         .EnumerateFiles("*", SearchOption.AllDirectories).Sum(f => f.Length);
                 }
                 if (update.Preview != null)
                 {
-                    item.PreviewPath = update.Preview;
                     item.PreviewUrl = new Uri(Path.GetFullPath(update.Preview)).AbsoluteUri;
-                    item.PreviewFileSize = (int)new FileInfo(update.Preview).Length;
                 }
             }
             return CallDispatcher.Post(new SubmitItemUpdateResult_t
             {
                 m_eResult = result,
-                m_nPublishedFileId = new PublishedFileId_t(update.Item),
             });
         }
 
@@ -219,7 +209,6 @@ namespace Steamworks
                 m_handle = handle,
                 m_eResult = EResult.k_EResultOK,
                 m_unNumResultsReturned = (uint)query.Results.Count,
-                m_unTotalMatchingResults = (uint)all.Count,
             });
         }
 
@@ -238,7 +227,6 @@ namespace Steamworks
                 m_rgchDescription = i.Description,
                 m_eVisibility = i.Visibility,
                 m_nFileSize = i.FileSize,
-                m_nPreviewFileSize = i.PreviewFileSize,
                 m_unVotesUp = i.VotesUp,
                 m_unVotesDown = i.VotesDown,
             };
@@ -278,7 +266,7 @@ namespace Steamworks
         #region Votes and subscriptions
 
         /// <summary>A new vote adds to a count; a changed vote moves from one count to the other.</summary>
-        public static SteamAPICall_t SetUserItemVote(PublishedFileId_t nPublishedFileID, bool bVoteUp)
+        public static void SetUserItemVote(PublishedFileId_t nPublishedFileID, bool bVoteUp)
         {
             var item = Find(nPublishedFileID);
             if (item != null)
@@ -289,12 +277,6 @@ namespace Steamworks
                 if (bVoteUp) item.VotesUp++;
                 else item.VotesDown++;
             }
-            return CallDispatcher.Post(new SetUserItemVoteResult_t
-            {
-                m_nPublishedFileId = nPublishedFileID,
-                m_eResult = item != null ? EResult.k_EResultOK : EResult.k_EResultFileNotFound,
-                m_bVoteUp = bVoteUp,
-            });
         }
 
         public static SteamAPICall_t GetUserItemVote(PublishedFileId_t nPublishedFileID)
@@ -302,33 +284,22 @@ namespace Steamworks
             var item = Find(nPublishedFileID);
             return CallDispatcher.Post(new GetUserItemVoteResult_t
             {
-                m_nPublishedFileId = nPublishedFileID,
                 m_eResult = item != null ? EResult.k_EResultOK : EResult.k_EResultFileNotFound,
                 m_bVotedUp = item != null && item.UserVote == 1,
                 m_bVotedDown = item != null && item.UserVote == -1,
             });
         }
 
-        public static SteamAPICall_t SubscribeItem(PublishedFileId_t nPublishedFileID)
+        public static void SubscribeItem(PublishedFileId_t nPublishedFileID)
         {
             var item = Find(nPublishedFileID);
             if (item != null) item.Subscribed = true;
-            return CallDispatcher.Post(new RemoteStorageSubscribePublishedFileResult_t
-            {
-                m_eResult = item != null ? EResult.k_EResultOK : EResult.k_EResultFileNotFound,
-                m_nPublishedFileId = nPublishedFileID,
-            });
         }
 
-        public static SteamAPICall_t UnsubscribeItem(PublishedFileId_t nPublishedFileID)
+        public static void UnsubscribeItem(PublishedFileId_t nPublishedFileID)
         {
             var item = Find(nPublishedFileID);
             if (item != null) item.Subscribed = false;
-            return CallDispatcher.Post(new RemoteStorageUnsubscribePublishedFileResult_t
-            {
-                m_eResult = item != null ? EResult.k_EResultOK : EResult.k_EResultFileNotFound,
-                m_nPublishedFileId = nPublishedFileID,
-            });
         }
 
         /// <summary>EItemState flags of the item for the signed-in user.</summary>

@@ -19,9 +19,6 @@ namespace Steamworks
     {
         public const string PersonaName = "Player";
 
-        /// <summary>The last URL opened in the overlay, for inspection.</summary>
-        public static string LastOverlayUrl { get; private set; }
-
         public static string GetPersonaName()
         {
             return PersonaName;
@@ -42,7 +39,6 @@ namespace Steamworks
 
         public static void ActivateGameOverlayToWebPage(string pchURL)
         {
-            LastOverlayUrl = pchURL;
             UnityEngine.Debug.Log("Steam overlay opens " + pchURL);
         }
     }
@@ -58,9 +54,6 @@ namespace Steamworks
 
         /// <summary>Unlocked achievements, for inspection.</summary>
         public static IReadOnlyCollection<string> Achievements => achievements;
-
-        /// <summary>How many times StoreStats was called, for inspection.</summary>
-        public static int StoreCount { get; private set; }
 
         public static bool GetStat(string pchName, out int pData)
         {
@@ -82,7 +75,6 @@ namespace Steamworks
 
         public static bool StoreStats()
         {
-            StoreCount++;
             return true;
         }
     }

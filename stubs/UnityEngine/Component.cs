@@ -32,17 +32,7 @@ namespace UnityEngine
             }
         }
 
-        public string tag
-        {
-            get { return go.tag; }
-            set { go.tag = value; }
-        }
-
-        public bool CompareTag(string tag) => go.tag == tag;
-
         public T GetComponent<T>() => go.GetComponent<T>();
-
-        public Component GetComponent(Type type) => go.GetComponent(type);
 
         public T[] GetComponents<T>() => go.GetComponents<T>();
 
@@ -54,24 +44,10 @@ namespace UnityEngine
 
         public void SendMessage(string methodName) => go.SendMessage(methodName);
 
-        public void SendMessage(string methodName, SendMessageOptions options) => go.SendMessage(methodName, options);
-
         public void SendMessage(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver) =>
             go.SendMessage(methodName, value, options);
 
-        public void BroadcastMessage(string methodName) => go.BroadcastMessage(methodName);
-
-        public void BroadcastMessage(string methodName, SendMessageOptions options) => go.BroadcastMessage(methodName, options);
-
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options = SendMessageOptions.RequireReceiver) =>
-            go.BroadcastMessage(methodName, parameter, options);
-
-        public void SendMessageUpwards(string methodName) => go.SendMessageUpwards(methodName);
-
-        public void SendMessageUpwards(string methodName, SendMessageOptions options) => go.SendMessageUpwards(methodName, options);
-
-        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver) =>
-            go.SendMessageUpwards(methodName, value, options);
+        public void SendMessageUpwards(string methodName) => go.SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver);
     }
 
     /// <summary>A component that can be switched on and off; doing so runs OnEnable/OnDisable.</summary>

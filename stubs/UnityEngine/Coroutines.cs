@@ -70,8 +70,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal IEnumerator routine;
-        internal string methodName;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object wait;
         internal double resumeTime;
@@ -166,7 +164,7 @@ namespace UnityEngine
     {
         internal static readonly List<Coroutine> running = new List<Coroutine>();
 
-        internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null)
             {
@@ -178,21 +176,11 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var c = new Coroutine { owner = owner, routine = routine, methodName = methodName };
+            var c = new Coroutine { owner = owner };
             c.stack.Push(routine);
             running.Add(c);
             c.Advance(false);
             return c;
-        }
-
-        internal static void Stop(MonoBehaviour owner, IEnumerator routine, string methodName)
-        {
-            foreach (var c in running)
-            {
-                if (!ReferenceEquals(c.owner, owner)) continue;
-                if ((routine != null && ReferenceEquals(c.routine, routine)) || (methodName != null && c.methodName == methodName))
-                    c.finished = true;
-            }
         }
 
         internal static void StopAll(MonoBehaviour owner)
@@ -228,7 +216,6 @@ namespace UnityEngine
         internal static readonly List<AsyncOperation> pending = new List<AsyncOperation>();
 
         readonly Action work;
-        float m_progress;
         Action<AsyncOperation> m_completed;
 
         public AsyncOperation()
@@ -244,12 +231,6 @@ namespace UnityEngine
 
         public bool isDone { get; private set; }
 
-        public float progress => isDone ? 1f : m_progress;
-
-        public bool allowSceneActivation { get; set; } = true;
-
-        public int priority { get; set; }
-
         /// <summary>Handlers added after the end run at once.</summary>
         public event Action<AsyncOperation> completed
         {
@@ -261,16 +242,11 @@ namespace UnityEngine
             remove { m_completed -= value; }
         }
 
-        /// <summary>Ends the pending operations whose activation is allowed (called at the start of a frame).</summary>
+        /// <summary>Ends the pending operations (called at the start of a frame).</summary>
         internal static void Tick()
         {
             foreach (var op in pending.ToArray())
             {
-                if (!op.allowSceneActivation)
-                {
-                    op.m_progress = 0.9f;
-                    continue;
-                }
                 pending.Remove(op);
                 try
                 {
@@ -287,13 +263,12 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Reads a file:// URL at once (there is no network): bytes, text, texture, audio clip.
+    /// Reads a file:// URL or a plain path at once (there is no network): its bytes, empty when it fails.
     /// </summary>
-    public class WWW : CustomYieldInstruction, IDisposable
+    public class WWW : CustomYieldInstruction
     {
         public WWW(string url)
         {
-            this.url = url;
             bytes = new byte[0];
             string path = null;
             if (url.StartsWith("file:", StringComparison.OrdinalIgnoreCase))
@@ -304,49 +279,14 @@ namespace UnityEngine
             {
                 path = url;
             }
-            if (path == null)
-            {
-                error = "Cannot connect to destination host";
-            }
-            else if (!File.Exists(path))
-            {
-                error = "Couldn't open file " + path;
-            }
-            else
+            if (path != null && File.Exists(path))
             {
                 bytes = File.ReadAllBytes(path);
             }
         }
 
-        public string url { get; }
-
         public byte[] bytes { get; }
 
-        public string error { get; }
-
-        public bool isDone => true;
-
-        public float progress => 1f;
-
-        public override bool keepWaiting => !isDone;
-
-        public string text => System.Text.Encoding.UTF8.GetString(bytes);
-
-        public Texture2D texture
-        {
-            get
-            {
-                var tex = new Texture2D(2, 2);
-                tex.LoadImage(bytes);
-                return tex;
-            }
-        }
-
-        public AudioClip GetAudioClip(bool threeD = false, bool stream = false) =>
-            AudioClip.FromWav(Path.GetFileNameWithoutExtension(url), bytes);
-
-        public void Dispose()
-        {
-        }
+        public override bool keepWaiting => false;
     }
 }

@@ -6,7 +6,6 @@ namespace UnityEngine
     public enum LogType
     {
         Error,
-        Assert,
         Warning,
         Log,
         Exception
@@ -14,14 +13,10 @@ namespace UnityEngine
 
     public static class Debug
     {
-        /// <summary>Called with every message (tests may listen for errors).</summary>
-        public static Action<LogType, string> logs;
-
         static void Write(LogType type, string text)
         {
             if (type == LogType.Log) Console.WriteLine(text);
             else Console.Error.WriteLine(type + ": " + text);
-            logs?.Invoke(type, text);
         }
 
         public static void Log(object message) => Write(LogType.Log, message?.ToString() ?? "Null");

@@ -17,7 +17,7 @@ namespace UnityEngine
         internal static readonly List<Component> behaviours = new List<Component>();
         static readonly List<(Object obj, double due)> toDestroy = new List<(Object, double)>();
 
-        /// <summary>Time.deltaTime of every frame (before timeScale).</summary>
+        /// <summary>Time.deltaTime of every frame.</summary>
         public static float FrameTime = 0.02f;
 
         internal static void QueueDestroy(Object obj, double due) => toDestroy.Add((obj, due));

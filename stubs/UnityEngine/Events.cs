@@ -7,9 +7,8 @@ namespace UnityEngine.Events
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
-    public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
 
-    /// <summary>Listeners in the order added; Invoke calls a snapshot, so listeners may remove themselves.</summary>
+    /// <summary>Listeners in the order added; Invoke calls a snapshot of them.</summary>
     [Serializable]
     public abstract class UnityEventBase
     {
@@ -20,19 +19,13 @@ namespace UnityEngine.Events
             if (call != null) calls.Add(call);
         }
 
-        internal void Remove(Delegate call) => calls.Remove(call);
-
         internal Delegate[] Calls => calls.ToArray();
-
-        public void RemoveAllListeners() => calls.Clear();
     }
 
     [Serializable]
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) => Add(call);
-
-        public void RemoveListener(UnityAction call) => Remove(call);
 
         public void Invoke()
         {
@@ -45,37 +38,9 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction<T0> call) => Add(call);
 
-        public void RemoveListener(UnityAction<T0> call) => Remove(call);
-
         public void Invoke(T0 arg0)
         {
             foreach (UnityAction<T0> call in Calls) call(arg0);
-        }
-    }
-
-    [Serializable]
-    public class UnityEvent<T0, T1> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0, T1> call) => Add(call);
-
-        public void RemoveListener(UnityAction<T0, T1> call) => Remove(call);
-
-        public void Invoke(T0 arg0, T1 arg1)
-        {
-            foreach (UnityAction<T0, T1> call in Calls) call(arg0, arg1);
-        }
-    }
-
-    [Serializable]
-    public class UnityEvent<T0, T1, T2> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0, T1, T2> call) => Add(call);
-
-        public void RemoveListener(UnityAction<T0, T1, T2> call) => Remove(call);
-
-        public void Invoke(T0 arg0, T1 arg1, T2 arg2)
-        {
-            foreach (UnityAction<T0, T1, T2> call in Calls) call(arg0, arg1, arg2);
         }
     }
 }

@@ -21,27 +21,12 @@ namespace UnityEngine
         bool m_active = true;
         readonly Transform m_transform;
 
-        public string tag = "Untagged";
-        public int layer;
-
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name)
         {
             this.name = name;
             sceneHandle = SceneManager.NewObjectHandle;
             m_transform = (Transform)Attach(typeof(Transform));
             EngineLoop.objects.Add(this);
-        }
-
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (var t in components)
-            {
-                AddComponent(t);
-            }
         }
 
         public Transform transform => m_transform;
@@ -62,8 +47,6 @@ namespace UnityEngine
             }
         }
 
-        public Scene scene => SceneManager.ByHandle(m_transform.root.gameObject.sceneHandle);
-
         /// <summary>Runs OnEnable/OnDisable over the subtree when its active state in the hierarchy changes.</summary>
         public void SetActive(bool value)
         {
@@ -75,8 +58,6 @@ namespace UnityEngine
                 Lifecycle.ActiveChanged(this, !was);
             }
         }
-
-        public bool CompareTag(string tag) => this.tag == tag;
 
         Component Attach(Type type)
         {
@@ -103,10 +84,7 @@ namespace UnityEngine
         {
             foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (var t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                {
-                    if (t != null && GetComponent(t) == null) AddComponent(t);
-                }
+                if (GetComponent(req.m_Type0) == null) AddComponent(req.m_Type0);
             }
             var c = Attach(componentType);
             Lifecycle.Register(c);
@@ -216,25 +194,6 @@ namespace UnityEngine
             bool got = Lifecycle.Send(this, methodName, value);
             Lifecycle.CheckReceiver(got, methodName, options);
         }
-
-        public void BroadcastMessage(string methodName) => BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-
-        public void BroadcastMessage(string methodName, SendMessageOptions options) => BroadcastMessage(methodName, null, options);
-
-        /// <summary>Sends the message to this object and all its active descendants.</summary>
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            bool got = false;
-            foreach (var t in GetComponentsInChildren<Transform>())
-            {
-                got |= Lifecycle.Send(t.gameObject, methodName, parameter);
-            }
-            Lifecycle.CheckReceiver(got, methodName, options);
-        }
-
-        public void SendMessageUpwards(string methodName) => SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver);
-
-        public void SendMessageUpwards(string methodName, SendMessageOptions options) => SendMessageUpwards(methodName, null, options);
 
         /// <summary>Sends the message to this object and each of its ancestors.</summary>
         public void SendMessageUpwards(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver)

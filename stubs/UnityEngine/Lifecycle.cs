@@ -36,16 +36,6 @@ namespace UnityEngine
             return null;
         }
 
-        /// <summary>The method a coroutine is started from by name, with or without its one argument.</summary>
-        internal static MethodInfo FindRoutine(Type type, string name, bool withArg)
-        {
-            foreach (var m in Declared(type, name))
-            {
-                if (m.GetParameters().Length == (withArg ? 1 : 0)) return m;
-            }
-            return null;
-        }
-
         /// <summary>All overloads of the name declared at the most derived level that has any.</summary>
         static MethodInfo[] Declared(Type type, string name)
         {
@@ -211,7 +201,7 @@ namespace UnityEngine
             if (c is MonoBehaviour mb)
             {
                 Coroutines.StopAll(mb);
-                Invokes.Cancel(mb, null);
+                Invokes.Cancel(mb);
             }
             c.destroyed = true;
         }
@@ -258,7 +248,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Methods called by name after a delay (MonoBehaviour.Invoke and friends).</summary>
+    /// <summary>Methods called by name after a delay (MonoBehaviour.Invoke).</summary>
     internal static class Invokes
     {
         sealed class Entry
@@ -266,38 +256,28 @@ namespace UnityEngine
             public MonoBehaviour target;
             public string name;
             public double due;
-            public float rate;
             public int frame;
             public bool cancelled;
         }
 
         static readonly List<Entry> list = new List<Entry>();
 
-        internal static void Add(MonoBehaviour target, string name, float delay, float rate)
+        internal static void Add(MonoBehaviour target, string name, float delay)
         {
             if (Lifecycle.Find(target.GetType(), name) == null)
             {
                 Debug.LogError("Trying to Invoke method: " + target.GetType().Name + "." + name + " couldn't be called.");
                 return;
             }
-            list.Add(new Entry { target = target, name = name, due = Time.m_time + delay, rate = rate, frame = Time.frameCount });
+            list.Add(new Entry { target = target, name = name, due = Time.m_time + delay, frame = Time.frameCount });
         }
 
-        internal static void Cancel(MonoBehaviour target, string name)
+        internal static void Cancel(MonoBehaviour target)
         {
             foreach (var e in list)
             {
-                if (ReferenceEquals(e.target, target) && (name == null || e.name == name)) e.cancelled = true;
+                if (ReferenceEquals(e.target, target)) e.cancelled = true;
             }
-        }
-
-        internal static bool IsInvoking(MonoBehaviour target, string name)
-        {
-            foreach (var e in list)
-            {
-                if (!e.cancelled && ReferenceEquals(e.target, target) && (name == null || e.name == name)) return true;
-            }
-            return false;
         }
 
         /// <summary>Runs every call that is due, in the order they were made.</summary>
@@ -306,8 +286,7 @@ namespace UnityEngine
             foreach (var e in list.ToArray())
             {
                 if (e.cancelled || e.frame >= Time.frameCount || !Time.Reached(e.due)) continue;
-                if (e.rate > 0f) e.due += e.rate;
-                else e.cancelled = true;
+                e.cancelled = true;
                 Lifecycle.Call(e.target, Lifecycle.Find(e.target.GetType(), e.name));
             }
             list.RemoveAll(e => e.cancelled);

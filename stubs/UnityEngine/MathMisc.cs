@@ -22,7 +22,6 @@ namespace UnityEngine
         public static int CeilToInt(float f) => (int)System.Math.Ceiling(f);
 
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
-        public static int Clamp(int value, int min, int max) => value < min ? min : value > max ? max : value;
         public static float Clamp01(float value) => value < 0f ? 0f : value > 1f ? 1f : value;
 
         /// <summary>Blends a to b, t clamped to [0, 1].</summary>
@@ -55,12 +54,6 @@ namespace UnityEngine
     public static class Random
     {
         static System.Random rng = new System.Random(0);
-
-        /// <summary>Restarts the sequence from a seed.</summary>
-        public static void InitState(int seed)
-        {
-            rng = new System.Random(seed);
-        }
 
         /// <summary>A float in [0, 1].</summary>
         public static float value => (float)rng.NextDouble();
@@ -106,9 +99,7 @@ namespace UnityEngine
             this.height = height;
         }
 
-        public static bool operator ==(Rect a, Rect b) => a.x == b.x && a.y == b.y && a.width == b.width && a.height == b.height;
-        public static bool operator !=(Rect a, Rect b) => !(a == b);
-        public override bool Equals(object other) => other is Rect r && this == r;
+        public override bool Equals(object other) => other is Rect r && x == r.x && y == r.y && width == r.width && height == r.height;
         public override int GetHashCode() => x.GetHashCode() ^ (width.GetHashCode() << 2) ^ (y.GetHashCode() >> 2) ^ (height.GetHashCode() >> 1);
 
         public override string ToString()

@@ -3,13 +3,10 @@ using System.Text;
 
 namespace UnityEngine
 {
-    /// <summary>A sound: its length and format, read from a WAV file's header.</summary>
+    /// <summary>A sound: its length, read from a WAV file's header.</summary>
     public class AudioClip : Object
     {
         public float length { get; private set; }
-        public int samples { get; private set; }
-        public int frequency { get; private set; }
-        public int channels { get; private set; }
 
         internal AudioClip()
         {
@@ -49,10 +46,8 @@ namespace UnityEngine
             }
             var clip = new AudioClip();
             clip.name = name;
-            clip.channels = channels;
-            clip.frequency = frequency;
-            clip.samples = (int)(dataSize / blockAlign);
-            clip.length = (float)clip.samples / frequency;
+            int samples = (int)(dataSize / blockAlign);
+            clip.length = (float)samples / frequency;
             return clip;
         }
 
@@ -64,17 +59,10 @@ namespace UnityEngine
     {
         AudioClip _clip;
         bool started;
-        bool paused;
         float startTime;
-        float pausedAt;
-        float oneShotEnd;
 
         public float volume = 1f;
         public bool loop;
-        public bool mute;
-
-        /// <summary>The clip last given to PlayOneShot (stand-in only, for inspection).</summary>
-        public AudioClip lastOneShot { get; private set; }
 
         /// <summary>Changing the clip stops playback, as in Unity.</summary>
         public AudioClip clip
@@ -84,49 +72,14 @@ namespace UnityEngine
             {
                 _clip = value;
                 started = false;
-                paused = false;
             }
         }
 
-        public bool isPlaying
-        {
-            get
-            {
-                bool main = started && !paused && _clip != null && Time.time >= startTime && (loop || Time.time - startTime < _clip.length);
-                return main || Time.time < oneShotEnd;
-            }
-        }
-
-        /// <summary>Playback position in seconds.</summary>
-        public float time
-        {
-            get
-            {
-                if (!started || _clip == null)
-                {
-                    return 0f;
-                }
-                float t = (paused ? pausedAt : Time.time) - startTime;
-                if (t < 0f)
-                {
-                    return 0f;
-                }
-                if (loop && _clip.length > 0f)
-                {
-                    return t % _clip.length;
-                }
-                return System.Math.Min(t, _clip.length);
-            }
-            set
-            {
-                startTime = (paused ? pausedAt : Time.time) - value;
-            }
-        }
+        public bool isPlaying => started && _clip != null && Time.time >= startTime && (loop || Time.time - startTime < _clip.length);
 
         public void Play()
         {
             started = true;
-            paused = false;
             startTime = Time.time;
         }
 
@@ -134,43 +87,7 @@ namespace UnityEngine
         public void PlayScheduled(double time)
         {
             started = true;
-            paused = false;
             startTime = System.Math.Max(Time.time, (float)time);
-        }
-
-        public void Stop()
-        {
-            started = false;
-            paused = false;
-            oneShotEnd = 0f;
-        }
-
-        public void Pause()
-        {
-            if (started && !paused)
-            {
-                paused = true;
-                pausedAt = Time.time;
-            }
-        }
-
-        public void UnPause()
-        {
-            if (paused)
-            {
-                paused = false;
-                startTime += Time.time - pausedAt;
-            }
-        }
-
-        public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
-        {
-            if (clip == null)
-            {
-                return;
-            }
-            lastOneShot = clip;
-            oneShotEnd = System.Math.Max(oneShotEnd, Time.time + clip.length);
         }
     }
 }

@@ -166,21 +166,17 @@ namespace UnityEngine
     /// <summary>A texture cameras and video can draw into; here it only has a size.</summary>
     public class RenderTexture : Texture
     {
-        public int depth;
-
         public RenderTexture(int width, int height, int depth)
         {
             this.width = width;
             this.height = height;
-            this.depth = depth;
         }
     }
 
-    /// <summary>Surface settings a renderer draws with: colour and main texture.</summary>
+    /// <summary>Surface settings a renderer draws with: its colour.</summary>
     public class Material : Object
     {
         public Color color = Color.white;
-        public Texture mainTexture;
 
         public Material()
         {
@@ -191,7 +187,6 @@ namespace UnityEngine
         {
             name = source.name;
             color = source.color;
-            mainTexture = source.mainTexture;
         }
 
         /// <summary>Blends the colour between two materials, t clamped to [0, 1].</summary>

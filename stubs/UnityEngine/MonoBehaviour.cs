@@ -7,20 +7,18 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         /// <summary>Runs the routine at once up to its first yield; fails on an inactive object.</summary>
-        public Coroutine StartCoroutine(IEnumerator routine) => Coroutines.Start(this, routine, null);
+        public Coroutine StartCoroutine(IEnumerator routine) => Coroutines.Start(this, routine);
 
-        public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
-
-        public Coroutine StartCoroutine(string methodName, object value)
+        public Coroutine StartCoroutine(string methodName)
         {
-            var m = Lifecycle.FindRoutine(GetType(), methodName, value != null);
+            var m = Lifecycle.Find(GetType(), methodName);
             if (m == null)
             {
                 Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
                 return null;
             }
-            var routine = Lifecycle.Call(this, m, value != null ? new[] { value } : null) as IEnumerator;
-            return Coroutines.Start(this, routine, methodName);
+            var routine = Lifecycle.Call(this, m) as IEnumerator;
+            return Coroutines.Start(this, routine);
         }
 
         public void StopCoroutine(Coroutine routine)
@@ -28,24 +26,8 @@ namespace UnityEngine
             if (routine != null) routine.finished = true;
         }
 
-        public void StopCoroutine(IEnumerator routine) => Coroutines.Stop(this, routine, null);
-
-        public void StopCoroutine(string methodName) => Coroutines.Stop(this, null, methodName);
-
         public void StopAllCoroutines() => Coroutines.StopAll(this);
 
-        public void Invoke(string methodName, float time) => Invokes.Add(this, methodName, time, 0f);
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate) => Invokes.Add(this, methodName, time, repeatRate);
-
-        public void CancelInvoke() => Invokes.Cancel(this, null);
-
-        public void CancelInvoke(string methodName) => Invokes.Cancel(this, methodName);
-
-        public bool IsInvoking() => Invokes.IsInvoking(this, null);
-
-        public bool IsInvoking(string methodName) => Invokes.IsInvoking(this, methodName);
-
-        public static void print(object message) => Debug.Log(message);
+        public void Invoke(string methodName, float time) => Invokes.Add(this, methodName, time);
     }
 }

@@ -75,19 +75,6 @@ namespace UnityEngine
 
         public static bool HasKey(string key) => Data.ints.ContainsKey(key) || Data.floats.ContainsKey(key) || Data.strings.ContainsKey(key);
 
-        public static void DeleteKey(string key)
-        {
-            Remove(key);
-            Save();
-        }
-
-        public static void DeleteAll()
-        {
-            store = new Store();
-            loadedFrom = FilePath;
-            Save();
-        }
-
         public static void Save()
         {
             var data = Data;

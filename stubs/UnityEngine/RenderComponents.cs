@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine's Light, Renderer, MeshRenderer, Collider, BoxCollider, Animator and TextMesh (UnityEngine): plain C# components holding their state.
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -15,27 +14,7 @@ namespace UnityEngine
         Material[] shared = new Material[0];
         bool ownMaterials;
 
-        public bool enabled = true;
-
-        public Material sharedMaterial
-        {
-            get { return shared.Length > 0 ? shared[0] : null; }
-            set
-            {
-                shared = new[] { value };
-                ownMaterials = false;
-            }
-        }
-
-        Material[] sharedMaterials
-        {
-            get { return (Material[])shared.Clone(); }
-            set
-            {
-                shared = value == null ? new Material[0] : (Material[])value.Clone();
-                ownMaterials = false;
-            }
-        }
+        public Material sharedMaterial => shared.Length > 0 ? shared[0] : null;
 
         public Material material
         {
@@ -44,17 +23,15 @@ namespace UnityEngine
                 MakeOwn();
                 return sharedMaterial;
             }
-            set { sharedMaterial = value; }
         }
 
         public Material[] materials
         {
-            get
+            set
             {
-                MakeOwn();
-                return sharedMaterials;
+                shared = value == null ? new Material[0] : (Material[])value.Clone();
+                ownMaterials = false;
             }
-            set { sharedMaterials = value; }
         }
 
         /// <summary>Copies the shared materials the first time this renderer's own ones are asked for.</summary>
@@ -94,32 +71,18 @@ namespace UnityEngine
         public Vector3 size = Vector3.one;
     }
 
-    /// <summary>Keeps the parameters, triggers and state it is given (no animation runs).</summary>
+    /// <summary>Keeps the state it is told to play; no animation runs, so parameters and triggers change nothing.</summary>
     public class Animator : Behaviour
     {
-        readonly Dictionary<string, int> integers = new Dictionary<string, int>();
-
         /// <summary>The state last started with Play (stand-in only).</summary>
         public string currentState { get; private set; }
 
-        /// <summary>The trigger last set (stand-in only).</summary>
-        public string lastTrigger { get; private set; }
-
         public void SetInteger(string name, int value)
         {
-            integers[name] = value;
-        }
-
-        public int GetInteger(string name)
-        {
-            int v;
-            integers.TryGetValue(name, out v);
-            return v;
         }
 
         public void SetTrigger(string name)
         {
-            lastTrigger = name;
         }
 
         public void Play(string stateName)

@@ -23,7 +23,7 @@ namespace UnityEngine
 
         public static ResourceRequest LoadAsync<T>(string path) where T : Object => LoadAsync(path, typeof(T));
 
-        /// <summary>A WAV file gives an AudioClip, any file a VideoClip (not decoded: length 0); other types are not found.</summary>
+        /// <summary>A WAV file gives an AudioClip, any file a VideoClip (not decoded); other types are not found.</summary>
         static Object Find(string path, Type type)
         {
             var full = Path.Combine(Application.dataPath, "Resources", path);
@@ -33,7 +33,7 @@ namespace UnityEngine
             {
                 var name = Path.GetFileNameWithoutExtension(file);
                 if (type == typeof(AudioClip)) return AudioClip.FromWav(name, File.ReadAllBytes(file));
-                if (type == typeof(Video.VideoClip)) return new Video.VideoClip(name, 0);
+                if (type == typeof(Video.VideoClip)) return new Video.VideoClip(name);
             }
             return null;
         }

@@ -23,10 +23,6 @@ namespace UnityEngine.SceneManagement
 
         public string name => SceneManager.NameOf(handle);
 
-        public bool isLoaded => SceneManager.IsLoaded(handle);
-
-        public bool IsValid() => SceneManager.NameOf(handle) != null;
-
         /// <summary>The live root objects of this scene, in creation order.</summary>
         public GameObject[] GetRootGameObjects()
         {
@@ -70,22 +66,7 @@ namespace UnityEngine.SceneManagement
 
         internal static string NameOf(int handle) => names.TryGetValue(handle, out var n) ? n : null;
 
-        internal static bool IsLoaded(int handle) => handle == DontDestroyHandle || loaded.Contains(handle);
-
-        internal static Scene ByHandle(int handle) => new Scene(handle);
-
-        public static int sceneCount => loaded.Count;
-
         public static Scene GetActiveScene() => new Scene(active);
-
-        public static bool SetActiveScene(Scene scene)
-        {
-            if (!loaded.Contains(scene.handle)) return false;
-            var old = active;
-            active = scene.handle;
-            if (old != active) activeSceneChanged?.Invoke(new Scene(old), scene);
-            return true;
-        }
 
         public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) => LoadSceneAsync(sceneName, mode);
 
@@ -126,15 +107,6 @@ namespace UnityEngine.SceneManagement
             }
             if (old != active) activeSceneChanged?.Invoke(new Scene(old), new Scene(active));
             sceneLoaded?.Invoke(new Scene(handle), mode);
-        }
-
-        public static AsyncOperation UnloadSceneAsync(string sceneName)
-        {
-            foreach (var h in loaded)
-            {
-                if (names[h] == sceneName) return UnloadSceneAsync(new Scene(h));
-            }
-            return null;
         }
 
         /// <summary>Queues the unload: its root objects are destroyed at the start of the next frame.</summary>

@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine's Time (UnityEngine): a fixed step per frame, so runs repeat exactly.
 namespace UnityEngine
 {
-    /// <summary>Frame time, advanced by EngineLoop.Step by EngineLoop.FrameTime times timeScale.</summary>
+    /// <summary>Frame time, advanced by EngineLoop.Step by EngineLoop.FrameTime.</summary>
     public static class Time
     {
         internal static double m_time;
@@ -11,14 +11,12 @@ namespace UnityEngine
 
         public static float deltaTime { get; private set; } = 0.02f;
 
-        public static float timeScale { get; set; } = 1f;
-
         public static int frameCount { get; private set; }
 
         internal static void BeginFrame(float frameTime)
         {
             frameCount++;
-            deltaTime = frameTime * timeScale;
+            deltaTime = frameTime;
             m_time += deltaTime;
         }
 
@@ -29,7 +27,6 @@ namespace UnityEngine
         {
             m_time = 0;
             frameCount = 0;
-            timeScale = 1f;
             deltaTime = EngineLoop.FrameTime;
         }
     }

@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine's Transform (UnityEngine): plain C# that lets the game's scripts run.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -7,7 +6,7 @@ namespace UnityEngine
     /// <summary>
     /// Position, rotation and scale relative to the parent, and the parent/child links of the tree.
     /// </summary>
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal readonly List<Transform> children = new List<Transform>();
         Transform m_parent;
@@ -35,8 +34,6 @@ namespace UnityEngine
         public int childCount => children.Count;
 
         public Transform GetChild(int index) => children[index];
-
-        public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 
         public void SetParent(Transform p) => SetParent(p, true);
 
@@ -104,15 +101,6 @@ namespace UnityEngine
             return t;
         }
 
-        public bool IsChildOf(Transform p)
-        {
-            for (var t = this; t != null; t = t.m_parent)
-            {
-                if (t == p) return true;
-            }
-            return false;
-        }
-
         public Vector3 position
         {
             get { return m_parent != null ? m_parent.TransformPoint(localPosition) : localPosition; }
@@ -125,12 +113,6 @@ namespace UnityEngine
             set { localRotation = m_parent != null ? Quaternion.Inverse(m_parent.rotation) * value : value; }
         }
 
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
-        }
-
         public Vector3 localEulerAngles
         {
             get { return localRotation.eulerAngles; }
@@ -139,12 +121,6 @@ namespace UnityEngine
 
         /// <summary>World scale, ignoring skew from rotated parents.</summary>
         public Vector3 lossyScale => m_parent != null ? Vector3.Scale(m_parent.lossyScale, localScale) : localScale;
-
-        public Vector3 forward => rotation * Vector3.forward;
-
-        public Vector3 right => rotation * Vector3.right;
-
-        public Vector3 up => rotation * Vector3.up;
 
         /// <summary>Local point to world: this transform's scale, rotation and position, then the parent's.</summary>
         public Vector3 TransformPoint(Vector3 p)
@@ -160,36 +136,7 @@ namespace UnityEngine
             return new Vector3(Div(v.x, localScale.x), Div(v.y, localScale.y), Div(v.z, localScale.z));
         }
 
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
-
-        /// <summary>Moves along this transform's own axes.</summary>
-        public void Translate(Vector3 translation) => position += TransformDirection(translation);
-
         /// <summary>Turns about an axis given in local space.</summary>
         public void Rotate(Vector3 axis, float angle) => localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
-
-        public void Rotate(Vector3 eulers) => localRotation = localRotation * Quaternion.Euler(eulers);
-
-        public int GetSiblingIndex() => m_parent != null ? m_parent.children.IndexOf(this) : 0;
-
-        public void SetSiblingIndex(int index)
-        {
-            if (m_parent == null) return;
-            var list = m_parent.children;
-            list.Remove(this);
-            list.Insert(System.Math.Max(0, System.Math.Min(index, list.Count)), this);
-        }
-
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
-
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-
-        public void DetachChildren()
-        {
-            foreach (var c in children.ToArray())
-            {
-                c.SetParent(null, true);
-            }
-        }
     }
 }

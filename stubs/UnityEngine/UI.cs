@@ -3,19 +3,16 @@ using UnityEngine.Events;
 
 namespace UnityEngine.UI
 {
-    /// <summary>A UI text: its string, size and colour.</summary>
+    /// <summary>A UI text: its string and size.</summary>
     public class Text : MonoBehaviour
     {
         public string text = "";
         public int fontSize = 14;
-        public Color color = Color.black;
     }
 
     /// <summary>A UI text field.</summary>
     public class InputField : MonoBehaviour
     {
-        public string text = "";
-
         /// <summary>The event the field raises with its new text.</summary>
         [System.Serializable]
         public class OnChangeEvent : UnityEvent<string>

@@ -38,6 +38,7 @@
 <Right>
 旁白：您走向右边。
 <END>
+[Message|SetOptions|null]
 <BEGIN>
 [Math|loops=loops+1]
 <if loops<2>
