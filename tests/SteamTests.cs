@@ -27,7 +27,7 @@ public class SteamTests
         var screen = Player.Screen();
         Assert.Contains("label CardTitle: Tale", screen);
         Assert.Contains($"label Size: {size / 1024}.{size % 1024 / 100}k", screen);
-        Assert.Contains(screen, l => l.StartsWith("texture Picture:"));
+        Assert.Equal(64, Player.Find("Picture").GetComponent<UITexture>().mainTexture.width);
 
         Player.Do("click VoteUp", TextWriter.Null);
         Assert.Contains("label VotesUp: 1", Player.Screen());
