@@ -19,7 +19,7 @@ public class SteamTests
         Directory.CreateDirectory(dir + "/Workshop/Story/Old");
         File.WriteAllText(dir + "/Workshop/Story/Old/1.story", new string('a', 5000));
 
-        foreach (var command in new[] { "click Workshop", "wait 0.5", "type Title Tale", "click Check", "click Commit", "wait 0.5", "click Back", "click ViewWorkshop", "type Search Tale", "click SearchButton", "wait 0.5" })
+        foreach (var command in new[] { "click Workshop", "wait 0.5", "type Title Tale", "click Check", "click Commit", "wait 1", "click Back", "click ViewWorkshop", "type Search Tale", "click SearchButton", "wait 1" })
             Player.Do(command, TextWriter.Null);
 
         Assert.True(File.Exists(dir + "/Workshop/Story/Tale/1.story"));

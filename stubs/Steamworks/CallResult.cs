@@ -43,8 +43,8 @@ namespace Steamworks
     }
 
     /// <summary>
-    /// The pending results. Results posted during a frame are made ready in SteamManager's
-    /// LateUpdate and handed out in its next Update; results nobody listens for are dropped.
+    /// The pending results, handed out by SteamManager's Update once their answer time has come
+    /// (a few frames later, as a real client answers); results nobody listens for are dropped.
     /// </summary>
     internal static class CallDispatcher
     {
@@ -52,9 +52,10 @@ namespace Steamworks
         {
             public ulong Call;
             public object Result;
-            public bool Ready;
+            public float Due;
         }
 
+        private const float AnswerSeconds = 0.3f;
         private static ulong nextCall = 1;
         private static readonly List<Pending> pending = new List<Pending>();
         private static readonly Dictionary<ulong, Action<object>> listeners = new Dictionary<ulong, Action<object>>();
@@ -64,7 +65,7 @@ namespace Steamworks
         {
             SteamManager.EnsureRunning();
             var id = nextCall++;
-            pending.Add(new Pending { Call = id, Result = result });
+            pending.Add(new Pending { Call = id, Result = result, Due = UnityEngine.Time.time + AnswerSeconds });
             return new SteamAPICall_t(id);
         }
 
@@ -78,16 +79,11 @@ namespace Steamworks
             listeners.Remove(call);
         }
 
-        public static void MakeReady()
-        {
-            foreach (var p in pending) p.Ready = true;
-        }
-
         /// <summary>Delivers every ready result; results posted by the handlers wait for the next round.</summary>
         public static void Run()
         {
-            var ready = pending.FindAll(p => p.Ready);
-            pending.RemoveAll(p => p.Ready);
+            var ready = pending.FindAll(p => p.Due <= UnityEngine.Time.time);
+            pending.RemoveAll(p => ready.Contains(p));
             foreach (var p in ready)
             {
                 if (!listeners.Remove(p.Call, out var deliver)) continue;

@@ -34,11 +34,6 @@ public class SteamManager : MonoBehaviour
         CallDispatcher.Run();
     }
 
-    private void LateUpdate()
-    {
-        CallDispatcher.MakeReady();
-    }
-
     /// <summary>Only a full engine reset destroys it; pending results go with it.</summary>
     private void OnDestroy()
     {
