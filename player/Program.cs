@@ -89,6 +89,10 @@ public static partial class Player
                 Input.PressMouse(words.Length > 1 ? int.Parse(words[1]) : 0);
                 EngineLoop.Run(0.1f);
                 break;
+            case "scroll":
+                Input.mouseScrollDelta = new Vector2(0, float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture));
+                EngineLoop.Run(0.1f);
+                break;
             case "point":
                 Input.mousePosition = new Vector3(float.Parse(words[1]), float.Parse(words[2]));
                 EngineLoop.Run(0.1f);
@@ -120,7 +124,7 @@ public static partial class Player
                 else foreach (var line in Screen()) output.WriteLine("  " + line);
                 break;
             default:
-                output.WriteLine("commands: click NAME, mouse [BUTTON], point X Y, axis NAME VALUE, key CODE, type NAME TEXT, wait SECONDS, look [NAME], story FILE, quit");
+                output.WriteLine("commands: click NAME, mouse [BUTTON], scroll Y, point X Y, axis NAME VALUE, key CODE, type NAME TEXT, wait SECONDS, look [NAME], story FILE, quit");
                 break;
         }
         return true;
@@ -228,6 +232,19 @@ public static partial class Player
         mainText.main = true;
         var topText = Dialogue(game, "topText");
         topText.mainText = mainText;
+
+        // The main label's control panel (shown with its text): Skip sends "SkipStory".
+        mainText.controlPanel = Child(game, "ControlPanel");
+        mainText.controlPanel.SetActive(false);
+        var skip = mainText.controlPanel.AddComponent<MsgSender>();
+        skip.sendMessage = new sendMessage { send = true, _event = "SkipStory" };
+        Button(mainText.controlPanel, "Skip", "Skip", skip.Send);
+
+        // The history window, opened by the wheel over the main text.
+        var playback = Child(UI, "Playback").AddComponent<PlaybackWindow>();
+        playback.label = Label(playback.gameObject, "History", "");
+        Button(playback.gameObject, "Back", "Back", () => Messager.Broadcast("OpenBackWindow"));
+        playback.gameObject.SetActive(false);
         var options = game.AddComponent<SetObjects>();
         options.eventName = "SetOptions";
         options.array = new[] { "Yes", "No", "Left", "Right" }.Select(o =>

@@ -32,12 +32,14 @@ public class OrderPrint : Order
     public OrderPrint(string fullLine) : base(fullLine)
     {
         // Splits on both the full-width and ASCII colon; a line with no colon is narration with an
-        // empty name, and any text after a second colon is dropped.
+        // empty name, and a third field names the line's voice file.
         var Strs = fullLine.Split('：', ':');
         if (Strs.Length > 1)
         {
             name = Strs[0];
             content = Strs[1];
+            if (Strs.Length > 2)
+                fileName = Strs[2];
         }
         else
         {

@@ -22,10 +22,13 @@ public class SaveSlots : MonoBehaviour
     }
 
     /// <summary>
-    /// Opens the save screen to save, with a picture of the screen taken at the end of this frame.
+    /// Opens the save screen to save, with a picture of the screen taken at the end of this frame;
+    /// with no main script loaded (e.g. a scenario replay) there is nothing to save.
     /// </summary>
     public static void OpenSave()
     {
+        if (DataManager.Instance.script == null)
+            return;
         MonoSingleton<Director>.Instance.StartCoroutine(Capture());
     }
 

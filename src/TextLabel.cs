@@ -313,7 +313,7 @@ public class TextLabel : MonoBehaviour, ITyppewriterEffectTarget
         /// Replaces a #name# token with the value of the player variable. A token with inner '#'
         /// separators has each piece resolved on its own, and unknown pieces are kept as written.
         /// </summary>
-        string Evaluator(Match match)
+        public static string Evaluator(Match match)
         {
             string le = match.Value.Trim('#');
 

@@ -60,4 +60,13 @@ public class SaveTests
         Assert.Contains("theme", PlayerData.GlobleData.unlockedMusic);
         LoadSlot1(saved);
     }
+
+    [Fact]
+    public void ReplayHasNoMainScriptToSave()
+    {
+        StoryTests.Boot();
+        Do("story cg.story", "wait 1", "click Save");
+        Assert.Null(Player.Find("Slot3"));
+        Assert.Empty(Directory.GetFiles(Global.saveDir));
+    }
 }

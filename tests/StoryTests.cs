@@ -123,4 +123,34 @@ public class StoryTests
         EngineLoop.Run(1);
         Assert.True(Global.control);
     }
+
+    [Fact]
+    public void VoicedLineThenPlayedCallSkippedThenHistoryShown()
+    {
+        Boot();
+        PlayerPrefs.SetInt("side.story", 1);
+        Global.His.Clear();
+        var file = Path.Combine(Application.persistentDataPath, "v.story");
+        File.WriteAllLines(file, new[] { "总统：开始。：trump", "[Call:side.story]", "旁白：之后。" });
+        var script = new TextScript { title = "v.story", fileName = file };
+        script.updateOrders();
+        DataManager.Instance.storyData.stories[script.title] = script;
+        var data = DataManager.Instance.PlayerData;
+        data.process = new Process { title = script.title };
+        MonoSingleton<Director>.Instance.StartCoroutine(DataManager.Instance.Load(data, false));
+        bool Shows(string line) => EngineLoop.RunUntil(() => Player.Screen().Contains(line), 5);
+
+        Assert.True(Shows("sound mainText: trump volume 1"));
+        Assert.True(Shows("label mainText: 【总统】开始。"));
+        Player.Do("mouse", TextWriter.Null);
+        Assert.True(Shows("label mainText: 【助手】这是被调用的剧本。"));
+        Player.Do("click Skip", TextWriter.Null);
+        Assert.True(Shows("label mainText: 【旁白】之后。"));
+
+        Player.Do("scroll 1", TextWriter.Null);
+        Assert.Contains("label History: 【总统】开始。\\n【助手】这是被调用的剧本。\\n【旁白】之后。", Player.Screen());
+        Player.Do("click Back", TextWriter.Null);
+        Assert.True(Shows("label mainText: 【旁白】之后。"));
+        Assert.Equal(2, script.index);
+    }
 }

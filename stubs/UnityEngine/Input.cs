@@ -16,9 +16,10 @@ namespace UnityEngine
 
         public static Vector3 mousePosition { get; set; }
 
-        /// <summary>No scrolling, tilting or touches are simulated.</summary>
-        public static Vector2 mouseScrollDelta { get; }
+        /// <summary>The wheel's turn in this frame: set before a frame, it lasts that frame only.</summary>
+        public static Vector2 mouseScrollDelta { get; set; }
 
+        /// <summary>No tilting or touches are simulated.</summary>
         public static Vector3 acceleration { get; }
 
         public static int touchCount => 0;
@@ -59,6 +60,7 @@ namespace UnityEngine
         {
             mouse.Clear();
             keys.Clear();
+            mouseScrollDelta = Vector2.zero;
         }
 
         internal static void Reset()

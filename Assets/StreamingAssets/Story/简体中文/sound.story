@@ -1,5 +1,6 @@
 [BGM:theme|80|2]
 旁白：音乐响起。
+总统：让我们开始吧。：trump
 [SE:stamp]
 [SE:stamp|50]
 旁白：盖了两个章。
