@@ -44,28 +44,18 @@ public static partial class Player
             return window;
         }
         void Open(string window) => Messager.Broadcast("OpenUIWindow", window);
-        void Language(string language)
-        {
-            Config.language = language;
-            DataManager.Instance.GetDirectories();
-            Messager.Broadcast("Language");
-        }
 
         var title = UI.transform.Find("TitleWindow").gameObject;
         Text(Button(title, "Extras", "Extras", () => Open("ExtrasWindow")).transform.GetChild(0), "Extras");
-        Button(title, "English", "English", () => Language("English"));
-        Button(title, "Chinese", "简体中文", () => Language("简体中文"));
+        Button(title, "English", "English", () => Director.Instance.SetLanguage("English"));
+        Button(title, "Chinese", "简体中文", () => Director.Instance.SetLanguage("简体中文"));
 
         var extras = Back(Window("ExtrasWindow"));
         Button(extras, "Archive", "Questions", () => Open("QuestionWindow"));
         Button(extras, "Gallery", "CG", () => Open("CGWindow"));
         Button(extras, "Replay", "Replay", () => Open("ReplayWindow"));
         Button(extras, "MusicRoom", "Music", () => Open("MusicWindow"));
-        Button(extras, "Credits", "Credits", () =>
-        {
-            Open("CreditsWindow");
-            Director.Instance.StartCoroutine(DataManager.Instance.storyData.Start("staff.story"));
-        });
+        Button(extras, "Credits", "Credits", () => Director.Instance.ShowScenario("staff.story"));
         var logo = Child(extras, "Logo").AddComponent<UISprite>();
         Set(logo.gameObject.AddComponent<LoadSprite>(), "key", "logo");
 
@@ -155,7 +145,7 @@ public static partial class Player
         panel.grid.arrangement = UIGrid.Arrangement.Vertical;
         Back(music);
 
-        // Credits: lines come as "Staff" messages (a script's [Message|Staff|text]).
+        // Credits: staff.story opens them; lines come as "Staff" messages ([Message|Staff|text]).
         var credits = Window("CreditsWindow");
         var staff = Child(credits, "Staff").AddComponent<StaffList>();
         staff.label = Label(staff.gameObject, "StaffText", "");

@@ -141,6 +141,17 @@ public class Director : MonoSingleton<Director>
 
     }
 
+    /// <summary>
+    /// Switches the story and UI language (kept in the settings): loads that language's story data
+    /// and tells the texts to reload.
+    /// </summary>
+    public void SetLanguage(string language)
+    {
+        Config.language = language;
+        Singleton<DataManager>.Instance.GetDirectories();
+        Messager.Broadcast("Language");
+    }
+
     public void ShowScenario(string filename)
     {
         StartCoroutine(Scenario(filename));

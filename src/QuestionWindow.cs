@@ -15,11 +15,20 @@ public class QuestionWindow : UIWindow
     public UILabel label_topic;
     public List<ResponseItem> items;
 
-    protected override void Init()
+    List<QuestionItem> listed = new List<QuestionItem>();
+    List<Question> listedFrom;
+
+    /// <summary>
+    /// Lists the questions of the current story data, in place of those listed before.
+    /// </summary>
+    void Fill()
     {
-        foreach (Question question in DataManager.Instance.storyData.questions)
+        listed.Recycle();
+        listedFrom = DataManager.Instance.storyData.questions;
+        foreach (Question question in listedFrom)
         {
             QuestionItem item = PoolManager.Create(itemPrefab, grid.transform);
+            listed.Add(item);
             item.Set(question.ID);
             // The clone was enabled before it knew its id; shown again, it reads its state.
             item.gameObject.SetActive(false);
@@ -31,6 +40,9 @@ public class QuestionWindow : UIWindow
     public override void Open()
     {
         base.Open();
+        // Listed on first opening, and anew once other story data (another language) is loaded.
+        if (listedFrom != DataManager.Instance.storyData.questions)
+            Fill();
         detail.SetActive(false);
     }
 

@@ -66,6 +66,7 @@ public class ExtrasTests
         StoryTests.Boot();
         var caption = Player.Find("Extras").GetComponentInChildren<UILabel>();
         Assert.Equal("鉴赏", caption.text);
+        foreach (var name in new[] { "Extras", "Archive", "Back", "Back" }) Click(name);
         Click("English");
         Assert.Equal("Extras", caption.text);
         Assert.Equal("English", Config.language);
@@ -73,5 +74,27 @@ public class ExtrasTests
         Assert.False(DataManager.Instance.storyData.stories.ContainsKey("cg.story"));
         Click("Extras");
         Assert.Contains("sprite Logo: logo_en", Player.Screen());
+        PlayerPrefs.SetString("1", "<1>");
+        Click("Archive");
+        Assert.Contains("archive: 2 questions, 1 unlocked", Player.Screen());
+        Click("Q1");
+        Assert.Contains("label QuestionTopic: Mr. President,how will you handle tax reform?", Player.Screen());
+    }
+
+    [Fact]
+    public void CreditsScrollOnThenBackThenReturnToTheExtras()
+    {
+        StoryTests.Boot();
+        Click("Extras");
+        Click("Credits");
+        Player.Do("wait 2", TextWriter.Null);
+        var staff = Player.Find("Staff").transform;
+        Assert.Contains("label StaffText: 制作人员\\n\\n剧本：小王\\n程序：小李\\n感谢游玩\\n", Player.Screen());
+        float scrolled = staff.localPosition.y;
+        Assert.True(scrolled > 50);
+        Player.Do("wait 1", TextWriter.Null);
+        Assert.True(staff.localPosition.y < scrolled);
+        Player.Do("wait 2", TextWriter.Null);
+        Assert.True(Shown("Archive") && !Shown("Staff"));
     }
 }

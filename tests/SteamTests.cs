@@ -9,8 +9,10 @@ using Xunit;
 /// </summary>
 public class SteamTests
 {
-    [Fact]
-    public void PublishedStoryIsFoundWithItsTitleSizeAndVotes()
+    /// <summary>
+    /// Boots in a fresh folder that is also the install path, with a preview and an older story.
+    /// </summary>
+    static string BootWithWorkshop()
     {
         var dir = Path.Combine(Path.GetTempPath(), "steam-tests-" + Guid.NewGuid().ToString("N"));
         Player.Boot(dir);
@@ -18,6 +20,13 @@ public class SteamTests
         File.Copy(Application.streamingAssetsPath + "/Graphic/default.png", dir + "/preview.png");
         Directory.CreateDirectory(dir + "/Workshop/Story/Old");
         File.WriteAllText(dir + "/Workshop/Story/Old/1.story", new string('a', 5000));
+        return dir;
+    }
+
+    [Fact]
+    public void PublishedStoryIsFoundWithItsTitleSizeAndVotes()
+    {
+        var dir = BootWithWorkshop();
 
         foreach (var command in new[] { "click Workshop", "wait 0.5", "type Title Tale", "click Check", "click Commit", "wait 1", "click Back", "click ViewWorkshop", "type Search Tale", "click SearchButton", "wait 1" })
             Player.Do(command, TextWriter.Null);
@@ -34,5 +43,21 @@ public class SteamTests
         Player.Do("click VoteDown", TextWriter.Null);
         Assert.Contains("label VotesUp: 0", Player.Screen());
         Assert.Contains("label VotesDown: 1", Player.Screen());
+    }
+
+    [Fact]
+    public void StatsAndItemsAreReadBackFromTheSaveFolder()
+    {
+        var dir = BootWithWorkshop();
+        foreach (var command in new[] { "story steam.story", "click Workshop", "wait 0.5", "type Title Tale", "click Check", "click Commit", "wait 1", "click Back" })
+            Player.Do(command, TextWriter.Null);
+
+        Player.Boot(dir + "-fresh");
+        Assert.DoesNotContain("steam stat stat_finish_game: 1", Player.Screen());
+        Player.Boot(dir);
+        foreach (var command in new[] { "click ViewWorkshop", "type Search Tale", "click SearchButton", "wait 1" })
+            Player.Do(command, TextWriter.Null);
+        Assert.Contains("steam stat stat_finish_game: 1", Player.Screen());
+        Assert.Contains("label CardTitle: Tale", Player.Screen());
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for the Steamworks.NET API: a plain stand-in of a running, signed-in Steam client with its own workshop store.
-// This file: the workshop (items kept in memory).
+// This file: the workshop (items kept in the store, see SteamManager.cs).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -45,10 +45,10 @@ namespace Steamworks
 
         private const int ResultsPerPage = 50;
 
-        private static readonly List<StoredItem> items = new List<StoredItem>();
+        private static List<StoredItem> items => SteamStore.Data.Items;
         private static readonly Dictionary<ulong, Update> updates = new Dictionary<ulong, Update>();
         private static readonly Dictionary<ulong, Query> queries = new Dictionary<ulong, Query>();
-        private static ulong nextItem = 1000, nextHandle = 1;
+        private static ulong nextHandle = 1;
 
         private static StoredItem Find(PublishedFileId_t id)
         {
@@ -61,11 +61,12 @@ namespace Steamworks
         {
             var item = new StoredItem
             {
-                Id = nextItem++,
+                Id = SteamStore.Data.NextItem++,
                 AppId = nConsumerAppId.m_AppId,
                 Owner = SteamUser.GetSteamID().m_SteamID,
             };
             items.Add(item);
+            SteamStore.Save();
             return CallDispatcher.Post(new CreateItemResult_t
             {
                 m_eResult = EResult.k_EResultOK,
@@ -140,6 +141,7 @@ namespace Steamworks
                 {
                     item.PreviewUrl = new Uri(Path.GetFullPath(update.Preview)).AbsoluteUri;
                 }
+                SteamStore.Save();
             }
             return CallDispatcher.Post(new SubmitItemUpdateResult_t
             {
@@ -276,6 +278,7 @@ namespace Steamworks
                 item.UserVote = bVoteUp ? 1 : -1;
                 if (bVoteUp) item.VotesUp++;
                 else item.VotesDown++;
+                SteamStore.Save();
             }
         }
 
@@ -293,13 +296,17 @@ namespace Steamworks
         public static void SubscribeItem(PublishedFileId_t nPublishedFileID)
         {
             var item = Find(nPublishedFileID);
-            if (item != null) item.Subscribed = true;
+            if (item == null) return;
+            item.Subscribed = true;
+            SteamStore.Save();
         }
 
         public static void UnsubscribeItem(PublishedFileId_t nPublishedFileID)
         {
             var item = Find(nPublishedFileID);
-            if (item != null) item.Subscribed = false;
+            if (item == null) return;
+            item.Subscribed = false;
+            SteamStore.Save();
         }
 
         /// <summary>EItemState flags of the item for the signed-in user.</summary>

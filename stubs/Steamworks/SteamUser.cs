@@ -43,11 +43,11 @@ namespace Steamworks
         }
     }
 
-    /// <summary>Stats (starting at 0) and achievements of the signed-in user, kept in memory.</summary>
+    /// <summary>Stats (starting at 0) and achievements of the signed-in user, written to the store by StoreStats.</summary>
     public static class SteamUserStats
     {
-        private static readonly Dictionary<string, int> stats = new Dictionary<string, int>();
-        private static readonly HashSet<string> achievements = new HashSet<string>();
+        private static Dictionary<string, int> stats => SteamStore.Data.Stats;
+        private static HashSet<string> achievements => SteamStore.Data.Achievements;
 
         /// <summary>Current stat values, for inspection.</summary>
         public static IReadOnlyDictionary<string, int> Stats => stats;
@@ -75,6 +75,7 @@ namespace Steamworks
 
         public static bool StoreStats()
         {
+            SteamStore.Save();
             return true;
         }
     }

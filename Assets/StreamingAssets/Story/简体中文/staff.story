@@ -1,3 +1,6 @@
+[Message|OpenBackWindow]
+[Message|OpenUIWindow|CreditsWindow]
+[Message|StaffRevert|false]
 [Message|Staff|clear]
 [Message|Staff|制作人员]
 [Message|Staff|space]
@@ -5,3 +8,6 @@
 [Delay 0.5]
 [Message|Staff|程序：小李]
 [Message|Staff|感谢游玩]
+[Delay 1.5]
+[Message|StaffRevert|true]
+[Delay 1.5]
