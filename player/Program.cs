@@ -80,7 +80,7 @@ public static partial class Player
             case "quit":
                 return false;
             case "click":
-                var go = Find(string.Join(" ", words.Skip(1)));
+                var go = Clickable(string.Join(" ", words.Skip(1)));
                 if (go == null) output.WriteLine("no object " + string.Join(" ", words.Skip(1)));
                 else go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
                 EngineLoop.Run(0.1f);
@@ -124,7 +124,7 @@ public static partial class Player
                 else foreach (var line in Screen()) output.WriteLine("  " + line);
                 break;
             default:
-                output.WriteLine("commands: click NAME, mouse [BUTTON], scroll Y, point X Y, axis NAME VALUE, key CODE, type NAME TEXT, wait SECONDS, look [NAME], story FILE, quit");
+                output.WriteLine("commands: click NAME[#N], mouse [BUTTON], scroll Y, point X Y, axis NAME VALUE, key CODE, type NAME TEXT, wait SECONDS, look [NAME], story FILE, quit");
                 break;
         }
         return true;
@@ -138,6 +138,21 @@ public static partial class Player
         return Object.FindObjectsOfType<Transform>().Reverse()
             .Where(t => t.name == name || PathOf(t).EndsWith("/" + name))
             .Select(t => t.gameObject).FirstOrDefault();
+    }
+
+    /// <summary>
+    /// What a click reaches, as NGUI delivers it: an active object of that name (or path) whose
+    /// collider, if it has one, is on; the last made, or with NAME#N the Nth in the order made.
+    /// </summary>
+    static GameObject Clickable(string name)
+    {
+        var hash = name.LastIndexOf('#');
+        int n = 0;
+        if (hash > 0 && int.TryParse(name.Substring(hash + 1), out n)) name = name.Remove(hash);
+        var all = Object.FindObjectsOfType<Transform>()
+            .Where(t => (t.name == name || PathOf(t).EndsWith("/" + name)) && (t.GetComponent<Collider>()?.enabled ?? true))
+            .Select(t => t.gameObject).ToList();
+        return n > 0 ? all.ElementAtOrDefault(n - 1) : all.LastOrDefault();
     }
 
     static string PathOf(Transform t)

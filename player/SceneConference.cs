@@ -27,7 +27,7 @@ public static partial class Player
     /// <summary>
     /// The press conference on the game window (shown by "SetPanel" ConferencePanel): the stage with
     /// Trump, the podium and four reporters' pops, the figures, rage slider and stamps, the question
-    /// panel and the result panel; "ToNext" ends the waiting Task.
+    /// panel and the result panel; "ToNext" selects "Next" for the story's waiting Trigger.
     /// </summary>
     static partial void BuildConference()
     {
@@ -62,7 +62,7 @@ public static partial class Player
         Set(conference, "rageTrump", Speaker("trump_rage"));
         Set(conference, "reporters", new List<Speaker> { Speaker("reporter_a"), Speaker("reporter_b") });
         var done = go.AddComponent<MsgSender>();
-        done.sendMessage = new sendMessage { send = true, _event = "TaskEnds" };
+        done.sendMessage = new sendMessage { send = true, _event = "Select", type = sendMessage.Type.String, args = "Next" };
         go.AddComponent<MsgListener>().list = new List<MonoListener> { new MonoListener { gameEvent = "ToNext", ev = Event(done.Send) } };
 
         // The stage pans and zooms as a whole: Trump, the podium and the reporters' pops.

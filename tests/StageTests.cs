@@ -52,12 +52,13 @@ public class StageTests
         StoryTests.Boot();
         var file = Path.Combine(Application.persistentDataPath, "t.story");
         File.WriteAllLines(file, new[] { "[Image|101|0,0,1,1,0|door]", "[Image|102|9,0,1,1,0|window]",
-            "<Trigger>", "<door>", "[Var:door=1]", "[BREAK]", "<window>", "[Var:window=1]", "<END>" });
+            "[Image|103|0,0,1,0,0|door]", "<Trigger>", "<door>", "[Var:door=1]", "[BREAK]", "<window>", "[Var:window=1]", "<END>" });
         var script = new TextScript { title = "t.story", fileName = file };
         script.updateOrders();
         DataManager.Instance.script = script;
         MonoSingleton<Director>.Instance.StartCoroutine(script.mRun(0));
         EngineLoop.Run(0.5f);
+        Player.Do("click 103/UITexture", TextWriter.Null);
         Player.Do("click 102/UITexture", TextWriter.Null);
         Assert.True(EngineLoop.RunUntil(() => script.index >= script.Order.Count, 2));
         Assert.True(DataManager.Instance.PlayerData.var.Contains("window"));

@@ -11,6 +11,15 @@
 [Message|PickQuestions]
 [Task|TrumpWalk|0]
 [Task|MAGA]
-[Task|ShowPops]
+<BEGIN>
+[Message|ShowPops]
+<Trigger>
+<Next>
+<END>
+[Math|times=times-1]
+[Message|RefreshUI]
+<if times>0>
+[RETURN]
+<END>
 [Message|SetPanel|null]
 旁白：记者会结束了。支持率#Support#，资金#Fund#，混乱度#Chaos#，怒气#Rage#。

@@ -1,4 +1,5 @@
 [Message|SetScene|Classroom]
+【撤幕布】
 [Camera|位置|seat]
 [Daytime|night]
 旁白：天黑了，教室的灯亮了。

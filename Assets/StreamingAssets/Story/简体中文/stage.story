@@ -38,6 +38,7 @@
 <CLEAR>
 [Image|101|-200,0,1,1,0|door]
 [Image|102|200,0,1,1,0|window]
+[Image|103|0,0,1,0,0|door]
 旁白：点门或者窗。
 <Trigger>
 <door>
