@@ -42,6 +42,9 @@ public static partial class Player
         Application.persistentDataPath = saveFolder ?? root.TrimEnd('/') + "/Saves";
         Directory.CreateDirectory(Application.persistentDataPath);
         EngineLoop.Reset();
+        // As in a new process, the game's static pool starts empty (its objects went with the reset).
+        var pool = typeof(PoolManager).GetField("pool", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+        ((System.Collections.IDictionary)pool.GetValue(null)).Clear();
         Input.mousePosition = new Vector3(UnityEngine.Screen.width / 2, UnityEngine.Screen.height / 2);
         BuildScene();
         EngineLoop.Run(0.5f);

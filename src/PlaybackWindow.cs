@@ -10,15 +10,13 @@ public class PlaybackWindow : UIWindow
 {
     public UILabel label;
 
-    public string format = "【{0}】{1}";
-
     public override void Open()
     {
         base.Open();
         label.text = string.Join("\n", Global.His.Select(order =>
         {
             var text = Regex.Replace(string.Concat(order.contents), @"#\S+#", TextLabel.Evaluator);
-            return string.IsNullOrEmpty(order.name) ? text : string.Format(format, order.name, text);
+            return string.IsNullOrEmpty(order.name) ? text : string.Format("【{0}】{1}", order.name, text);
         }));
     }
 }

@@ -30,8 +30,6 @@ public static class PoolManager
         // The key is the original's name, and clones are renamed to it so Recycle files them under
         // the same key.
         string key = original.name;
-        // Objects pooled under a pool object that has since been destroyed went with it.
-        if (pool.ContainsKey(key)) pool[key].RemoveAll(c => c == null);
         if (pool.ContainsKey(key) && pool[key].Count > 0)
         {
             var obj = pool[key][0];

@@ -22,6 +22,22 @@ public class StoryTests
         Player.Boot(dir);
     }
 
+    /// <summary>
+    /// Loads a script of these lines as the game being played, which runs it from its start.
+    /// </summary>
+    static TextScript Play(params string[] lines)
+    {
+        var file = Path.Combine(Application.persistentDataPath, "t.story");
+        File.WriteAllLines(file, lines);
+        var script = new TextScript { title = "t.story", fileName = file };
+        script.updateOrders();
+        DataManager.Instance.storyData.stories[script.title] = script;
+        var data = DataManager.Instance.PlayerData;
+        data.process = new Process { title = script.title };
+        MonoSingleton<Director>.Instance.StartCoroutine(DataManager.Instance.Load(data, false));
+        return script;
+    }
+
     [Fact]
     public void RecordedLinesReadBackUnchanged()
     {
@@ -80,14 +96,7 @@ public class StoryTests
     public void ScriptRunsToItsEndWithItsVariables()
     {
         Boot();
-        var file = Path.Combine(Application.persistentDataPath, "t.story");
-        File.WriteAllLines(file, new[] { "[Var:n=1]", "[Math|n=n*5]", "<if n>3>", "[Var:big=1]", "<END>", "[Math|n=n+1]" });
-        var script = new TextScript { title = "t.story", fileName = file };
-        script.updateOrders();
-        DataManager.Instance.storyData.stories[script.title] = script;
-        var data = DataManager.Instance.PlayerData;
-        data.process = new Process { title = script.title };
-        MonoSingleton<Director>.Instance.StartCoroutine(DataManager.Instance.Load(data, false));
+        var script = Play("[Var:n=1]", "[Math|n=n*5]", "<if n>3>", "[Var:big=1]", "<END>", "[Math|n=n+1]");
         EngineLoop.RunUntil(() => script.index >= script.Order.Count, 5);
         Assert.Equal(6, DataManager.Instance.PlayerData.var["n"]);
         Assert.Equal(1, DataManager.Instance.PlayerData.var["big"]);
@@ -130,14 +139,7 @@ public class StoryTests
         Boot();
         PlayerPrefs.SetInt("side.story", 1);
         Global.His.Clear();
-        var file = Path.Combine(Application.persistentDataPath, "v.story");
-        File.WriteAllLines(file, new[] { "总统：开始。：trump", "[Call:side.story]", "旁白：之后。" });
-        var script = new TextScript { title = "v.story", fileName = file };
-        script.updateOrders();
-        DataManager.Instance.storyData.stories[script.title] = script;
-        var data = DataManager.Instance.PlayerData;
-        data.process = new Process { title = script.title };
-        MonoSingleton<Director>.Instance.StartCoroutine(DataManager.Instance.Load(data, false));
+        var script = Play("总统：开始。：trump", "[Call:side.story]", "旁白：之后。");
         bool Shows(string line) => EngineLoop.RunUntil(() => Player.Screen().Contains(line), 5);
 
         Assert.True(Shows("sound mainText: trump volume 1"));
