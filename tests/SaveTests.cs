@@ -65,7 +65,9 @@ public class SaveTests
     public void ReplayHasNoMainScriptToSave()
     {
         StoryTests.Boot();
-        Do("story cg.story", "wait 1", "click Save");
+        Do("story cg.story", "wait 1");
+        Assert.True(Shows("texture UITexture: cg_oath") && !Shows("texture UITexture: cover"));
+        Do("click Save");
         Assert.Null(Player.Find("Slot3"));
         Assert.Empty(Directory.GetFiles(Global.saveDir));
     }
