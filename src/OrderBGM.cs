@@ -30,7 +30,10 @@ public class OrderBGM : OrderClip
         // Defaults: Int[0] = 60, Int[1] = 1, unless given in the line.
         this.Int = new int[2] { 60, 1 };
 
-        var strs = fullLine.Split(':', '|', '：');
+        // The command word may be followed by a space, as IsMusic accepts; the fields after it are
+        // split by colons and bars only.
+        int sep = fullLine.IndexOfAny(Order.splitChars);
+        var strs = (sep < 0 ? fullLine : fullLine.Remove(sep) + "|" + fullLine.Substring(sep + 1)).Split(':', '|', '：');
 
         // "fade" and "stop" are stored as clip names, so a clip whose name contains these words
         // cannot be played.

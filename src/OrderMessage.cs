@@ -25,7 +25,7 @@ public class OrderMessage : Order
             // command word.
             Messager.Broadcast(Strs[1], Strs[2]);
         }
-        else
+        else if (Strs.Length > 1)
         {
             Messager.Broadcast(Strs[1]);
         }

@@ -31,13 +31,14 @@ public class OrderRandom : Order
     {
         yield return base.Excute(script);
 
-        // Scans forward to the next Random order; the orders in between are the candidates.
+        // Scans forward to the next Random order; the orders in between are the candidates. Without
+        // one, end is the list's end and the candidates run to it.
         int end = script.index;
         int start = end + 1;
 
-        while (end < script.Order.Count)
+        while (++end < script.Order.Count)
         {
-            if (script.Order[++end].type == Line.Random)
+            if (script.Order[end].type == Line.Random)
                 break;
         }
 
@@ -45,7 +46,8 @@ public class OrderRandom : Order
         // closing Random order.
         int r = UnityEngine.Random.Range(start, end);
 
-        yield return script.Order[r].Excute(script);
+        if (r < end)
+            yield return script.Order[r].Excute(script);
 
         // Jumps to the closing Random so the other candidates are not run in turn, unless the
         // picked order has already moved index past it.

@@ -32,8 +32,7 @@ public class TextScript
     }
 
     /// <summary>
-    /// Reuses existing slots and appends the rest; if the file shrank, stale orders remain past the
-    /// new end.
+    /// Reuses existing slots and appends the rest; orders past the file's new end are dropped.
     /// </summary>
     public void updateOrders()
     {
@@ -45,6 +44,7 @@ public class TextScript
             else Order.Add(line);
             i++;
         });
+        Order.RemoveRange(i, Order.Count - i);
         Debug.Log($"读取<{fileName}>");
     }
 
@@ -80,9 +80,6 @@ public class TextScript
             if (Order[i].type == Line.Target)
             {
                 OrderTarget target2 = Order[i] as OrderTarget;
-                // END or ELSE closes one block level before the label is compared.
-                if (target2.target == "END" || target2.target == "ELSE")
-                    depth--;
                 string targetStr = target2.target;
                 if (depth <= 0)
                 {
@@ -93,6 +90,10 @@ public class TextScript
                             return;
                         }
                 }
+                // END closes one nested block level after the label is compared; a nested ELSE
+                // stays inside its block.
+                if (targetStr == "END")
+                    depth--;
             }
         }
 
@@ -172,6 +173,7 @@ public class TextScript
         Messager.RemoveListener("PlayStory", Release);
         Messager.RemoveListener("返回标题画面", Release);
         Messager.RemoveListener("CloseCoroutine", CloseCoroutine);
+        Messager.RemoveListener("SkipStory", SkipStory);
         Global.control = true;
         Messager.Broadcast("SkipText", "topText");
     }

@@ -92,7 +92,7 @@ public struct userVar
 
     /// <summary>
     /// Evaluates conditions such as "(a&gt;1)&amp;&amp;b==2"; bracketed parts are resolved first,
-    /// then "!", "&amp;&amp;", "||", then a comparison.
+    /// then "!", "||", "&amp;&amp;", then a comparison.
     /// </summary>
     public bool Logic(string str)
     {
@@ -102,21 +102,31 @@ public struct userVar
         string line = string.Empty;
         if (str.StartsWith("("))
         {
-            line = str.TrimStart('(').TrimEnd(')');
+            line = str.Substring(1);
             return Logic(line.Trim());
         }
 
         if (str.Contains(")"))
         {
-            char[] separator = { ')' };
-            string[] strList = str.Split(separator, 2, StringSplitOptions.RemoveEmptyEntries);
+            // The innermost bracket is split off: before is the text in front of it, strList[0] its
+            // content, strList[1] the text after it.
+            int close = str.IndexOf(')');
+            int open = str.LastIndexOf('(', close);
+            string before = str.Remove(Mathf.Max(open, 0)).TrimEnd();
+            string[] strList = { str.Substring(open + 1, close - open - 1), str.Substring(close + 1) };
             strList[0] = strList[0].Trim();
             strList[1] = strList[1].Trim();
 
-            // A bracket holding arithmetic is computed and its number is put back in front of the
-            // rest of the text.
+            // A bracket holding arithmetic is computed and its number is put back in its place.
             if (!IsLogic(strList[0]))
-                return Logic(Math(strList[0]) + strList[1]);
+                return Logic(before + Math(strList[0]) + strList[1]);
+            // A condition in brackets after other text is put back as a comparison of its result,
+            // taking in a '!' right in front of it.
+            else if (before.Length > 0)
+            {
+                bool negate = before.EndsWith("!");
+                return Logic(before.TrimEnd('!') + (Logic(strList[0]) != negate ? "0==0" : "0!=0") + strList[1]);
+            }
             else
             {
                 if (strList[1].StartsWith("&&"))
@@ -133,14 +143,7 @@ public struct userVar
         char[] operatorsPlus = { '|' };
         char[] operatorsMultiply = { '&' };
         char[] separator1 = { '>', '<', '!', '=' };
-        if (str.Contains("&&"))
-        {
-            string[] strList = str.Split(operatorsMultiply, 2, StringSplitOptions.RemoveEmptyEntries);
-            strList[1] = strList[1].TrimStart('&').Trim();
-            strList[0] = strList[0].Trim();
-
-            return Logic(strList[1]) && Logic(strList[0]);
-        }
+        // "||" is split first, so "&&" binds tighter.
         if (str.Contains("||"))
         {
             string[] strList = str.Split(operatorsPlus, 2, StringSplitOptions.RemoveEmptyEntries);
@@ -148,6 +151,14 @@ public struct userVar
             strList[0] = strList[0].Trim();
 
             return Logic(strList[1]) || Logic(strList[0]);
+        }
+        if (str.Contains("&&"))
+        {
+            string[] strList = str.Split(operatorsMultiply, 2, StringSplitOptions.RemoveEmptyEntries);
+            strList[1] = strList[1].TrimStart('&').Trim();
+            strList[0] = strList[0].Trim();
+
+            return Logic(strList[1]) && Logic(strList[0]);
         }
         int num1 = 0, num2 = 0;
         string[] strList1 = str.Split(separator1, 2, StringSplitOptions.RemoveEmptyEntries);
@@ -196,20 +207,20 @@ public struct userVar
         }
 
         string tempstr = string.Empty;
-        //去掉首尾错误括号
+        // A leading bracket is dropped; the ')' closing it is resolved below.
         if (str.StartsWith("("))
         {
-            tempstr = str.TrimStart('(').TrimEnd(')').Trim();
+            tempstr = str.Substring(1).Trim();
             return Math(tempstr);
         }
 
-        //数学公式
+        //数学公式: the innermost bracket is computed and its number put back in its place
         if (str.Contains(")"))
         {
-            char[] separator = { ')' };
-            string[] strList = str.Split(separator, 2, StringSplitOptions.RemoveEmptyEntries);
-            int num1 = Math(strList[0]);
-            tempstr = num1.ToString() + strList[1];
+            int close = str.IndexOf(')');
+            int open = str.LastIndexOf('(', close);
+            int num1 = Math(str.Substring(open + 1, close - open - 1).Trim());
+            tempstr = str.Remove(Mathf.Max(open, 0)) + num1.ToString() + str.Substring(close + 1);
             tempstr = tempstr.Trim();
 
             return Math(tempstr);

@@ -32,6 +32,17 @@ public class SoundTests
     }
 
     [Fact]
+    public void MusicLineWithSpaceAfterCommandWordPlaysItsClip()
+    {
+        StoryTests.Boot();
+        Config.musicVolume = 0.5f;
+        Run("[Music theme|80|1]", 1.5f);
+        var music = Source("MusicPlayer");
+        Assert.Equal("theme", music.clip?.name);
+        Assert.Equal(0.4f, music.volume, 3);
+    }
+
+    [Fact]
     public void EffectWithVolumeOnlyPlaysOnce()
     {
         StoryTests.Boot();

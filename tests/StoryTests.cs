@@ -67,6 +67,11 @@ public class StoryTests
         Assert.Equal(7, v.Math("b=a+3"));
         Assert.True(v.Logic("b>a"));
         Assert.False(v.Logic("a==5"));
+        Assert.Equal(14, v.Math("2*(3+4)"));
+        Assert.Equal(10, v.Math("(2+3)*(1+1)"));
+        Assert.True(v.Logic("!(a>5)"));
+        Assert.True(v.Logic("b>2*(a-1)"));
+        Assert.True(v.Logic("a>1&&(b>9||a==4)"));
     }
 
     [Fact]
@@ -100,6 +105,22 @@ public class StoryTests
         EngineLoop.RunUntil(() => script.index >= script.Order.Count, 5);
         Assert.Equal(6, DataManager.Instance.PlayerData.var["n"]);
         Assert.Equal(1, DataManager.Instance.PlayerData.var["big"]);
+    }
+
+    [Fact]
+    public void FalseBlockSkipsNestedElseAndOpenRandomEndsScript()
+    {
+        Boot();
+        var script = Play("[Var:n=0]", "<if n>0>", "<if n>5>", "<ELSE>", "[Var:wrong=1]", "<END>", "[BREAK]",
+            "<ELSE>", "[Var:right=1]", "<END>", "[Random]", "[Var:r=1]");
+        EngineLoop.RunUntil(() => script.index >= script.Order.Count, 5);
+        Assert.Equal(-1, DataManager.Instance.PlayerData.var["wrong"]);
+        Assert.Equal(1, DataManager.Instance.PlayerData.var["right"]);
+        Assert.Equal(1, DataManager.Instance.PlayerData.var["r"]);
+
+        File.WriteAllLines(script.fileName, new[] { "[Var:n=2]" });
+        script.updateOrders();
+        Assert.Single(script.Order);
     }
 
     [Fact]
