@@ -130,7 +130,8 @@ public static partial class Player
         freeCamera.minX = 8;
         freeCamera.minY = 4.5f;
 
-        // The classroom: its Scene hides the set after a stage shift and destroys it on Reset.
+        // The classroom: its Scene shows the set after a stage shift to "Classroom", hides it after
+        // one to another stage, and destroys it on Reset.
         var room = Child(stage, "Classroom");
         room.SetActive(false);
         var set = Child(room, "Set");

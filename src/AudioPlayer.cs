@@ -28,6 +28,14 @@ public class AudioPlayer : MonoBehaviour
         else if (type == AudioType.Music)
             Messager.AddListener<float, float, AudioClip>("PlayLoop", PlayLoop);
     }
+    void OnDestroy()
+    {
+        Messager.RemoveListener<OrderClip>("PlayAudio", Play);
+        Messager.RemoveListener<AudioType, AudioClip, float>("PlayScheduled", PlayScheduled);
+        Messager.RemoveListener("Reset", Reset);
+        Messager.RemoveListener<AudioClip, float>("PlayOneShot", PlayOneShot);
+        Messager.RemoveListener<float, float, AudioClip>("PlayLoop", PlayLoop);
+    }
     void Reset()
     {
         source.clip = null;
@@ -179,7 +187,7 @@ public class AudioPlayer : MonoBehaviour
             }
         }
         // After the fade this never ends, reapplying the volume each frame so settings changes
-        // take effect live; it is replaced only by StartNewCoroutine or StopAllCoroutines.
+        // take effect live; it is replaced only by StartNewCoroutine or stopped by PlayScheduled.
         while (true)
         {
             targetVolume = volume * (type == AudioType.SE ? Config.soundVolume : Config.musicVolume);
@@ -192,7 +200,8 @@ public class AudioPlayer : MonoBehaviour
         if (type == this.type)
         {
             // Stops the volume coroutine so it can't override the fixed volume of 1.
-            StopAllCoroutines();
+            if (coroutine != null)
+                StopCoroutine(coroutine);
             source.clip = clip;
             source.volume = 1;
             source.PlayScheduled(time);

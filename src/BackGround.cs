@@ -197,6 +197,12 @@ public class BackGround : MonoBehaviour
             case ShiftMode.Flash:
                 yield return TweenCover(TweenType.Flash);
                 break;
+
+            // With no transition the swap still waits a frame, so ShiftFinish never comes during
+            // the ShiftStage broadcast, before its later listeners (Scene) have subscribed.
+            default:
+                yield return null;
+                break;
         }
         // Holds the swap until the current AsyncOperation finishes, so the image does not change
         // mid-load.
@@ -309,6 +315,7 @@ public class BackGround : MonoBehaviour
     {
         Messager.RemoveListener<OrderShift>("ShiftStage", Shift);
         Messager.RemoveListener<TweenType>("DoTweenCoverAnim", tween.Do);
+        Messager.RemoveListener("Reset", UnLoadScenes);
     }
 
     void UnLoadScenes()

@@ -48,19 +48,21 @@ public class Scene : MonoBehaviour
 
     /// <summary>
     /// Only scenes flagged activeOnReset react. They listen for a single ShiftFinish and then
-    /// unsubscribe.
+    /// unsubscribe; the scene shows, and runs onReset, when the shift's stage is this scene.
     /// </summary>
     void Shift(OrderShift order)
     {
         if (activeOnReset)
         {
+            active = order.Strs[1] == sceneName;
             Messager.AddListener("ShiftFinish", OnShiftFinish);
         }
     }
     void OnShiftFinish()
     {
         Messager.RemoveListener("ShiftFinish", OnShiftFinish);
-        sceneObj.SetActive(active);
+        if (sceneObj != null)
+            sceneObj.SetActive(active);
         if (active)
             onReset?.Invoke();
     }

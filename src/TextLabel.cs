@@ -394,24 +394,24 @@ public class TextLabel : MonoBehaviour, ITyppewriterEffectTarget
 
 
         /// <summary>
-        /// Splits a long message and shows the first part, then waits for the timer before
-        /// recursing on the remainder. Time is divided by length, so printing 30 of 100 chars with
-        /// t = 10 uses 3 s.
+        /// Splits a long message and shows the first part, then waits for the timer (in manual mode
+        /// for a click) before recursing on the remainder. Time is divided by length, so printing
+        /// 30 of 100 chars with t = 10 uses 3 s.
         /// </summary>
         IEnumerator Cor(string msg, string name, float t)
         {
             string end, part1;
             if (Config.language == "English")
             {
-                int he = 0;
+                int he = 90;
                 for (int i = 0; i < msg.Length; i++)
                 {
                     char ch = msg[i];
 
-                    // English breaks at the last space within the first 91 chars; with no space
-                    // there, he stays 0 and part1 is empty.
+                    // English breaks at the last space within the first 91 chars (a leading space
+                    // aside); with no space there, the first 90 chars make part1.
                     if (i > 90) break;
-                    if (ch == ' ') he = i;
+                    if (ch == ' ' && i > 0) he = i;
                 }
 
                 part1 = msg.Substring(0, he);
@@ -435,6 +435,13 @@ public class TextLabel : MonoBehaviour, ITyppewriterEffectTarget
             float tr = t * part1.Length / msg.Length;
             TextDisplay(part1, name, tr);
 
+            // In manual mode the main label's page waits for a click: once typing ends the timer
+            // is held up again (Awake zeroed it), so a click only cuts it to 0.05 s in Skip.
+            if (main && !Config.Auto)
+            {
+                yield return new WaitUntil(() => finish);
+                timer = float.MaxValue;
+            }
             yield return new WaitUntil(() => timer <= 0.1f);
 
             mPrint(end, name, t - tr);
@@ -477,11 +484,14 @@ public class TextLabel : MonoBehaviour, ITyppewriterEffectTarget
                         char ch = msg[i];
                         ht++;
                         // Wraps main English text at about 90 characters, inserting the break at
-                        // the last space seen while that space is not too close to the end.
+                        // the last space seen while that space is not too close to the end, or
+                        // before this char when no space was seen since the last break.
                         if (ht > 90)
                         {
+                            if (he == 0) he = i;
                             msg = msg.Insert(he, '\n'.ToString());
                             ht = i - he;
+                            he = 0;
                             continue;
                         }
 

@@ -220,14 +220,19 @@ public class TweenFillAmount
                     eye2.Move(infos[3]);
 
                     return;
+                // A running cover coroutine is stopped first so it can't overwrite the end state.
                 case TweenType.FadeIn:
+                    Texture.StopAllCoroutines();
                     Texture.alpha = 1;
                     Texture.fillAmount = 1;
+                    isBlack = true;
                     return;
                 // FadeOut, Clock, Flash and FlashBack all end with the cover cleared when
                 // skipping.
                 default:
+                    Texture.StopAllCoroutines();
                     Texture.alpha = 0;
+                    isBlack = false;
                     return;
             }
         }

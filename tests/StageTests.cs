@@ -47,6 +47,42 @@ public class StageTests
     }
 
     [Fact]
+    public void SceneShowsAfterShiftToItsOwnStage()
+    {
+        StoryTests.Boot();
+        Messager.Broadcast("SetScene", "Classroom");
+        var scene = UnityEngine.Object.FindObjectOfType<Scene>();
+        var resets = 0;
+        scene.onReset = () => resets++;
+        Assert.True(Run("【转场|Classroom|无】", 1));
+        Assert.True(scene.sceneObj.activeSelf);
+        Assert.True(Run("【转场|office|无】", 1));
+        Assert.False(scene.sceneObj.activeSelf);
+        Assert.Equal(1, resets);
+    }
+
+    /// <summary>
+    /// A skipped effect stops the running cover tween and leaves isBlack as its cover, so a later
+    /// Clock covers again.
+    /// </summary>
+    [Fact]
+    public void SkippedCoverStopsTweenAndKeepsClockWorking()
+    {
+        StoryTests.Boot();
+        var cover = ImageSystem.instance.GetLayer(9999);
+        Messager.Broadcast("DoTweenCoverAnim", TweenType.FadeIn);
+        EngineLoop.Run(0.2f);
+        Global.skip = true;
+        Messager.Broadcast("DoTweenCoverAnim", TweenType.FadeOut);
+        Global.skip = false;
+        EngineLoop.Run(0.3f);
+        Assert.Equal(0f, cover.alpha);
+        Messager.Broadcast("DoTweenCoverAnim", TweenType.Clock);
+        EngineLoop.Run(0.6f);
+        Assert.Equal(1f, cover.alpha);
+    }
+
+    [Fact]
     public void ClickOnPictureLayerTakesItsBranch()
     {
         StoryTests.Boot();

@@ -155,4 +155,39 @@ public class StoryTests
         Assert.True(Shows("label mainText: 【旁白】之后。"));
         Assert.Equal(2, script.index);
     }
+
+    /// <summary>
+    /// In manual mode each page of a long line waits for a click; an English page with no space
+    /// breaks at 90 chars.
+    /// </summary>
+    [Fact]
+    public void LongLinePagesWaitForClicks()
+    {
+        Boot();
+        Play("旁白：" + new string('甲', 100) + new string('乙', 75) + new string('丙', 75), "旁白：完。");
+        EngineLoop.Run(0.1f);
+        var label = Player.Find("mainText").GetComponent<TextLabel>();
+        bool Shows(string part, float seconds) => EngineLoop.RunUntil(() => label.text.Contains(part), seconds);
+        Assert.True(Shows("甲", 1));
+        Assert.False(Shows("乙", 10));
+        Player.Do("mouse", TextWriter.Null);
+        Assert.True(Shows("乙", 1));
+        Assert.False(Shows("丙", 8));
+        Player.Do("mouse", TextWriter.Null);
+        Assert.True(Shows("丙", 1));
+        EngineLoop.Run(8);
+        Player.Do("mouse", TextWriter.Null);
+        Assert.True(Shows("完", 2));
+
+        Boot();
+        Config.language = "English";
+        Play("Alice：" + new string('x', 250));
+        EngineLoop.Run(0.1f);
+        label = Player.Find("mainText").GetComponent<TextLabel>();
+        Assert.True(Shows("【Alice】" + new string('x', 83) + "\n" + new string('x', 7), 1));
+        EngineLoop.Run(8);
+        Player.Do("mouse", TextWriter.Null);
+        Assert.True(Shows("【Alice】" + new string('x', 83) + "\n" + new string('x', 77), 1));
+        Config.language = "简体中文";
+    }
 }
