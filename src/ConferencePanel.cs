@@ -94,6 +94,10 @@ public class ConferencePanel : GamePanelBase
         Messager.RemoveListener<OrderPrint>("ShowText", ShowText);
         Messager.RemoveListener<Response>("Response", OnResponse);
         Messager.RemoveListener("ShowPops", ShowPops);
+        Messager.RemoveListener("MAGA", MakeAmericaGreatAgain);
+        Messager.RemoveListener("CHINA", CHINA);
+        Messager.RemoveListener("FAKENEWS", FAKENEWS);
+        Messager.RemoveListener<string>("NOBODYKNOWS", NOBODYKNOWS);
 
         Messager.AddListener<OrderPrint>("ShowText", ShowText);
         Messager.AddListener<Response>("Response", OnResponse);
@@ -175,7 +179,7 @@ public class ConferencePanel : GamePanelBase
         // Per question, PlayerPrefs keeps "<responseId><new>" for every response seen. Each id is
         // appended only once.
         string nep = PlayerPrefs.GetString(response.QustionID, "");
-        if (!nep.Contains(response.ID))
+        if (!nep.Contains("<" + response.ID + ">"))
         {
             nep += "<" + response.ID + ">" + "<new>";
             PlayerPrefs.SetString(response.QustionID, nep);

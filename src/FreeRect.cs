@@ -54,7 +54,11 @@ public class FreeRect : MonoBehaviour
 		{
 			return;
 		}
-		StopAllCoroutines();
+		// The move runs on the UIRect, so it is stopped there.
+		if (Position.coroutine != null)
+		{
+			Position.mono.StopCoroutine(Position.coroutine);
+		}
 		var floats = new List<float>();
 		foreach (var arg in strs)
 		{

@@ -101,13 +101,9 @@ public abstract class MonoDictionary<TKey, TValue> : MonoDicBase, IDictionary<TK
 
     #region ICollection
 
-    /// <summary>
-    /// Appends without a duplicate check, so it can break key uniqueness.
-    /// </summary>
     public void Add(KeyValuePair<TKey, TValue> item)
     {
-        _key.Add(item.Key);
-        _value.Add(item.Value);
+        Add(item.Key, item.Value);
     }
 
     /// <summary>
@@ -130,9 +126,9 @@ public abstract class MonoDictionary<TKey, TValue> : MonoDicBase, IDictionary<TK
 
     public void CopyTo(KeyValuePair<TKey, TValue>[] array, int arrayIndex)
     {
-        for(int i = arrayIndex; i < Count; i++)
+        for(int i = 0; i < Count; i++)
         {
-            array[i] = new KeyValuePair<TKey, TValue>(Keys[i], Values[i]);
+            array[arrayIndex + i] = new KeyValuePair<TKey, TValue>(Keys[i], Values[i]);
         }
     }
 

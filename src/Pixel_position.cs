@@ -70,11 +70,11 @@ public class Pixel_position : MonoBehaviour
         Vector3 v = Camera.current.ScreenToWorldPoint(new Vector3(tx, ty));
         if (h == Hor.free)
         {
-            TargetPosition = new Vector3(v.x, transform.position.y);
+            TargetPosition = new Vector3(transform.position.x, v.y);
         }
         else if (this.v == Ver.free)
         {
-            TargetPosition = new Vector3(transform.position.x, v.y);
+            TargetPosition = new Vector3(v.x, transform.position.y);
         }
         else
         {

@@ -12,6 +12,10 @@ public class PlayVideo : MonoBehaviour
     public void Play(string args)
     {
         var strs = args.Split('|');
+        if (player.targetTexture != null)
+        {
+            Destroy(player.targetTexture);
+        }
         player.targetTexture = new RenderTexture(Global.width, Global.height, 24);
         ImageSystem.instance.GetLayer(1).mainTexture = player.targetTexture;
         ImageSystem.instance.Regular();
@@ -21,15 +25,20 @@ public class PlayVideo : MonoBehaviour
         {
             player.clip = videoClip.asset as VideoClip; player.gameObject.SetActive(true); player.Prepare();
         };
-        // The handler is added on every call, so repeated Play calls make it, and the audio start
-        // it adds, run more than once.
+        player.prepareCompleted -= OnPrepared;
         player.prepareCompleted += OnPrepared;
     }
 
     void OnPrepared(VideoPlayer player)
     {
         // Audio waits for the first frame so sound and picture start together.
-        player.started += (p) => audioSource.Play();
+        player.started -= OnStarted;
+        player.started += OnStarted;
         player.Play();
+    }
+
+    void OnStarted(VideoPlayer player)
+    {
+        audioSource.Play();
     }
 }

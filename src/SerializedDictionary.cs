@@ -111,14 +111,9 @@ public abstract class SerializedDictionary<TKey, TValue> : SerializedDictionaryB
 
     #region ICollection
 
-    /// <summary>
-    /// Skips the duplicate check and the lazy list creation, so it needs _key and _value to exist
-    /// already.
-    /// </summary>
     public void Add(KeyValuePair<TKey, TValue> item)
     {
-        _key.Add(item.Key);
-        _value.Add(item.Value);
+        Add(item.Key, item.Value);
     }
 
     public void Clear()
@@ -137,11 +132,9 @@ public abstract class SerializedDictionary<TKey, TValue> : SerializedDictionaryB
 
     public void CopyTo(KeyValuePair<TKey, TValue>[] array, int arrayIndex)
     {
-        // Writes to array[i] starting at i = arrayIndex, the same index into the keys, not an
-        // offset.
-        for (int i = arrayIndex; i < this.Count; i++)
+        for (int i = 0; i < this.Count; i++)
         {
-            array[i] = new KeyValuePair<TKey, TValue>(Keys[i], Values[i]);
+            array[arrayIndex + i] = new KeyValuePair<TKey, TValue>(Keys[i], Values[i]);
         }
     }
 

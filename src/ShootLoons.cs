@@ -78,6 +78,8 @@ public class ShootLoons : MonoBehaviour
         gameObject.SetActive(true);
         count = 0;
         rank = 0;
+        inGame = false;
+        click = false;
         // This drops a countdown or ammo decrement still pending from the last round.
         StopAllCoroutines();
         foreach (var item in loons)

@@ -43,7 +43,11 @@ public class classroomLight : MonoBehaviour
     public void Off()
     {
         active = false;
-        this.gameObject.SetActive(false);
+        // From OnDisable the object is already deactivating, so it is not deactivated again.
+        if (gameObject.activeInHierarchy)
+        {
+            this.gameObject.SetActive(false);
+        }
         if (Swich != null)
         {
             Swich.localEulerAngles = new Vector3(8, 0, 0);

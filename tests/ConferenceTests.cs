@@ -60,6 +60,19 @@ public class ConferenceTests
     }
 
     [Fact]
+    public void ShownAgainWithoutHidingYellsOnce()
+    {
+        StartConference();
+        Assert.True(EngineLoop.RunUntil(() => Player.Find("Pop1")?.GetComponent<UIButton>().enabled == true, 20));
+        Player.Find("ConferencePanel").GetComponent<ConferencePanel>().AddEvent();
+        int ends = 0;
+        Messager.AddListener("TaskEnds", () => ends++);
+        Messager.Broadcast("CHINA");
+        EngineLoop.Run(8);
+        Assert.Equal(1, ends);
+    }
+
+    [Fact]
     public void RejectYellsAndRaisesRageBySixty()
     {
         StartConference();

@@ -52,6 +52,33 @@ public class PropsTests
     }
 
     /// <summary>
+    /// CardSet during the card's move stops the move; a free horizontal axis keeps x and places y.
+    /// </summary>
+    [Fact]
+    public void CardSetStopsItsMoveAndFreeAxisKeepsItsPlace()
+    {
+        StoryTests.Boot();
+        Run("[Message|Card|0,100,1.5,1,1]");
+        Run("[Message|CardSet|10,20,2]");
+        EngineLoop.Run(1);
+        var card = Player.Find("Card").transform;
+        Assert.Equal(new Vector3(10, 20), card.localPosition);
+        Assert.Equal(Vector3.one * 2, card.localScale);
+
+        var pin = new GameObject("Pin");
+        pin.SetActive(false);
+        pin.transform.position = new Vector3(5, 7);
+        var place = pin.AddComponent<Pixel_position>();
+        place.h = Pixel_position.Hor.free;
+        place.v = Pixel_position.Ver.Top;
+        place.dy = -60;
+        pin.SetActive(true);
+        EngineLoop.Run(0.1f);
+        var top = Camera.current.ScreenToWorldPoint(new Vector3(0, Screen.height - 60)).y;
+        Assert.Equal(new Vector3(5, top), pin.transform.position);
+    }
+
+    /// <summary>
     /// Ten balloons, one bullet each: 8 hits select "8", 7 select "Lose".
     /// </summary>
     [Theory]
