@@ -28,6 +28,11 @@ public class MyWorkshopPanel : MonoBehaviour
 
     private PublishedFileId_t PublishedFileId;
 
+    // Call results are kept in fields until they complete, or they can be collected first.
+    private CallResult<SteamUGCQueryCompleted_t> queryResult;
+    private CallResult<CreateItemResult_t> createResult;
+    private CallResult<SubmitItemUpdateResult_t> updateResult;
+
     private Color blank = new Color(1, 0, 0, 0);
 
     private float timer;
@@ -62,7 +67,7 @@ public class MyWorkshopPanel : MonoBehaviour
     {
         CheckDirectories();
         UGCUpdateHandle_t handle = SteamUGC.StartItemUpdate(AppID, PublishedFileId);
-        var update = CallResult<SubmitItemUpdateResult_t>.Create();
+        updateResult = CallResult<SubmitItemUpdateResult_t>.Create();
         string title = inputField.value.Trim();
         // Throws if the dropdown value is not a key in paths, for example when no .png or .jpg was
         // found.
@@ -87,7 +92,7 @@ public class MyWorkshopPanel : MonoBehaviour
             SteamUGC.SetItemVisibility(handle, ERemoteStoragePublishedFileVisibility.k_ERemoteStoragePublishedFileVisibilityPublic);
         }
         SteamAPICall_t apicall = SteamUGC.SubmitItemUpdate(handle, "submit");
-        update.Set(apicall, SubmitItemFinished);
+        updateResult.Set(apicall, SubmitItemFinished);
         displayText.text = "正在提交..";
         // While the state is Update, LateUpdate keeps the button disabled until SubmitItemFinished
         // resets it.
@@ -152,7 +157,7 @@ public class MyWorkshopPanel : MonoBehaviour
         dropdown.Clear();
 
         StartCoroutine(GetPreviews(Global.InstallPath + "/"));
-        var result = CallResult<SteamUGCQueryCompleted_t>.Create();
+        queryResult = CallResult<SteamUGCQueryCompleted_t>.Create();
         AccountID_t accountID = SteamUser.GetSteamID().GetAccountID();
         EUserUGCList eUserUGCList = EUserUGCList.k_EUserUGCList_Published;
         EUGCMatchingUGCType eUGCMatchingUGCType = EUGCMatchingUGCType.k_EUGCMatchingUGCType_Items;
@@ -170,7 +175,7 @@ public class MyWorkshopPanel : MonoBehaviour
         state = State.Query;
         // The timer counts up during the query, and LateUpdate shows it as elapsed seconds.
         timer = 0;
-        result.Set(apicall, UGCQueryCompleted);
+        queryResult.Set(apicall, UGCQueryCompleted);
     }
 
     void UGCQueryCompleted(SteamUGCQueryCompleted_t result, bool bIOFalure)
@@ -178,7 +183,7 @@ public class MyWorkshopPanel : MonoBehaviour
         // Three seconds before LateUpdate clears the status text.
         timer = 3;
         state = State.Default;
-        displayText.text = "查询成功";
+        displayText.text = result.m_eResult == EResult.k_EResultOK ? "查询成功" : result.m_eResult + "";
         string name = GetDefaultName();
         SteamUGCDetails_t pDetails;
         if (result.m_eResult == EResult.k_EResultOK)
@@ -225,11 +230,10 @@ public class MyWorkshopPanel : MonoBehaviour
 
     public void OnCreateItemBtnClick()
     {
-        // The CallResult is kept only by this local. The callback is bound at Create here, but
-        // bound at Set in SubmitToWorkshop.
-        var result = CallResult<CreateItemResult_t>.Create(CreateItemFinished);
+        // The callback is bound at Create here, but bound at Set in SubmitToWorkshop.
+        createResult = CallResult<CreateItemResult_t>.Create(CreateItemFinished);
         SteamAPICall_t apicall = SteamUGC.CreateItem(AppID, EWorkshopFileType.k_EWorkshopFileTypeCommunity);
-        result.Set(apicall);
+        createResult.Set(apicall);
         displayText.text = "创建中..";
         state = State.Creating;
     }
@@ -249,9 +253,10 @@ public class MyWorkshopPanel : MonoBehaviour
         }
         else
         {
-            // On failure the status shows the EResult name, and the state stays Creating, so
-            // LateUpdate keeps the button disabled.
+            // On failure the status shows the EResult name, and the state goes back to Default, so
+            // the button can be enabled again.
             displayText.text = result.m_eResult + "";
+            state = State.Default;
         }
     }
 

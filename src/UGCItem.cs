@@ -90,6 +90,7 @@ public class UGCItem : MonoBehaviour
         private SteamUGCDetails_t data;
         private bool subscribed;
         private string arthorName;
+        private CallResult<GetUserItemVoteResult_t> voteResult;
 
         public void Set(SteamUGCDetails_t data, string pchURL)
         {
@@ -142,13 +143,13 @@ public class UGCItem : MonoBehaviour
             // Stops the texture load from an earlier Set so that a slow older image cannot
             // overwrite this one.
             if (coroutine != null)
-                StopCoroutine(coroutine);
+                MonoSingleton<Director>.Instance.StopCoroutine(coroutine);
             // The load runs on the Director so it keeps going while this object is inactive;
             // LoadTex activates the object itself.
             coroutine= MonoSingleton<Director>.Instance.StartCoroutine(LoadTex(pchURL));
 
-            CallResult<GetUserItemVoteResult_t>.Create().Set(SteamUGC.GetUserItemVote(data.m_nPublishedFileId),
-                GetVoteResult);
+            voteResult = CallResult<GetUserItemVoteResult_t>.Create();
+            voteResult.Set(SteamUGC.GetUserItemVote(data.m_nPublishedFileId), GetVoteResult);
         }
 
         void GetVoteResult(GetUserItemVoteResult_t detail, bool bIOFalure)
@@ -214,7 +215,7 @@ public class UGCItem : MonoBehaviour
                     yield return null;
                     arthorName = SteamFriends.GetFriendPersonaName(athorId);
                 }
-                athor.text = arthorName;
+                athor.text = "by: " + arthorName;
             }
         }
     }

@@ -20,6 +20,7 @@ public class ViewPanel : MonoBehaviour
     [SerializeField] private UIInput input;
 
     private State state;
+    private CallResult<SteamUGCQueryCompleted_t> callResult;
 
     private void OnEnable()
     {
@@ -35,8 +36,8 @@ public class ViewPanel : MonoBehaviour
     {
         UnityEngine.Debug.Log("开始搜索列表");
         // The CallResult must stay alive until the query completes or the callback is never
-        // delivered.
-        CallResult<SteamUGCQueryCompleted_t> callResult = CallResult<SteamUGCQueryCompleted_t>.Create();
+        // delivered, so it is kept in a field.
+        callResult = CallResult<SteamUGCQueryCompleted_t>.Create();
         // Asks for page 1 only, ranked by text match, with this app as both creator and consumer.
         var UGCQueryHandle_t = SteamUGC.CreateQueryAllUGCRequest(EUGCQuery.k_EUGCQuery_RankedByTextSearch, EUGCMatchingUGCType.k_EUGCMatchingUGCType_Items, AppID, AppID, 1);
         SteamUGC.SetSearchText(UGCQueryHandle_t, input.value);
@@ -66,9 +67,12 @@ public class ViewPanel : MonoBehaviour
                 for (uint i = 0; i < count; i++)
                 {
                     SteamUGC.GetQueryUGCResult(result.m_handle, i, out SteamUGCDetails_t Details);
-                    // Results under 3000 bytes are skipped, and their view keeps whatever it
-                    // showed before.
-                    if (Details.m_nFileSize < 3000) { continue; }
+                    // Results under 3000 bytes are skipped, and their reused view is hidden.
+                    if (Details.m_nFileSize < 3000)
+                    {
+                        if (i < UGCItems.Count) UGCItems[(int)i].gameObject.SetActive(false);
+                        continue;
+                    }
 
                     var request = SteamUGC.GetQueryUGCPreviewURL(result.m_handle, i, out string str, 200);
 

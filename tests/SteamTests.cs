@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using Steamworks;
 using UnityEngine;
 using Xunit;
 
@@ -59,5 +60,37 @@ public class SteamTests
             Player.Do(command, TextWriter.Null);
         Assert.Contains("steam stat stat_finish_game: 1", Player.Screen());
         Assert.Contains("label CardTitle: Tale", Player.Screen());
+    }
+
+    /// <summary>Creates an item straight through Steam with the title, description and content folder.</summary>
+    static void Publish(string title, string desc, string folder)
+    {
+        var id = new PublishedFileId_t();
+        var created = CallResult<CreateItemResult_t>.Create((result, failure) => id = result.m_nPublishedFileId);
+        created.Set(SteamUGC.CreateItem(AppId_t.Appid, EWorkshopFileType.k_EWorkshopFileTypeCommunity));
+        Player.Do("wait 0.5", TextWriter.Null);
+        var handle = SteamUGC.StartItemUpdate(AppId_t.Appid, id);
+        SteamUGC.SetItemTitle(handle, title);
+        SteamUGC.SetItemDescription(handle, desc);
+        SteamUGC.SetItemContent(handle, folder);
+        SteamUGC.SubmitItemUpdate(handle, "");
+    }
+
+    [Fact]
+    public void ASmallResultOnAReusedCardHidesIt()
+    {
+        var dir = BootWithWorkshop();
+        Publish("Big", "bigger than Small", dir + "/Workshop");
+        foreach (var command in new[] { "click ViewWorkshop", "wait 1" })
+            Player.Do(command, TextWriter.Null);
+        Assert.Contains("label CardTitle: Big", Player.Screen());
+
+        // The search finds Small (under 3000 bytes) first, on the card that showed Big, then Big.
+        Directory.CreateDirectory(dir + "/Small");
+        File.WriteAllText(dir + "/Small/1.story", "a");
+        Publish("Small", "", dir + "/Small");
+        foreach (var command in new[] { "type Search Small", "click SearchButton", "wait 1" })
+            Player.Do(command, TextWriter.Null);
+        Assert.Single(Player.Screen(), line => line == "label CardTitle: Big");
     }
 }
