@@ -12,7 +12,7 @@ public class ResponseShowItem : ResponseItem
 		}
         label.text = response.Topic;
         // An answer counts as seen when its ID appears in the string stored under its question ID.
-        bool flag = PlayerPrefs.GetString(response.QustionID).Contains(response.ID);
+        bool flag = PlayerPrefs.GetString(response.QustionID).Contains("<" + response.ID + ">");
         changes.SetActive(flag);
         unknow.SetActive(!flag);
 		if (flag)

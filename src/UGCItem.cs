@@ -200,6 +200,7 @@ public class UGCItem : MonoBehaviour
             yield return www;
             Texture2D td = new Texture2D(204, 171);
             td.LoadImage(www.bytes);
+            www.Dispose();
            
             texture.mainTexture = td;
             gameObject.SetActive(true);

@@ -265,7 +265,7 @@ namespace UnityEngine
     /// <summary>
     /// Reads a file:// URL or a plain path at once (there is no network): its bytes, empty when it fails.
     /// </summary>
-    public class WWW : CustomYieldInstruction
+    public class WWW : CustomYieldInstruction, IDisposable
     {
         public WWW(string url)
         {
@@ -288,5 +288,12 @@ namespace UnityEngine
         public byte[] bytes { get; }
 
         public override bool keepWaiting => false;
+
+        /// <summary>
+        /// The stand-in holds no native request to release.
+        /// </summary>
+        public void Dispose()
+        {
+        }
     }
 }
