@@ -12,7 +12,7 @@ public class OrderCall : Order
     public OrderCall(string fullLine) : base(fullLine)
     {
         subpath = "";
-        string[] subs = fullLine.TrimStart(Order.marks).TrimEnd(Order.EndMarks).Trim().Split(new char[] { ':', ' ', '：', '|' });
+        string[] subs = fullLine.TrimStart(Order.marks).TrimEnd(Order.EndMarks).Trim().Split(Order.splitChars);
         fileName = subs[1];
 
         if (subs.Length > 2)

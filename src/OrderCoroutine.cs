@@ -25,7 +25,7 @@ public class OrderCoroutine : Order
             Global.control = false;
             script.closeCoroutine = false;
 
-            List<Order> resOrders = new List<Order>();
+            List<Order> coroutineOrders = new List<Order>();
 
             // Copies orders up to the next closing coroutine order into a separate script that
             // runs in parallel; a missing close runs past the list end and throws.
@@ -37,15 +37,15 @@ public class OrderCoroutine : Order
                     && !(script.Order[script.index] as OrderCoroutine).open)
                     break;
 
-                resOrders.Add(script.Order[script.index]);
+                coroutineOrders.Add(script.Order[script.index]);
             }
 
-            TextScript newS = new TextScript(resOrders);
-            newS.title = script.title;
+            TextScript coroutine = new TextScript(coroutineOrders);
+            coroutine.title = script.title;
 
             // Runs on the Director so it is not tied to this script's coroutine; the main script
             // continues from the closing order.
-            MonoSingleton<Director>.Instance.StartCoroutine(newS.mRun(0));
+            MonoSingleton<Director>.Instance.StartCoroutine(coroutine.mRun(0));
         }
         else
         {

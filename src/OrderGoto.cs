@@ -6,39 +6,39 @@ public class OrderGoto : Order
 
     public string[] Strs;
 
-    private string line;
+    private string target;
 
     public OrderGoto(string fullLine) : base(fullLine)
     {
         fullLine = fullLine.TrimStart(Order.marks).TrimEnd(Order.EndMarks).Trim();
-        // Without a colon, line stays null and Excute and ToString would fail on it.
+        // Without a colon, target stays null and Excute and ToString would fail on it.
         if (fullLine.Split(':', '：').Length < 2)
             return;
 
-        line = fullLine.Split(':', '：')[1].TrimEnd(Order.EndMarks).Trim();
+        target = fullLine.Split(':', '：')[1].TrimEnd(Order.EndMarks).Trim();
 
         // Conditional form "cond?tagA|tagB": Strs is [cond, tagA] or [cond, tagA, tagB].
-        if (line.Contains("?") || line.Contains("？"))
+        if (target.Contains("?") || target.Contains("？"))
         {
-            string[] strings = line.Split('?', '？');
+            string[] parts = target.Split('?', '？');
 
-            System.Collections.Generic.List<string> sList = new System.Collections.Generic.List<string>();
+            System.Collections.Generic.List<string> list = new System.Collections.Generic.List<string>();
 
-            sList.Add(strings[0]);
+            list.Add(parts[0]);
 
-            if (strings[1].Contains("|"))
+            if (parts[1].Contains("|"))
             {
-                string[] strs = strings[1].Split('|');
+                string[] tags = parts[1].Split('|');
 
-                sList.Add(strs[0]);
-                sList.Add(strs[1]);
+                list.Add(tags[0]);
+                list.Add(tags[1]);
             }
             else
             {
-                sList.Add(strings[1]);
+                list.Add(parts[1]);
             }
 
-            this.Strs = sList.ToArray();
+            this.Strs = list.ToArray();
         }
     }
 
@@ -48,9 +48,9 @@ public class OrderGoto : Order
 
         // A known tag name is tried first, so a tag spelled like a condition is jumped to
         // directly.
-        if (Singleton<DataManager>.Instance.storyData.tagDic.ContainsKey(this.line))
+        if (Singleton<DataManager>.Instance.storyData.tagDic.ContainsKey(this.target))
         {
-            script.GotoTag(this.line);
+            script.GotoTag(this.target);
             yield break;
         }
 
@@ -68,7 +68,7 @@ public class OrderGoto : Order
         else
         {
             // Otherwise the text is searched for as a target within this script.
-            script.SearchTarget(this.line);
+            script.SearchTarget(this.target);
         }
     }
 
@@ -79,7 +79,7 @@ public class OrderGoto : Order
 
     public override string ToString()
     {
-        if (line.Contains("?") || line.Contains("？"))
+        if (target.Contains("?") || target.Contains("？"))
         {
             if (Strs.Length == 2)
                 return $"[Goto:{Strs[0]}?{Strs[1]}]";
@@ -87,6 +87,6 @@ public class OrderGoto : Order
                 return $"[Goto:{Strs[0]}?{Strs[1]}|{Strs[2]}]";
         }
         else
-            return $"[Goto:{line}]";
+            return $"[Goto:{target}]";
     }
 }

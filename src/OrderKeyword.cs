@@ -4,7 +4,7 @@ public class OrderKeyword : Order
 {
     public override Line type => Line.KeyWord;
 
-    string str;
+    string keyword;
 
     public OrderKeyword(string fullLine) : base(fullLine)
     {
@@ -13,11 +13,11 @@ public class OrderKeyword : Order
         // BREAK is tested first, so a line containing both words counts as BREAK.
         if (fullLine.ToUpper().Contains("BREAK"))
         {
-            str = "BREAK";
+            keyword = "BREAK";
         }
         else if (fullLine.ToUpper().Contains("RETURN"))
         {
-            str = "RETURN";
+            keyword = "RETURN";
         }
     }
 
@@ -25,12 +25,12 @@ public class OrderKeyword : Order
     {
         yield return base.Excute(script);
 
-        if (str == "BREAK")
+        if (keyword == "BREAK")
         {
             script.SearchTarget("END");
         }
 
-        if (str == "RETURN")
+        if (keyword == "RETURN")
         {
             // Scans back to the nearest BEGIN; when none exists index is unchanged.
             for (int i = script.index; i >= 0; i--)
@@ -40,12 +40,11 @@ public class OrderKeyword : Order
                     // Only the main routine records the restart point as the saved progress.
                     if (script.mainRoutine)
                     {
-                        Process e = new Process
+                        Singleton<DataManager>.Instance.PlayerData.process = new Process
                         {
                             title = script.title,
                             index = i
                         };
-                        Singleton<DataManager>.Instance.PlayerData.process = e;
                     }
 
                     script.index = i;
@@ -54,10 +53,10 @@ public class OrderKeyword : Order
             }
         }
 
-        if (str != "BREAK" && str != "RETURN")
+        if (keyword != "BREAK" && keyword != "RETURN")
         {
             // Any other keyword, including null, is broadcast as an event name.
-            Messager.Broadcast(str);
+            Messager.Broadcast(keyword);
         }
 
         yield return null;
@@ -70,6 +69,6 @@ public class OrderKeyword : Order
 
     public override string ToString()
     {
-        return $"<{str}>";
+        return $"<{keyword}>";
     }
 }

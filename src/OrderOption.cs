@@ -20,8 +20,7 @@ public class OrderOption : OrderSelectable
         Messager.Broadcast("SetOptions", options);
 
         // The timeout is one second plus two per option, e.g. three options give 7 seconds.
-        float f = 1 + options.Split('|').Length * 2;
-        float timer = f;
+        float timer = 1 + options.Split('|').Length * 2;
 
         while (timer > 0 && waitSelect)
         {

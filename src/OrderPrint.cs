@@ -87,8 +87,8 @@ public class OrderPrint : Order
     /// <summary>
     /// A TextLabel's end counts only for the label this line was sent to.
     /// </summary>
-    public void Continue(string name)
+    public void Continue(string labelName)
     {
-        if (name == label) waitText = false;
+        if (labelName == label) waitText = false;
     }
 }

@@ -37,11 +37,11 @@ public class OrderSE : OrderClip
         {
             // A numeric second field replaces Int with two values, the second defaulting to 0 (play
             // once); a non-number keeps the default 60, and a numeric third field sets the second.
-            if (int.TryParse(Strs[1], out int r))
-                Int = new int[2] { r, 0 };
+            if (int.TryParse(Strs[1], out int volume))
+                Int = new int[2] { volume, 0 };
 
-            if (Strs.Length >= 3 && int.TryParse(Strs[2], out int x))
-                this.Int = new int[2] { Int[0], x };
+            if (Strs.Length >= 3 && int.TryParse(Strs[2], out int duration))
+                this.Int = new int[2] { Int[0], duration };
         }
     }
 

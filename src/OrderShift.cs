@@ -39,11 +39,11 @@ public class OrderShift : Order
         {
             Strs = new string[4] { subs[0], subs[1], type, subs[3] };
             
-            string[] f = subs[3].Split(',', '，');
+            string[] values = subs[3].Split(',', '，');
             // An optional fourth field is kept raw in Strs[3]; only three or more comma values
             // fill Float.
-            if (f.Length >= 3)
-                Float = new float[3] { float.Parse(f[0]), float.Parse(f[1]), float.Parse(f[2]) };
+            if (values.Length >= 3)
+                Float = new float[3] { float.Parse(values[0]), float.Parse(values[1]), float.Parse(values[2]) };
         }
         else
             Float = null;

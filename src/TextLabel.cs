@@ -48,10 +48,10 @@ public class TextLabel : MonoBehaviour, ITyppewriterEffectTarget
         private UILabel label;
 
         public string text { get; set; }
-        private float delay;
+        private float hideTimer;
         private float timer;
 
-        private float t;
+        private float groundTimer;
         /// <summary>
         /// The backdrop fades in along an ease-out curve of Config.alpha; for example, alpha 0.5
         /// gives a = 0.5 and a result of Lerp(0, 0.8, 0.75) = 0.6.
@@ -61,8 +61,7 @@ public class TextLabel : MonoBehaviour, ITyppewriterEffectTarget
             if (ground)
             {
                 var a = 1 - Config.alpha;
-                var alpha = Mathf.Lerp(0f, 0.8f, 1 - a * a);
-                ground.alpha = alpha;
+                ground.alpha = Mathf.Lerp(0f, 0.8f, 1 - a * a);
             }
            
         }
@@ -108,12 +107,11 @@ public class TextLabel : MonoBehaviour, ITyppewriterEffectTarget
         {
             if (ground)
             {
-                // t is held at 0.2 while there is text and then counts down, so the backdrop stays
-                // up for about 0.2 s after the text clears.
-                t = text.Length > 0 ? 0.2f : t - Time.deltaTime;
+                // groundTimer is held at 0.2 while there is text and then counts down, so the
+                // backdrop stays up for about 0.2 s after the text clears.
+                groundTimer = text.Length > 0 ? 0.2f : groundTimer - Time.deltaTime;
                 var a = 1 - Config.alpha;
-                var alpha = t > 0 ? Mathf.Lerp(0f, 0.3f, 1 - a * a) : 0f;
-                ground.alpha = alpha;
+                ground.alpha = groundTimer > 0 ? Mathf.Lerp(0f, 0.3f, 1 - a * a) : 0f;
             }
 
 
@@ -149,7 +147,7 @@ public class TextLabel : MonoBehaviour, ITyppewriterEffectTarget
             if (controlPanel == null) return;
             if (text.Length > 0)
             {
-                delay = hideDelay;
+                hideTimer = hideDelay;
 
                 controlPanel.SetActive(Global.control || !main);
 
@@ -160,9 +158,9 @@ public class TextLabel : MonoBehaviour, ITyppewriterEffectTarget
                         Messager.Broadcast("OpenUIWindow", "Playback");
                 }
             }
-            else if (delay > 0)
+            else if (hideTimer > 0)
             {
-                delay -= Time.deltaTime;
+                hideTimer -= Time.deltaTime;
             }
             else controlPanel.SetActive(false);
         }
@@ -188,8 +186,8 @@ public class TextLabel : MonoBehaviour, ITyppewriterEffectTarget
                 else vol = mainText.VoicePlayer.isPlaying ? 0.35f : 0.6f;
             }
 
-            var vv = vol * Config.soundVolume;
-            VoicePlayer.volume = Mathf.Lerp(VoicePlayer.volume, vv, 0.2f);
+            var targetVolume = vol * Config.soundVolume;
+            VoicePlayer.volume = Mathf.Lerp(VoicePlayer.volume, targetVolume, 0.2f);
         }
 
         void Reset()
@@ -225,32 +223,32 @@ public class TextLabel : MonoBehaviour, ITyppewriterEffectTarget
             }
         }
 
-        void Play(string go, OrderPrint order)
+        void Play(string target, OrderPrint order)
         {
-            if (go == name)
+            if (target == name)
             {
                 typer.ResetToBeginning();
                 finish = false;
                 playing = true;
                 // This 5 s is a placeholder until mPrint or LoadClip sets the real reading time.
                 timer = 5;
-                var part1 = order.name;
-                var part2 = order.contents;
-                string part3 = "";
+                var speaker = order.name;
+                var fragments = order.contents;
+                string content = "";
                 // Brace characters are trimmed from the ends of each fragment before the fragments
                 // are joined.
-                for (int i = 0; i < part2.Length; i++)
+                for (int i = 0; i < fragments.Length; i++)
                 {
-                    part3 += part2[i].TrimStart('{').TrimEnd('}');
+                    content += fragments[i].TrimStart('{').TrimEnd('}');
                 }
 
 
-                if (part3.Length > 0)
+                if (content.Length > 0)
                 {
                     // Reading time is 0.5 s plus the length divided by the speed. For example,
                     // textSpeed 0.5 gives a speed of 5 chars/s, so 20 chars take 4.5 s.
                     var speed = (0.5f + Config.textSpeed) * 5;
-                    float tt = 0.5f + part3.Length / speed;
+                    float readTime = 0.5f + content.Length / speed;
                     if (main)
                     {
                         Global.His.Add(order);
@@ -265,11 +263,11 @@ public class TextLabel : MonoBehaviour, ITyppewriterEffectTarget
                     {
                         Messager.Broadcast("Speak", order, (AudioSource) null);
                         mPrint(
-                            Regex.Replace(part3, @"#\S+#", Evaluator, RegexOptions.CultureInvariant).Replace('\\', '\n'),
-                            part1, tt);
+                            Regex.Replace(content, @"#\S+#", Evaluator, RegexOptions.CultureInvariant).Replace('\\', '\n'),
+                            speaker, readTime);
                     }
                     else
-                        StartCoroutine(LoadClip(order, part3, tt));
+                        StartCoroutine(LoadClip(order, content, readTime));
                 }
                 else
                     Skip();
@@ -296,10 +294,10 @@ public class TextLabel : MonoBehaviour, ITyppewriterEffectTarget
                 });
 
             Messager.Broadcast("Speak", order, VoicePlayer);
-            var part3 = Regex.Replace(txt, @"#\S+#", Evaluator, RegexOptions.CultureInvariant).Replace('\\', '\n');
+            var content = Regex.Replace(txt, @"#\S+#", Evaluator, RegexOptions.CultureInvariant).Replace('\\', '\n');
             // A voiced label that is not main shows no text; it only waits out the clip time.
             if (main || clip == null)
-                mPrint(part3, order.name, t);
+                mPrint(content, order.name, t);
             else
             {
                 text = "";
@@ -315,34 +313,33 @@ public class TextLabel : MonoBehaviour, ITyppewriterEffectTarget
         /// </summary>
         public static string Evaluator(Match match)
         {
-            string le = match.Value.Trim('#');
+            string token = match.Value.Trim('#');
 
-            if (DataManager.Instance.PlayerData.var.Contains(le))
+            if (DataManager.Instance.PlayerData.var.Contains(token))
             {
-                int res = DataManager.Instance.PlayerData.var.Math(le);
-                return res.ToString();
+                return DataManager.Instance.PlayerData.var.Math(token).ToString();
             }
 
-            if (le.Contains("#"))
+            if (token.Contains("#"))
             {
-                string[] strNums = le.Split('#');
-                StringBuilder newvalue = new StringBuilder();
-                foreach (var varible in strNums)
+                string[] pieces = token.Split('#');
+                StringBuilder result = new StringBuilder();
+                foreach (var piece in pieces)
                 {
-                    if (DataManager.Instance.PlayerData.var.Contains(varible))
+                    if (DataManager.Instance.PlayerData.var.Contains(piece))
                     {
-                        newvalue.Append(DataManager.Instance.PlayerData.var.Math(varible));
+                        result.Append(DataManager.Instance.PlayerData.var.Math(piece));
                     }
                     else
                     {
-                        newvalue.Append(varible);
+                        result.Append(piece);
                     }
                 }
 
-                return newvalue.ToString();
+                return result.ToString();
             }
 
-            return le;
+            return token;
         }
 
         /// <summary>
@@ -389,7 +386,7 @@ public class TextLabel : MonoBehaviour, ITyppewriterEffectTarget
                 TextDisplay(msg, name, t);
             }
             else
-                StartCoroutine(Cor(msg, name, t));
+                StartCoroutine(PrintPages(msg, name, t));
         }
 
 
@@ -398,42 +395,42 @@ public class TextLabel : MonoBehaviour, ITyppewriterEffectTarget
         /// for a click) before recursing on the remainder. Time is divided by length, so printing
         /// 30 of 100 chars with t = 10 uses 3 s.
         /// </summary>
-        IEnumerator Cor(string msg, string name, float t)
+        IEnumerator PrintPages(string msg, string name, float t)
         {
-            string end, part1;
+            string rest, page;
             if (Config.language == "English")
             {
-                int he = 90;
+                int breakAt = 90;
                 for (int i = 0; i < msg.Length; i++)
                 {
                     char ch = msg[i];
 
                     // English breaks at the last space within the first 91 chars (a leading space
-                    // aside); with no space there, the first 90 chars make part1.
+                    // aside); with no space there, the first 90 chars make the page.
                     if (i > 90) break;
-                    if (ch == ' ' && i > 0) he = i;
+                    if (ch == ' ' && i > 0) breakAt = i;
                 }
 
-                part1 = msg.Substring(0, he);
-                end = msg.Remove(0, he);
+                page = msg.Substring(0, breakAt);
+                rest = msg.Remove(0, breakAt);
             }
             else
             {
                 if (msg.Length > maxTxt * 2)
                 {
-                    part1 = msg.Substring(0, maxTxt);
-                    end = msg.Remove(0, maxTxt);
+                    page = msg.Substring(0, maxTxt);
+                    rest = msg.Remove(0, maxTxt);
                 }
                 else
                 {
-                    part1 = msg.Substring(0, msg.Length / 2);
-                    end = msg.Remove(0, msg.Length / 2);
+                    page = msg.Substring(0, msg.Length / 2);
+                    rest = msg.Remove(0, msg.Length / 2);
                 }
             }
 
 
-            float tr = t * part1.Length / msg.Length;
-            TextDisplay(part1, name, tr);
+            float pageTime = t * page.Length / msg.Length;
+            TextDisplay(page, name, pageTime);
 
             // In manual mode the main label's page waits for a click: once typing ends the timer
             // is held up again (Awake zeroed it), so a click only cuts it to 0.05 s in Skip.
@@ -444,7 +441,7 @@ public class TextLabel : MonoBehaviour, ITyppewriterEffectTarget
             }
             yield return new WaitUntil(() => timer <= 0.1f);
 
-            mPrint(end, name, t - tr);
+            mPrint(rest, name, t - pageTime);
         }
 
 
@@ -459,9 +456,9 @@ public class TextLabel : MonoBehaviour, ITyppewriterEffectTarget
             playing = true;
             finish = false;
 
-            AvatarData a = ActorDataSet.GetData(name);
+            AvatarData actor = ActorDataSet.GetData(name);
             Color textColor;
-            if (a != null) textColor = a.textColor;
+            if (actor != null) textColor = actor.textColor;
             else
             {
                 if (name.Contains("OS")) textColor = ActorDataSet.GetData("OS").textColor;
@@ -472,32 +469,32 @@ public class TextLabel : MonoBehaviour, ITyppewriterEffectTarget
             // The gradient top is the speaker colour moved 70% toward white.
             label.gradientTop = Color.Lerp(textColor, Color.white, 0.7f);
 
-            int number = msg.Length;
+            int length = msg.Length;
             if (Config.language == "English")
             {
                 if (main)
                 {
                     //换行
-                    int he = 0, ht = 0;
-                    for (int i = 0; i < number; i++)
+                    int breakAt = 0, lineLength = 0;
+                    for (int i = 0; i < length; i++)
                     {
                         char ch = msg[i];
-                        ht++;
+                        lineLength++;
                         // Wraps main English text at about 90 characters, inserting the break at
                         // the last space seen while that space is not too close to the end, or
                         // before this char when no space was seen since the last break.
-                        if (ht > 90)
+                        if (lineLength > 90)
                         {
-                            if (he == 0) he = i;
-                            msg = msg.Insert(he, '\n'.ToString());
-                            ht = i - he;
-                            he = 0;
+                            if (breakAt == 0) breakAt = i;
+                            msg = msg.Insert(breakAt, '\n'.ToString());
+                            lineLength = i - breakAt;
+                            breakAt = 0;
                             continue;
                         }
 
                         if (ch == ' ')
-                            if (number - i > (ht / 2))
-                                he = i;
+                            if (length - i > (lineLength / 2))
+                                breakAt = i;
                     }
                 }
             }
@@ -508,15 +505,15 @@ public class TextLabel : MonoBehaviour, ITyppewriterEffectTarget
                 label.overflowMethod = UILabel.Overflow.ResizeFreely;
                 // Unbroken text over 45 chars is split into two lines, and text over 68 chars into
                 // three.
-                if (number > 45 && (msg.IndexOf('\n') < 0))
+                if (length > 45 && (msg.IndexOf('\n') < 0))
                 {
-                    if (number > 68)
+                    if (length > 68)
                     {
-                        msg = msg.Insert(number/3, '\n'.ToString());
-                        msg = msg.Insert(2 * number / 3, '\n'.ToString());
+                        msg = msg.Insert(length/3, '\n'.ToString());
+                        msg = msg.Insert(2 * length / 3, '\n'.ToString());
                     }
                     else
-                        msg = msg.Insert(number/2, '\n'.ToString());
+                        msg = msg.Insert(length/2, '\n'.ToString());
                 }
             }
 

@@ -20,10 +20,10 @@ public class TextScript
 
     public TextScript() { }
 
-    public TextScript(List<Order> line)
+    public TextScript(List<Order> orders)
     {
         mainRoutine = false;
-        Order = line;
+        Order = orders;
     }
 
     public void clearOrders()
@@ -39,9 +39,9 @@ public class TextScript
         int i = 0;
         Ergodic(item =>
         {
-            Order line = global::Order.Factory(item);
-            if (i < Order.Count) Order[i] = line;
-            else Order.Add(line);
+            Order order = global::Order.Factory(item);
+            if (i < Order.Count) Order[i] = order;
+            else Order.Add(order);
             i++;
         });
         Order.RemoveRange(i, Order.Count - i);
@@ -79,8 +79,7 @@ public class TextScript
             }
             if (Order[i].type == Line.Target)
             {
-                OrderTarget target2 = Order[i] as OrderTarget;
-                string targetStr = target2.target;
+                string targetStr = (Order[i] as OrderTarget).target;
                 if (depth <= 0)
                 {
                     foreach (string label in target)

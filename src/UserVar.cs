@@ -80,12 +80,12 @@ public struct userVar
         else Debug.LogWarning("不存在<" + key + ">的定义。");
     }
 
-    void EqualTo(string str1, string str2)
+    void EqualTo(string key, string expression)
     {
-        str1 = str1.Trim();
-        str2 = str2.Trim();
-        if (Contains(str1))
-            EqualTo(str1, Math(str2));
+        key = key.Trim();
+        expression = expression.Trim();
+        if (Contains(key))
+            EqualTo(key, Math(expression));
     }
 
     public int Count { get { return Key.Count; } }
@@ -99,11 +99,9 @@ public struct userVar
         if (!IsLogic(str))
             return false;
 
-        string line = string.Empty;
         if (str.StartsWith("("))
         {
-            line = str.Substring(1);
-            return Logic(line.Trim());
+            return Logic(str.Substring(1).Trim());
         }
 
         if (str.Contains(")"))
@@ -137,16 +135,15 @@ public struct userVar
         }
         if (str.StartsWith("!"))
         {
-            line = str.TrimStart('!');
-            return !Logic(line.Trim());
+            return !Logic(str.TrimStart('!').Trim());
         }
-        char[] operatorsPlus = { '|' };
-        char[] operatorsMultiply = { '&' };
-        char[] separator1 = { '>', '<', '!', '=' };
+        char[] orOperator = { '|' };
+        char[] andOperator = { '&' };
+        char[] comparison = { '>', '<', '!', '=' };
         // "||" is split first, so "&&" binds tighter.
         if (str.Contains("||"))
         {
-            string[] strList = str.Split(operatorsPlus, 2, StringSplitOptions.RemoveEmptyEntries);
+            string[] strList = str.Split(orOperator, 2, StringSplitOptions.RemoveEmptyEntries);
             strList[1] = strList[1].TrimStart('|').Trim();
             strList[0] = strList[0].Trim();
 
@@ -154,31 +151,30 @@ public struct userVar
         }
         if (str.Contains("&&"))
         {
-            string[] strList = str.Split(operatorsMultiply, 2, StringSplitOptions.RemoveEmptyEntries);
+            string[] strList = str.Split(andOperator, 2, StringSplitOptions.RemoveEmptyEntries);
             strList[1] = strList[1].TrimStart('&').Trim();
             strList[0] = strList[0].Trim();
 
             return Logic(strList[1]) && Logic(strList[0]);
         }
-        int num1 = 0, num2 = 0;
-        string[] strList1 = str.Split(separator1, 2, StringSplitOptions.RemoveEmptyEntries);
-        strList1[0] = strList1[0].Trim();
-        strList1[1] = strList1[1].TrimStart(separator1).Trim();
-        num1 = Math(strList1[0]);
-        num2 = Math(strList1[1]);
+        string[] sides = str.Split(comparison, 2, StringSplitOptions.RemoveEmptyEntries);
+        sides[0] = sides[0].Trim();
+        sides[1] = sides[1].TrimStart(comparison).Trim();
+        int left = Math(sides[0]);
+        int right = Math(sides[1]);
         // Two-character operators are tested first, since ">=" also contains '>' and '='.
         if (str.Contains(">="))
-            return num1 >= num2;
+            return left >= right;
         if (str.Contains("<="))
-            return num1 <= num2;
+            return left <= right;
         if (str.Contains("!="))
-            return num1 != num2;
+            return left != right;
         if (str.Contains(">"))
-            return num1 > num2;
+            return left > right;
         if (str.Contains("<"))
-            return num1 < num2;
+            return left < right;
         if (str.Contains("="))
-            return num1 == num2;
+            return left == right;
 
         return false;
     }
@@ -198,20 +194,18 @@ public struct userVar
 
         if (str.Contains("="))
         {
-            char[] separator2 = { '=' };
-            string[] strs = str.Split(separator2, 2, StringSplitOptions.RemoveEmptyEntries);
+            char[] separator = { '=' };
+            string[] strs = str.Split(separator, 2, StringSplitOptions.RemoveEmptyEntries);
             strs[0] = strs[0].Trim();
             strs[1] = strs[1].Trim();
             EqualTo(strs[0], strs[1]);
             return Math(strs[0]);
         }
 
-        string tempstr = string.Empty;
         // A leading bracket is dropped; the ')' closing it is resolved below.
         if (str.StartsWith("("))
         {
-            tempstr = str.Substring(1).Trim();
-            return Math(tempstr);
+            return Math(str.Substring(1).Trim());
         }
 
         //数学公式: the innermost bracket is computed and its number put back in its place
@@ -219,11 +213,11 @@ public struct userVar
         {
             int close = str.IndexOf(')');
             int open = str.LastIndexOf('(', close);
-            int num1 = Math(str.Substring(open + 1, close - open - 1).Trim());
-            tempstr = str.Remove(Mathf.Max(open, 0)) + num1.ToString() + str.Substring(close + 1);
-            tempstr = tempstr.Trim();
+            int bracketValue = Math(str.Substring(open + 1, close - open - 1).Trim());
+            string resolved = str.Remove(Mathf.Max(open, 0)) + bracketValue.ToString() + str.Substring(close + 1);
+            resolved = resolved.Trim();
 
-            return Math(tempstr);
+            return Math(resolved);
         }
         if (str.Contains("+"))
         {
@@ -242,16 +236,16 @@ public struct userVar
             char[] separator = { '*', '/' };
             // The last '*' or '/' is split first, so "8/4*2" gives (8/4)*2 = 4.
             var index = str.LastIndexOfAny(separator);
-            var _str1 = str.Remove(index);
-            var str2 = str.Substring(index + 1);
-            int num1 = Math(_str1.Trim());
-            int num2 = Math(str2.Trim());
-            if (str[index] == '*') return num1 * num2;
+            var left = str.Remove(index);
+            var right = str.Substring(index + 1);
+            int leftValue = Math(left.Trim());
+            int rightValue = Math(right.Trim());
+            if (str[index] == '*') return leftValue * rightValue;
             if (str[index] == '/')
             {
                 // Division by zero gives 0 instead of throwing.
-                if (num2 == 0) return 0;
-                return num1 / num2;
+                if (rightValue == 0) return 0;
+                return leftValue / rightValue;
             }
         }
 
@@ -297,8 +291,7 @@ public struct userVar
                 string[] list = str.Split('=');
                 list[0] = list[0].Trim();
                 list[1] = list[1].Trim();
-                int v = int.Parse(list[1]);
-                Add(list[0], v);
+                Add(list[0], int.Parse(list[1]));
             }
             else Add(str, 0);
         }
