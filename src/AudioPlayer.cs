@@ -10,7 +10,7 @@ public class AudioPlayer : MonoBehaviour
     bool play = true;
     Coroutine coroutine;
     Dictionary<string, AudioClip> AudioDic = new Dictionary<string, AudioClip>();
-    List<AudioSource> list = new List<AudioSource>();
+    List<AudioSource> oneShotSources = new List<AudioSource>();
 
     /// <summary>
     /// The looping source starts silent; volume is raised only through UpdateVolume.
@@ -45,23 +45,23 @@ public class AudioPlayer : MonoBehaviour
     /// Each player ignores sound-effect or music orders meant for the other type; other order types
     /// pass to both.
     /// </summary>
-    void Play(OrderClip Order)
+    void Play(OrderClip order)
     {
         //音乐只有这两种，其他时候不触发
-        if ((Order.type == Line.SoundEffect || Order.type == Line.Music) && (type != (Order.type == Line.SoundEffect ? AudioType.SE : AudioType.Music)))
+        if ((order.type == Line.SoundEffect || order.type == Line.Music) && (type != (order.type == Line.SoundEffect ? AudioType.SE : AudioType.Music)))
             return;
 
-        string clipName = Order.clipName;
+        string clipName = order.clipName;
         AudioClip clip = null;
         //检查此音频是否被播放过
         if (!AudioDic.TryGetValue(clipName, out clip) && !clip)
         {
             //加载此音频
-            StartCoroutine(LoadClip(Order));
+            StartCoroutine(LoadClip(order));
         }
         else
         {
-            PlayClip(Order, clip);
+            PlayClip(order, clip);
         }
     }
 
@@ -89,26 +89,26 @@ public class AudioPlayer : MonoBehaviour
         else
         {
             //出错了 淡出播放的音乐
-            float end = 0;
-            float cd = 0;
+            float duration = 0;
+            float volume = 0;
             if (order.clipName == "stop")
             {
-                end = 0.2f;
+                duration = 0.2f;
             }
             else if (order.clipName == "fade")
             {
-                end = 3.5f;
+                duration = 3.5f;
             }
             else
             {
                 Debug.LogError($"找不到音频<{order.clipName}>，声音可能无法正确播放.");
                 yield break;
             }
-            foreach (var item in list)
+            foreach (var item in oneShotSources)
             {
                 item.clip = null;
             }
-            StartNewCoroutine(cd, end);
+            StartNewCoroutine(volume, duration);
             if (order.type == Line.SoundEffect)
             {
                 Messager.Broadcast("SoundOut");
@@ -116,28 +116,28 @@ public class AudioPlayer : MonoBehaviour
         }
     }
 
-    private void PlayClip(OrderClip Order, AudioClip clip)
+    private void PlayClip(OrderClip order, AudioClip clip)
     {
-        if (Order.clipName == "fade")
+        if (order.clipName == "fade")
         {
             StartNewCoroutine(0, 3.5f);
             return;
         }
-        if (Order.clipName == "stop")
+        if (order.clipName == "stop")
         {
             StartNewCoroutine(0, 0.2f);
             return;
         }
-        if (!AudioDic.ContainsKey(Order.clipName))
+        if (!AudioDic.ContainsKey(order.clipName))
         {
-            AudioDic[Order.clipName] = clip;
+            AudioDic[order.clipName] = clip;
         }
         // Order.Int[0] is a percentage, e.g. 80 gives 0.8 before the settings multiplier.
-        var volume = Order.Int[0] / 100f;
-        var duration = Order.Int.Length < 2 ? 0 : Order.Int[1];
+        var volume = order.Int[0] / 100f;
+        var duration = order.Int.Length < 2 ? 0 : order.Int[1];
         // Sound effects with no duration, or duration 0, play as one-shots; otherwise they use the
         // looping source.
-        if (type == AudioType.SE && (Order.Int.Length < 2 || Order.Int[1] == 0))
+        if (type == AudioType.SE && (order.Int.Length < 2 || order.Int[1] == 0))
         {
             PlayOneShot(clip, volume);
         }
@@ -149,14 +149,14 @@ public class AudioPlayer : MonoBehaviour
     void PlayOneShot(AudioClip clip, float volume)
     {
         // Reuses an idle one-shot source, creating a child source only when all are busy.
-        var cur = list.Find(x => !x.isPlaying);
+        var cur = oneShotSources.Find(x => !x.isPlaying);
         if (cur == null)
         {
             var item = new GameObject("One Shot Clip");
             item.transform.SetParent(this.transform);
             cur = item.AddComponent<AudioSource>();
             cur.loop = false;
-            list.Add(cur);
+            oneShotSources.Add(cur);
         }
         cur.clip = clip;
         cur.volume = volume * Config.soundVolume;
@@ -177,12 +177,12 @@ public class AudioPlayer : MonoBehaviour
     IEnumerator UpdateVolume(float volume, float duration)
     {
         float targetVolume = volume * (type==AudioType.SE ? Config.soundVolume : Config.musicVolume);
-        var cur = source.volume;
+        var startVolume = source.volume;
         if (duration > 0)
         {
             for (float timer = 0; timer < duration; timer += Time.deltaTime)
             {
-                source.volume = Mathf.Lerp(cur, targetVolume, timer / duration);
+                source.volume = Mathf.Lerp(startVolume, targetVolume, timer / duration);
                 yield return null;
             }
         }

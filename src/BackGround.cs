@@ -30,7 +30,7 @@ public class BackGround : MonoBehaviour
 
     System.Action onReset;
     float delay = 0.85f;
-    Dictionary<string, Stage> dict = new Dictionary<string, Stage>();
+    Dictionary<string, Stage> stages = new Dictionary<string, Stage>();
     ImageSystem imageSystem;
 
     /// <summary>
@@ -68,7 +68,7 @@ public class BackGround : MonoBehaviour
         var current = SceneManager.GetActiveScene();
         // With no mode keyword the shift defaults to Cover.
         var shiftMode = ShiftMode.Cover;
-        var delay = 0f;
+        var bottomAlpha = 0f;
         if (order.Strs.Length > 2)
         {
             shiftMode = getMode(order.Strs[2]);
@@ -77,10 +77,10 @@ public class BackGround : MonoBehaviour
             if (shiftMode != ShiftMode.Cover && shiftMode != ShiftMode.Flash &&
                 shiftMode != ShiftMode.None)
             {
-                delay = (surface.mainTexture == null) ? 0 : 1;
+                bottomAlpha = (surface.mainTexture == null) ? 0 : 1;
             }
         }
-        bottom.alpha = delay;
+        bottom.alpha = bottomAlpha;
 
         // Runs only after the transition and after async completes, so the new texture replaces
         // the old one without a visible jump.
@@ -148,9 +148,9 @@ public class BackGround : MonoBehaviour
         }
         else
         {
-            var sRate = Global.width / (float)next.texture.width;
-            var tRate = Global.height / (float)next.texture.height;
-            scale = Mathf.Max(sRate, tRate);
+            var widthScale = Global.width / (float)next.texture.width;
+            var heightScale = Global.height / (float)next.texture.height;
+            scale = Mathf.Max(widthScale, heightScale);
         }
         imageSystem.GetLayer(0).localPosition = position;
         imageSystem.GetLayer(0).scale = scale;
@@ -265,7 +265,7 @@ public class BackGround : MonoBehaviour
     /// </summary>
     Stage getStage(string name)
     {
-        if (dict.ContainsKey(name)) return dict[name];
+        if (stages.ContainsKey(name)) return stages[name];
         var tex = imageSystem.GetTexture(name);
         var stage = new Stage();
         stage.texture = tex;
@@ -283,10 +283,10 @@ public class BackGround : MonoBehaviour
     private void Start()
     {
         imageSystem = GetComponent<ImageSystem>();
-        dict = new Dictionary<string, Stage>();
+        stages = new Dictionary<string, Stage>();
         foreach (var value in ScriptableSingleton<GameDataBase>.Instance.stageData)
         {
-            dict[value.name] = value;
+            stages[value.name] = value;
             if(value.texture!= null)
             {
                 imageSystem.Add(value.texture);

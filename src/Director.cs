@@ -16,12 +16,12 @@ public class Director : MonoSingleton<Director>
         Messager.AddListener<string>("Achievement", ISteam.Achievment);
 
         Singleton<DataManager>.Instance.Startup();
-        var SE = new GameObject("SoundPlayer").AddComponent<AudioPlayer>();
-        SE.type = global::AudioType.SE;
-        SE.transform.parent = transform;
-        var BGM = new GameObject("MusicPlayer").AddComponent<AudioPlayer>();
-        BGM.type = global::AudioType.Music;
-        BGM.transform.parent = transform;
+        var soundPlayer = new GameObject("SoundPlayer").AddComponent<AudioPlayer>();
+        soundPlayer.type = global::AudioType.SE;
+        soundPlayer.transform.parent = transform;
+        var musicPlayer = new GameObject("MusicPlayer").AddComponent<AudioPlayer>();
+        musicPlayer.type = global::AudioType.Music;
+        musicPlayer.transform.parent = transform;
     }
 
     public override void Dispose()
@@ -79,9 +79,9 @@ public class Director : MonoSingleton<Director>
         // ']' is kept, and the number after '=' becomes the font size.
         if (text.StartsWith("[size="))
         {
-            var index = text.Remove(text.Length - 7).Split(new char[] { ']' }, 2, System.StringSplitOptions.RemoveEmptyEntries);
-            text = index[1];
-            label.fontSize = Tools.ToInt(index[0].Split(new char[] { '=' })[1]);
+            var parts = text.Remove(text.Length - 7).Split(new char[] { ']' }, 2, System.StringSplitOptions.RemoveEmptyEntries);
+            text = parts[1];
+            label.fontSize = Tools.ToInt(parts[0].Split(new char[] { '=' })[1]);
         }
         yield return Tools.DoText(text, (t) => label.text = t);
         // TextEnds is broadcast only after typing finishes.
@@ -92,9 +92,9 @@ public class Director : MonoSingleton<Director>
     {
         if (text.StartsWith("[size="))
         {
-            var index = text.Remove(text.Length - 7).Split(new char[] { ']' }, 2, System.StringSplitOptions.RemoveEmptyEntries);
-            text = index[1];
-            uiText.fontSize = Tools.ToInt(index[0].Split(new char[] { '=' })[1]);
+            var parts = text.Remove(text.Length - 7).Split(new char[] { ']' }, 2, System.StringSplitOptions.RemoveEmptyEntries);
+            text = parts[1];
+            uiText.fontSize = Tools.ToInt(parts[0].Split(new char[] { '=' })[1]);
         }
         yield return Tools.DoText(text, (t) => uiText.text = t);
         Messager.Broadcast("TextEnds");
@@ -104,9 +104,9 @@ public class Director : MonoSingleton<Director>
     {
         if (text.StartsWith("[size="))
         {
-            var index = text.Remove(text.Length - 7).Split(new char[] { ']' }, 2, System.StringSplitOptions.RemoveEmptyEntries);
-            text = index[1];
-            label.fontSize = Tools.ToInt(index[0].Split(new char[] { '=' })[1].Trim());
+            var parts = text.Remove(text.Length - 7).Split(new char[] { ']' }, 2, System.StringSplitOptions.RemoveEmptyEntries);
+            text = parts[1];
+            label.fontSize = Tools.ToInt(parts[0].Split(new char[] { '=' })[1].Trim());
         }
         // Turns [color=...] markup into NGUI's [c][...] and [-][/c] form.
         label.text = text.Replace("[/color]", "[-][/c]").Replace("[color=", "[c][");

@@ -67,8 +67,8 @@ public class ImageSystem:MonoBehaviour
         }
         // Only files under a folder named CG are registered as CG entries.
         var inCG = dirp.Replace('\\', '/').Contains("/CG/");
-        var direction = new DirectoryInfo(dirp);
-        var files = direction.GetFileSystemInfos();
+        var directory = new DirectoryInfo(dirp);
+        var files = directory.GetFileSystemInfos();
         foreach (var item in files)
         {
             var path = item.FullName.Replace('\\', '/');

@@ -17,22 +17,22 @@ public class NetHardPanel : MonoBehaviour
     private IEnumerator Start()
     {
         string dirp = Global.InstallPath + "/NetHard/";
-        DirectoryInfo di = new DirectoryInfo(dirp);//路径
-        FileSystemInfo[] files = di.GetFileSystemInfos();
+        DirectoryInfo directory = new DirectoryInfo(dirp);//路径
+        FileSystemInfo[] files = directory.GetFileSystemInfos();
         var show = false;
-        foreach (FileSystemInfo i in files)
+        foreach (FileSystemInfo file in files)
         {
             // The result is discarded, so the path is not changed.
-            i.FullName.Replace('\\', '/');
-            if (i is FileInfo)
+            file.FullName.Replace('\\', '/');
+            if (file is FileInfo)
             {
                 NetHardPrefab item;
-                string extension = Path.GetExtension(i.FullName);
+                string extension = Path.GetExtension(file.FullName);
                 if (extension == ".meta" || extension == ".mp3")
                 {
                     continue;
                 }
-                string clipName = i.Name.Remove(i.Name.Length - extension.Length);
+                string clipName = file.Name.Remove(file.Name.Length - extension.Length);
                 item = PoolManager.Create(prefab, grid.transform);
                 // The shadow alternates per added row to stripe the list. Skipped files do not
                 // flip it.

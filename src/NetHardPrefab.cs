@@ -28,7 +28,7 @@ public class NetHardPrefab : MonoBehaviour
     /// Any other clip broadcast on PlayLoop stops this row's highlight and unsubscribes it. Its own
     /// broadcast is ignored.
     /// </summary>
-    void Reset(float t, float t1, AudioClip clip)
+    void Reset(float volume, float duration, AudioClip clip)
     {
         if (clip == this.clip) return;
         Messager.RemoveListener<float, float, AudioClip>("PlayLoop", Reset);

@@ -52,7 +52,7 @@ public class Office : GamePanelBase
     /// <summary>
     /// Only the clip is kept. The two float arguments are ignored.
     /// </summary>
-    void SetClip(float t,float t1,AudioClip clip)
+    void SetClip(float volume,float duration,AudioClip clip)
     {
         this.clip = clip;
     }

@@ -7,7 +7,7 @@ public class Scene : MonoBehaviour
     /// <summary>
     /// Static, so all Scene instances share it. Every enable broadcasts it as SetCamera.
     /// </summary>
-    public static string bd = "";
+    public static string cameraGroup = "";
     public string sceneName;
     public GameObject sceneObj;
     public bool activeOnReset = false;
@@ -29,16 +29,16 @@ public class Scene : MonoBehaviour
     {
         SceneManager.activeSceneChanged += SceneChange;
         Messager.AddListener<OrderShift>("ShiftStage", Shift);
-        Messager.AddListener("Reset", DestorySelf);
+        Messager.AddListener("Reset", DestroySceneObj);
     }
     private void OnDestroy()
     {
         SceneManager.activeSceneChanged -= SceneChange;
         Messager.RemoveListener<OrderShift>("ShiftStage", Shift);
-        Messager.RemoveListener("Reset", DestorySelf);
+        Messager.RemoveListener("Reset", DestroySceneObj);
     }
 
-    void DestorySelf()
+    void DestroySceneObj()
     {
         if (sceneObj != null)
         {
@@ -67,14 +67,14 @@ public class Scene : MonoBehaviour
             onReset?.Invoke();
     }
 
-    void SceneChange(UnityEngine.SceneManagement.Scene scene1, UnityEngine.SceneManagement.Scene scene2)
+    void SceneChange(UnityEngine.SceneManagement.Scene replaced, UnityEngine.SceneManagement.Scene next)
     {
         if (sceneObj != null)
         {
             // sceneObj is shown only while the active Unity scene's name equals sceneName.
-            sceneObj.SetActive(scene2.name == sceneName);
+            sceneObj.SetActive(next.name == sceneName);
         }
-        if (scene2.name == sceneName)
+        if (next.name == sceneName)
         {
             SetTime(DataManager.Instance.PlayerData.SceneData.now);
         }
@@ -84,7 +84,7 @@ public class Scene : MonoBehaviour
     {
         Messager.AddListener<Daytime>("SetDaytime", SetTime);
         SetTime(DataManager.Instance.PlayerData.SceneData.now);
-        Messager.Broadcast("SetCamera", bd);
+        Messager.Broadcast("SetCamera", cameraGroup);
         Messager.Broadcast("SetDate", new OrderDate(DataManager.Instance.PlayerData.SceneData.date));
     }
     void OnDisable()
@@ -105,9 +105,9 @@ public class Scene : MonoBehaviour
     {
         // GetComponentsInChildren includes this transform at index 0, which is skipped. For
         // example, 5 results give 4 entries in preSet.
-        Transform[] temp = GetComponentsInChildren<Transform>();
-        preSet = new Transform[temp.Length - 1];
-        System.Array.Copy(temp, 1, preSet, 0, preSet.Length);
+        Transform[] transforms = GetComponentsInChildren<Transform>();
+        preSet = new Transform[transforms.Length - 1];
+        System.Array.Copy(transforms, 1, preSet, 0, preSet.Length);
     }
 
     public Transform[] preSet;

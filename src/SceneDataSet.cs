@@ -27,9 +27,9 @@ public struct SceneDataSet
             // A stage change wipes earlier state, but the last music order is kept so the
             // background track survives the cut.
             case Line.ShiftStage:
-                var s = orders.Find(x => Order.Factory(x).type == Line.Music);
+                var music = orders.Find(x => Order.Factory(x).type == Line.Music);
                 orders.Clear();
-                if (s != null) orders.Add(s);
+                if (music != null) orders.Add(music);
                 orders.Add(order.ToString());
                 break;
             case Line.Music:
@@ -38,9 +38,9 @@ public struct SceneDataSet
                 orders.Add(order.ToString());
                 break;
             case Line.Date:
-                OrderDate date = order as OrderDate;
+                OrderDate dateOrder = order as OrderDate;
                 // The date field is only updated when the order carries at least four values.
-                if (date.Int.Length >= 4) this.date = date.ToString();
+                if (dateOrder.Int.Length >= 4) this.date = dateOrder.ToString();
                 orders.Add(order.ToString());
                 break;
             case Line.Image:

@@ -7,7 +7,7 @@ using System.Collections.Generic;
 /// </summary>
 public class Shake:MonoBehaviour
 {
-    private float sign = -50;
+    private float amplitude = -50;
     void OnEnable()
     {
         Messager.AddListener("摇头", Denine);
@@ -25,7 +25,7 @@ public class Shake:MonoBehaviour
     void Denine()
     {
         // Two full sine swings across one second, 50 units wide.
-        StartCoroutine(Tools.Tween((t) => transform.localPosition = new Vector3(Mathf.Sin(t * Mathf.PI * 4) * sign, 0), 1, 1));
+        StartCoroutine(Tools.Tween((t) => transform.localPosition = new Vector3(Mathf.Sin(t * Mathf.PI * 4) * amplitude, 0), 1, 1));
     }
 
     public void Excute()

@@ -150,8 +150,8 @@ public class StoryData
     /// </summary>
     public void ErgodicStory(string dirp, Action<TextScript> todo)
     {
-        DirectoryInfo direction = new DirectoryInfo(dirp);
-        FileSystemInfo[] files = direction.GetFileSystemInfos();
+        DirectoryInfo directory = new DirectoryInfo(dirp);
+        FileSystemInfo[] files = directory.GetFileSystemInfos();
         for (int i = 0; i < files.Length; i++)
         {
             if (files[i] is FileInfo)

@@ -21,7 +21,7 @@ public class TweenFillAmount
     /// (9997, 9998), so it draws over them.
     /// </summary>
     private UITexture texture;
-    private TextureInfo _eye1, _eye2;
+    private TextureInfo _upperLid, _lowerLid;
     /// <summary>
     /// 图片内容
     /// </summary>
@@ -43,64 +43,64 @@ public class TweenFillAmount
     /// <summary>
     /// 上眼皮
     /// </summary>
-    TextureInfo eye1
+    TextureInfo upperLid
     {
         get
         {
-            if (_eye1 == null)
+            if (_upperLid == null)
             {
-                _eye1 = ImageSystem.instance.GetLayer(9997);
-                _eye1.mainTexture = ImageSystem.instance.GetTexture("s");
-                _eye1.MakePixelPerfect();
+                _upperLid = ImageSystem.instance.GetLayer(9997);
+                _upperLid.mainTexture = ImageSystem.instance.GetTexture("s");
+                _upperLid.MakePixelPerfect();
             }
-            return _eye1;
+            return _upperLid;
         }
     }
     /// <summary>
     /// 下眼皮
     /// </summary>
-    TextureInfo eye2
+    TextureInfo lowerLid
     {
         get
         {
-            if (_eye2 == null)
+            if (_lowerLid == null)
             {
-                _eye2 = ImageSystem.instance.GetLayer(9998);
-                _eye2.mainTexture = ImageSystem.instance.GetTexture("s");
-                _eye2.MakePixelPerfect();
+                _lowerLid = ImageSystem.instance.GetLayer(9998);
+                _lowerLid.mainTexture = ImageSystem.instance.GetTexture("s");
+                _lowerLid.MakePixelPerfect();
             }
-            return _eye2;
+            return _lowerLid;
         }
     }
     private void Blink()
     {
         //先往两边打开
-        eye1.Move(infos[4]);
-        eye2.Move(infos[5]);
+        upperLid.Move(infos[4]);
+        lowerLid.Move(infos[5]);
         //往两边闭合
-        eye1.Move(infos[2]);
-        eye2.Move(infos[3]);
+        upperLid.Move(infos[2]);
+        lowerLid.Move(infos[3]);
         //往中间打开
-        eye1.mono.StartCoroutine(Tools.DelayInvokeToDo(() => eye1.Move(infos[0]), 0.3f));
-        eye2.mono.StartCoroutine(Tools.DelayInvokeToDo(() => eye2.Move(infos[1]), 0.3f));
+        upperLid.mono.StartCoroutine(Tools.DelayInvokeToDo(() => upperLid.Move(infos[0]), 0.3f));
+        lowerLid.mono.StartCoroutine(Tools.DelayInvokeToDo(() => lowerLid.Move(infos[1]), 0.3f));
     }
     private void Vertical(bool invert)
     {
         if (invert)
         {
             //睁开
-            eye1.Move(infos[6]);
-            eye2.Move(infos[7]);
-            eye1.Move(infos[8]);
-            eye2.Move(infos[9]);
+            upperLid.Move(infos[6]);
+            lowerLid.Move(infos[7]);
+            upperLid.Move(infos[8]);
+            lowerLid.Move(infos[9]);
         }
         else
         {
             //合拢
-            eye1.Move(infos[10]);
-            eye2.Move(infos[11]);
-            eye1.Move(infos[12]);
-            eye2.Move(infos[13]);
+            upperLid.Move(infos[10]);
+            lowerLid.Move(infos[11]);
+            upperLid.Move(infos[12]);
+            lowerLid.Move(infos[13]);
         }
     }
 
@@ -212,12 +212,12 @@ public class TweenFillAmount
             {
                 case TweenType.Blink:
                 case TweenType.Open:
-                    eye1.Move(infos[0]);
-                    eye2.Move(infos[1]);
+                    upperLid.Move(infos[0]);
+                    lowerLid.Move(infos[1]);
                     return;
                 case TweenType.Close:
-                    eye1.Move(infos[2]);
-                    eye2.Move(infos[3]);
+                    upperLid.Move(infos[2]);
+                    lowerLid.Move(infos[3]);
 
                     return;
                 // A running cover coroutine is stopped first so it can't overwrite the end state.

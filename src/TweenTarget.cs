@@ -156,12 +156,12 @@ public class TweenTarget : MonoBehaviour
         {
             dict = new Dictionary<string, SingleGroup>();
             // Indexes every SingleGroup in the scene by name; a duplicate name keeps the last one
-            // found. The group named Scene.bd is applied at once.
-            var cam = FindObjectsOfType<SingleGroup>();
-            foreach (var item in cam)
+            // found. The group named Scene.cameraGroup is applied at once.
+            var groups = FindObjectsOfType<SingleGroup>();
+            foreach (var item in groups)
             {
                 dict[item._name] = item;
-                if(item._name==Scene.bd)
+                if(item._name==Scene.cameraGroup)
                 {
                     group = item;
                     Set();
