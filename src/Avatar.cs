@@ -31,14 +31,13 @@ public class Avatar : MonoBehaviour
                 case TrumpState.StopLeft:
                 case TrumpState.WalkLeft:
                     animator.SetInteger("face", 1);
-                    // side is computed from the enum's numeric value, so reordering TrumpState
-                    // changes it.
-                    animator.SetInteger("side", (int)value - 4);
+                    // side counts from the stop state in TrumpState's numbering: 0 stands, 1 walks.
+                    animator.SetInteger("side", (int)value - (int)TrumpState.StopLeft);
                     break;
                 case TrumpState.StopRight:
                 case TrumpState.WalkRight:
                     animator.SetInteger("face", 2);
-                    animator.SetInteger("side", (int)value - 7);
+                    animator.SetInteger("side", (int)value - (int)TrumpState.StopRight);
                     break;
                 default:
                     animator.SetTrigger("kick");

@@ -60,8 +60,8 @@ public class ConferencePanel : GamePanelBase
         // Twitter id.
         while (indexes.Count < 4)
         {
-            int day = 3 - GamePanelBase.Day;
-            int index = UnityEngine.Random.Range(day * 30, (day + 1) * 30);
+            int block = 3 - GamePanelBase.Day;
+            int index = UnityEngine.Random.Range(block * 30, (block + 1) * 30);
 
             if (!indexes.Contains(index))
                 indexes.Add(index);
@@ -178,11 +178,11 @@ public class ConferencePanel : GamePanelBase
         this.questionPanel.gameObject.SetActive(false);
         // Per question, PlayerPrefs keeps "<responseId><new>" for every response seen. Each id is
         // appended only once.
-        string nep = PlayerPrefs.GetString(response.QustionID, "");
-        if (!nep.Contains("<" + response.ID + ">"))
+        string seen = PlayerPrefs.GetString(response.QustionID, "");
+        if (!seen.Contains("<" + response.ID + ">"))
         {
-            nep += "<" + response.ID + ">" + "<new>";
-            PlayerPrefs.SetString(response.QustionID, nep);
+            seen += "<" + response.ID + ">" + "<new>";
+            PlayerPrefs.SetString(response.QustionID, seen);
         }
         StartCoroutine(Response());
     }
@@ -190,10 +190,8 @@ public class ConferencePanel : GamePanelBase
     IEnumerator Response()
     {
         PlayerData data = Singleton<DataManager>.Instance.PlayerData;
-        int num = data.var["response"];
-        data.var["response"] = num + 1;
-        int num2 = data.var["dayResponse"];
-        data.var["dayResponse"] = num2 + 1;
+        data.var["response"] += 1;
+        data.var["dayResponse"] += 1;
         // The running total across all days unlocks this at 10 answers.
         if (Singleton<DataManager>.Instance.PlayerData.var["response"] >= 10)
         {

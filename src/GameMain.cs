@@ -32,15 +32,15 @@ public class GameMain : MonoBehaviour
             while (!SteamManager.Initialized)
                 yield return null;
 
-            int sucess;
-            if (SteamUserStats.GetStat("stat_achive_number", out sucess))
-                Debug.Log("stat_achive_number:" + sucess);
-            if (SteamUserStats.GetStat("stat_finish_game", out sucess))
-                Debug.Log("stat_finish_game:" + sucess);
-            if (SteamUserStats.GetStat("stat_question_number", out sucess))
-                Debug.Log("stat_question_number:" + sucess);
-            if (SteamUserStats.GetStat("stat_twitter_post", out sucess))
-                Debug.Log("stat_twitter_post:" + sucess);
+            int value;
+            if (SteamUserStats.GetStat("stat_achive_number", out value))
+                Debug.Log("stat_achive_number:" + value);
+            if (SteamUserStats.GetStat("stat_finish_game", out value))
+                Debug.Log("stat_finish_game:" + value);
+            if (SteamUserStats.GetStat("stat_question_number", out value))
+                Debug.Log("stat_question_number:" + value);
+            if (SteamUserStats.GetStat("stat_twitter_post", out value))
+                Debug.Log("stat_twitter_post:" + value);
         }
         // Story directories load before the start-up prefabs, which may need them.
         var dataManager = Singleton<DataManager>.Instance;

@@ -19,11 +19,11 @@ public class NewsPanel : MonoBehaviour
 
         if (!File.Exists(file)) return;
 
-        foreach (string i in File.ReadAllLines(file))
+        foreach (string line in File.ReadAllLines(file))
         {
-            UILabel g = PoolManager.Create(label, panel.transform);
-            Director.SetText(g, i);
-            spawnWidget.Add(g);
+            UILabel lineLabel = PoolManager.Create(label, panel.transform);
+            Director.SetText(lineLabel, line);
+            spawnWidget.Add(lineLabel);
         }
         panel.Reposition();
         panel.Resize();

@@ -18,19 +18,19 @@ public class QuestionPanel : MonoBehaviour
 		label_id.text = question.ID;
 		label_topic.text = question.Topic;
 		// Walks the slots, not the responses, so responses beyond items.Count are never shown.
-		var enumerator = items.GetEnumerator();
-		var enumerator2 = question.responses.GetEnumerator();
+		var slots = items.GetEnumerator();
+		var responses = question.responses.GetEnumerator();
 		int height = 538;
-		while (enumerator.MoveNext())
+		while (slots.MoveNext())
 		{
-			if (enumerator2.MoveNext())
+			if (responses.MoveNext())
 			{
-				enumerator.Current.Set(enumerator2.Current);
+				slots.Current.Set(responses.Current);
 			}
 			else
 			{
 				height = 440;
-				enumerator.Current.Set(null);
+				slots.Current.Set(null);
 			}
 		}
 		widget.height = height;

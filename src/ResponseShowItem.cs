@@ -12,10 +12,10 @@ public class ResponseShowItem : ResponseItem
 		}
         label.text = response.Topic;
         // An answer counts as seen when its ID appears in the string stored under its question ID.
-        bool flag = PlayerPrefs.GetString(response.QustionID).Contains("<" + response.ID + ">");
-        changes.SetActive(flag);
-        unknow.SetActive(!flag);
-		if (flag)
+        bool seen = PlayerPrefs.GetString(response.QustionID).Contains("<" + response.ID + ">");
+        changes.SetActive(seen);
+        unknow.SetActive(!seen);
+		if (seen)
 		{
 			SetSprite(voteChange, response.Support);
 			SetSprite(fundChange, response.Fund);

@@ -84,23 +84,23 @@ public class ResultPanel : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The stored Fund already includes the change, so the start value is from minus change and the
-	/// label counts up to from.
+	/// The stored Fund already includes the change, so the start value is fund minus change and the
+	/// label counts up to fund.
 	/// </summary>
 	IEnumerator FundChange()
 	{
-		int from = Singleton<DataManager>.Instance.PlayerData.var["Fund"];
+		int fund = Singleton<DataManager>.Instance.PlayerData.var["Fund"];
 		int change = response.Fund;
 
 		if (change == 0)
 		{
-			label_fund.text = "$" + from.ToString("0,000,000");
+			label_fund.text = "$" + fund.ToString("0,000,000");
 			label_fund_change.text = LanguageManager.GetString("Fund") + " " + LanguageManager.GetString("Unchanged");
 			label_fund_change.color = Color.black;
 		}
 		else
 		{
-			var before = from - change;
+			var before = fund - change;
 			label_fund_change.color = change > 0 ? color_increase : color_decrease;
 			StartCoroutine(Tools.DisplayInt(0, change, (c) => 
 				{

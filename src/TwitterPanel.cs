@@ -28,18 +28,18 @@ public class TwitterItem : MonoBehaviour
 
     public void UpdateUI()
     {
-        // di counts days between the post day and the current Day variable, and it picks the
+        // daysAgo counts days between the post day and the current Day variable, and it picks the
         // localized sprite name.
-        int di = day - DataManager.Instance.PlayerData.var["Day"];
-        if(di == 0)
+        int daysAgo = day - DataManager.Instance.PlayerData.var["Day"];
+        if(daysAgo == 0)
             sprite_date.spriteName = LanguageManager.GetString("tweet_just_now");
-        else if (di == 1)
+        else if (daysAgo == 1)
         {
             sprite_date.spriteName = LanguageManager.GetString("tweet_1day_ago");
         }
         else
         {
-            sprite_date.spriteName = LanguageManager.GetString($"tweet_{di}days_ago");
+            sprite_date.spriteName = LanguageManager.GetString($"tweet_{daysAgo}days_ago");
         }
         sprite_date.MakePixelPerfect();
        
@@ -110,7 +110,7 @@ public class TwitterPanel : MonoBehaviour
         buttonPanel.gameObject.SetActive(true);
         foreach (Twitter twitter in list)
         {
-            UIButton t = PoolManager.Create(topic_btnPrefab, buttonParent.transform);
+            UIButton button = PoolManager.Create(topic_btnPrefab, buttonParent.transform);
             var str = twitter.News;
             // Topic labels are cut to 19 chars in English and to 10 in other languages, then
             // padded with an ellipsis.
@@ -119,10 +119,10 @@ public class TwitterPanel : MonoBehaviour
             else if (Config.language != "English" && str.Length > 10)
                 str = str.Remove(10) + ".....";
 
-            t.GetComponentInChildren<UILabel>().text = str;
-            t.onClick.Clear();
-            EventDelegate.Add(t.onClick, () => { PushTwitter(twitter, true); });
-            spawnedBtns.Add(t);
+            button.GetComponentInChildren<UILabel>().text = str;
+            button.onClick.Clear();
+            EventDelegate.Add(button.onClick, () => { PushTwitter(twitter, true); });
+            spawnedBtns.Add(button);
         }
 
         buttonParent.Reposition();
@@ -145,9 +145,9 @@ public class TwitterPanel : MonoBehaviour
             StartCoroutine(Settle(twitter));
         }
 
-        TwitterItem t = PoolManager.Create(twitterPrefab, itemPanel);
-        t.Set(twitter);
-        spawnedItem.Add(t);
+        TwitterItem item = PoolManager.Create(twitterPrefab, itemPanel);
+        item.Set(twitter);
+        spawnedItem.Add(item);
         RefreshUI();
     }
 
@@ -165,8 +165,8 @@ public class TwitterPanel : MonoBehaviour
         leftTimes -= 1;
         // Random.Range(int, int) excludes the upper bound. With max passed first, the range still
         // works when max is greater than min. A result of 0 skips the rating display.
-        int v = UnityEngine.Random.Range(twitter.maxSupport, twitter.minSupport);
-        if (v == 0)
+        int support = UnityEngine.Random.Range(twitter.maxSupport, twitter.minSupport);
+        if (support == 0)
         {
             label_current.alpha = 0;
             label_change.alpha = 0;
@@ -174,9 +174,9 @@ public class TwitterPanel : MonoBehaviour
         }
 
         label_current.alpha = 1;
-        DataManager.Instance.PlayerData.var["Support"] += v;
+        DataManager.Instance.PlayerData.var["Support"] += support;
 
-        yield return MonoSingleton<Director>.Instance.ValueChange("Support", v, label_current, label_change, "Approval Rate",
+        yield return MonoSingleton<Director>.Instance.ValueChange("Support", support, label_current, label_change, "Approval Rate",
             color_increase, color_decrease);
 
 
