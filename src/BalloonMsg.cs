@@ -21,9 +21,9 @@ public class BalloonMsg : MsgBase
         if (str.Length > lineSize)
         {
             content.label.overflowMethod = UILabel.Overflow.ResizeHeight;
-            var l = str.Length / lineSize + 1;
-            var l2 = str.Length / l;
-            content.label.width = (int)NGUIText.CalculatePrintedSize(str.Remove(l2 + 1), content.label).x;
+            var lineCount = str.Length / lineSize + 1;
+            var lineLength = str.Length / lineCount;
+            content.label.width = (int)NGUIText.CalculatePrintedSize(str.Remove(lineLength + 1), content.label).x;
         }
         else
         {

@@ -12,9 +12,9 @@ public class FreeCamera : MonoBehaviour
     /// <summary>
     /// Current target orthographic size; the Size setter keeps it within minSize and maxSize.
     /// </summary>
-    float s = 4.5f;
+    float size = 4.5f;
     
-    Vector3[] vec = new Vector3[4];
+    Vector3[] corners = new Vector3[4];
     Vector3 deltaPos;
 
 	public GameObject mainCam;
@@ -41,11 +41,11 @@ public class FreeCamera : MonoBehaviour
 
     public float Size
     {
-        get { return s; }
+        get { return size; }
         set {
             if (value > maxSize) value = maxSize;
             if (value < minSize) value = minSize;
-            s = value;
+            size = value;
         }
     }
 
@@ -53,12 +53,12 @@ public class FreeCamera : MonoBehaviour
     {
         TargetPos = transform.position;
         cam = GetComponent<Camera>();
-        vec = NGUITools.GetWorldCorners(cam);
-        width = vec[2].x - vec[0].x;
-        height = vec[2].y - vec[0].y;
+        corners = NGUITools.GetWorldCorners(cam);
+        width = corners[2].x - corners[0].x;
+        height = corners[2].y - corners[0].y;
         // Shifts the pan origin by the right and top edges of the starting view.
-        minX -= vec[2].x;
-        minY -= vec[2].y;
+        minX -= corners[2].x;
+        minY -= corners[2].y;
 	}
 
 	void OnEnable()

@@ -40,16 +40,16 @@ public static class LanguageManager
         {
             string[] row = sourceStrings[i].Split(',');
             string key = row[0];
-            var etor = data.GetEnumerator();
+            var tables = data.GetEnumerator();
             // Cells pair with languages by position in the dictionary's order. Short rows leave
             // later languages without the key, and extra cells are ignored.
-            foreach (string v in row)
+            foreach (string cell in row)
             {
-                if (!etor.MoveNext())
+                if (!tables.MoveNext())
                 {
                     break;
                 }
-                etor.Current.Value[key] = v;
+                tables.Current.Value[key] = cell;
             }
         }
         inited = true;

@@ -42,7 +42,7 @@ public class LoadSprite : MonoBehaviour, UIScript
     /// </summary>
     private void Reset()
     {
-        UISprite label = GetComponent<UISprite>();
-        key = label.spriteName;
+        UISprite sprite = GetComponent<UISprite>();
+        key = sprite.spriteName;
     }
 }

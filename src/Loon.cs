@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class Loon : MonoBehaviour
 {
-    public static int bot = 10;
+    public static int bullets = 10;
     public float speedY;
     float speedX;
     float offsetRight;
@@ -17,8 +17,8 @@ public class Loon : MonoBehaviour
     void Update()
     {
         speedX = Random.Range(speedX - 0.1f, speedX + offsetRight);
-        Vector3 newPos = new Vector3(speedX, speedY);
-        transform.localPosition += newPos;
+        Vector3 step = new Vector3(speedX, speedY);
+        transform.localPosition += step;
         // Above y 620 the balloon counts as missed.
         if (transform.localPosition.y > 620)
         {
@@ -30,7 +30,7 @@ public class Loon : MonoBehaviour
     void OnClick()
     {
         // Clicks only hit while ammo remains.
-        if (bot > 0)
+        if (bullets > 0)
         {
             gameObject.SetActive(false);
             Messager.Broadcast("Hit");

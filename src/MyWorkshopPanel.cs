@@ -71,11 +71,11 @@ public class MyWorkshopPanel : MonoBehaviour
         string title = inputField.value.Trim();
         // Throws if the dropdown value is not a key in paths, for example when no .png or .jpg was
         // found.
-        string preview = paths[dropdown.value];
+        string previewPath = paths[dropdown.value];
         string desc = descField.value.Trim();
         SteamUGC.SetItemTitle(handle, title);
         SteamUGC.SetItemContent(handle, Global.WorkshopDir);
-        SteamUGC.SetItemPreview(handle, preview);
+        SteamUGC.SetItemPreview(handle, previewPath);
         SteamUGC.SetItemDescription(handle, desc);
         // If no toggle is on, no visibility is set, so the item keeps whatever visibility Steam
         // already has.
@@ -120,24 +120,24 @@ public class MyWorkshopPanel : MonoBehaviour
     /// </summary>
     IEnumerator GetPreviews(string dirp)
     {
-        DirectoryInfo di = new DirectoryInfo(dirp);//路径
-        FileSystemInfo[] files = di.GetFileSystemInfos();
-        foreach (var i in files)
+        DirectoryInfo directory = new DirectoryInfo(dirp);//路径
+        FileSystemInfo[] files = directory.GetFileSystemInfos();
+        foreach (var file in files)
         {
-            if (i is FileInfo)
+            if (file is FileInfo)
             {
-                string extension = Path.GetExtension(i.FullName);
+                string extension = Path.GetExtension(file.FullName);
                 if (extension == ".png" || extension == ".jpg")
                 {
-                    string k = i.Name;
-                    string v = i.FullName.Trim();
-                    paths[k] = v;
+                    string fileName = file.Name;
+                    string path = file.FullName.Trim();
+                    paths[fileName] = path;
                     // Items are added to the dropdown only after the texture loads. The loads run
                     // one at a time, so the list order matches the file order.
-                    yield return Tools.LoadTexture(v, x =>
+                    yield return Tools.LoadTexture(path, x =>
                     {
-                        dropdown.AddItem(k);
-                        cache[k] = x;
+                        dropdown.AddItem(fileName);
+                        cache[fileName] = x;
                     });
                 }
                 else
@@ -164,21 +164,21 @@ public class MyWorkshopPanel : MonoBehaviour
         EUserUGCListSortOrder eUserUGCListSortOrder = EUserUGCListSortOrder.k_EUserUGCListSortOrder_CreationOrderAsc;
         // Lists this user's published items in creation order, starting at page 1. Only the first
         // result is read later, so the oldest item is the one edited.
-        var data = SteamUGC.CreateQueryUserUGCRequest(accountID,
+        var query = SteamUGC.CreateQueryUserUGCRequest(accountID,
                                                       eUserUGCList,
                                                       eUGCMatchingUGCType,
                                                       eUserUGCListSortOrder,
                                                       AppID,
                                                       AppID,
                                                       1);
-        var apicall = SteamUGC.SendQueryUGCRequest(data);
+        var apicall = SteamUGC.SendQueryUGCRequest(query);
         state = State.Query;
         // The timer counts up during the query, and LateUpdate shows it as elapsed seconds.
         timer = 0;
         queryResult.Set(apicall, UGCQueryCompleted);
     }
 
-    void UGCQueryCompleted(SteamUGCQueryCompleted_t result, bool bIOFalure)
+    void UGCQueryCompleted(SteamUGCQueryCompleted_t result, bool bIOFailure)
     {
         // Three seconds before LateUpdate clears the status text.
         timer = 3;
@@ -337,13 +337,13 @@ public class MyWorkshopPanel : MonoBehaviour
     {
         DirectoryInfo di = new DirectoryInfo(Global.WorkshopDir + "/Story");//路径
         DirectoryInfo[] directories = di.GetDirectories();
-        string condictory = null;
-        foreach (var q in directories)
+        string lastFolder = null;
+        foreach (var folder in directories)
         {
-            if (q.Name == name) return name;
-            condictory = q.Name;
+            if (folder.Name == name) return name;
+            lastFolder = folder.Name;
         }
-        return condictory;
+        return lastFolder;
     }
 
     public void ActivateGameOverLayToWebPage()

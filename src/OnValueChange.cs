@@ -31,8 +31,8 @@ public class OnValueChange : MonoBehaviour
             if (transform.localPosition.y <= -80)
             {
                 current = Singleton<DataManager>.Instance.PlayerData.var[valueName];
-                float i = Mathf.InverseLerp(min, max, current);
-                if (content.fillAmount == i)
+                float target = Mathf.InverseLerp(min, max, current);
+                if (content.fillAmount == target)
                 {
                     show = false;
                     return;
@@ -40,7 +40,7 @@ public class OnValueChange : MonoBehaviour
                 else
                 {
                     // 0.02 per second, so a full 0..1 change takes 50 seconds.
-                    content.fillAmount = Mathf.MoveTowards(content.fillAmount, i, Time.deltaTime * 0.02f);
+                    content.fillAmount = Mathf.MoveTowards(content.fillAmount, target, Time.deltaTime * 0.02f);
                 }
             }
             else

@@ -67,18 +67,18 @@ public class Pixel_position : MonoBehaviour
     {
         // z is 0, so with a perspective camera the point lies at the camera's near position, not
         // on a plane.
-        Vector3 v = Camera.current.ScreenToWorldPoint(new Vector3(tx, ty));
+        Vector3 world = Camera.current.ScreenToWorldPoint(new Vector3(tx, ty));
         if (h == Hor.free)
         {
-            TargetPosition = new Vector3(transform.position.x, v.y);
+            TargetPosition = new Vector3(transform.position.x, world.y);
         }
         else if (this.v == Ver.free)
         {
-            TargetPosition = new Vector3(v.x, transform.position.y);
+            TargetPosition = new Vector3(world.x, transform.position.y);
         }
         else
         {
-            TargetPosition = v;
+            TargetPosition = world;
         }
     }
 

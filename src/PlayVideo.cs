@@ -20,10 +20,10 @@ public class PlayVideo : MonoBehaviour
         ImageSystem.instance.GetLayer(1).mainTexture = player.targetTexture;
         ImageSystem.instance.Regular();
         audioSource.clip = Resources.Load<AudioClip>($"video/{strs[1]}");
-        var videoClip = Resources.LoadAsync<VideoClip>($"video/{strs[0]}");
-        videoClip.completed += (op) =>
+        var request = Resources.LoadAsync<VideoClip>($"video/{strs[0]}");
+        request.completed += (op) =>
         {
-            player.clip = videoClip.asset as VideoClip; player.gameObject.SetActive(true); player.Prepare();
+            player.clip = request.asset as VideoClip; player.gameObject.SetActive(true); player.Prepare();
         };
         player.prepareCompleted -= OnPrepared;
         player.prepareCompleted += OnPrepared;

@@ -41,9 +41,9 @@ public static class PoolManager
         }
         else
         {
-            var t = UnityEngine.Object.Instantiate(original, parent);
-            t.name = key;
-            return t;
+            var clone = UnityEngine.Object.Instantiate(original, parent);
+            clone.name = key;
+            return clone;
         }
     }
 
@@ -60,9 +60,9 @@ public static class PoolManager
     /// </summary>
     public static void Recycle<T>(this List<T> list) where T : Component
     {
-        foreach (var i in list)
+        foreach (var item in list)
         {
-            Recycle(i);
+            Recycle(item);
         }
         list.Clear();
     }

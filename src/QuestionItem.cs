@@ -25,10 +25,10 @@ public class QuestionItem : MonoBehaviour
     {
         this.id = id;
 
-        foreach (UILabel i in this.GetComponentsInChildren<UILabel>(true))
+        foreach (UILabel label in this.GetComponentsInChildren<UILabel>(true))
         {
-            i.text = id;
-            i.depth = 5;
+            label.text = id;
+            label.depth = 5;
         }
 
         window = this.GetComponentInParent<QuestionWindow>();

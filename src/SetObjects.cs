@@ -23,7 +23,7 @@ public class SetObjects : MonoBehaviour
     /// </summary>
     public void SetActive(string args)
     {
-        string[] s;
+        string[] names;
         if (string.IsNullOrEmpty(args) || args == "null")
         {
             foreach (var item in array)
@@ -34,11 +34,11 @@ public class SetObjects : MonoBehaviour
         }
         else
         {
-            s = args.Split('|');
+            names = args.Split('|');
         }
         foreach (var item in array)
         {
-            item.SetActive(s.Any(x => x == item.name));
+            item.SetActive(names.Any(x => x == item.name));
         }
     }
 }

@@ -9,7 +9,7 @@ public class ShootLoons : MonoBehaviour
     public UILabel label;
     public UILabel bot;
     int count = 0;
-    int rank = 0;
+    int hits = 0;
     bool inGame = false;
     bool click = false;
 
@@ -33,10 +33,10 @@ public class ShootLoons : MonoBehaviour
             click = false;
             StartCoroutine(Tools.DelayInvokeToDo(() =>
             {
-                Loon.bot--;
+                Loon.bullets--;
                 // Empty ammo stops input but not the round. The round ends only when every balloon
                 // is hit or missed.
-                if (Loon.bot <= 0)
+                if (Loon.bullets <= 0)
                 {
                     inGame = false;
                 }
@@ -46,12 +46,12 @@ public class ShootLoons : MonoBehaviour
         {
             click = true;
         }
-        bot.text = "子弹：" + Loon.bot;
+        bot.text = "子弹：" + Loon.bullets;
     }
 
     void Hit()
     {
-        rank++;
+        hits++;
         // A hit also counts as one resolved balloon.
         Miss();
     }
@@ -62,13 +62,13 @@ public class ShootLoons : MonoBehaviour
         if (count >= loons.Count)
         {
             inGame = false;
-            if (rank < 8)
+            if (hits < 8)
             {
                 Messager.Broadcast("Select", "Lose");
             }
             else
             {
-                Messager.Broadcast("Select", rank.ToString());
+                Messager.Broadcast("Select", hits.ToString());
             }
         }
     }
@@ -77,7 +77,7 @@ public class ShootLoons : MonoBehaviour
     {
         gameObject.SetActive(true);
         count = 0;
-        rank = 0;
+        hits = 0;
         inGame = false;
         click = false;
         // This drops a countdown or ammo decrement still pending from the last round.
@@ -96,7 +96,7 @@ public class ShootLoons : MonoBehaviour
     {
         yield return null;
         // One bullet per balloon.
-        Loon.bot = loons.Count;
+        Loon.bullets = loons.Count;
         // Starting at 3.99 shows 3, 2, 1, then "GO!" during the last second.
         for (float timer = 3.99f; timer > 0; timer -= Time.deltaTime)
         {

@@ -36,16 +36,13 @@ public class SimpleLookAround : MonoBehaviour
 
     void MobileControl()
     {
-        var _xMin = xMin;
-        var _xMax = xMax;
-
         // t is clamped to 0..1. Acceleration y of 0 or more gives xMax pitch, and -1 gives xMin.
-        float bX = Mathf.Lerp(_xMax, _xMin, -Input.acceleration.y);
+        float pitch = Mathf.Lerp(xMax, xMin, -Input.acceleration.y);
         // Acceleration x of 0 gives the middle of yMin..yMax. Values of +0.5 and -0.5 reach the
         // ends.
-        float bY = Mathf.Lerp(yMin, yMax, -Input.acceleration.x + 0.5f);
+        float yaw = Mathf.Lerp(yMin, yMax, -Input.acceleration.x + 0.5f);
 
-        transform.localRotation = Quaternion.Lerp(transform.localRotation, Quaternion.Euler(bX, bY, 0), smooth / 2);
+        transform.localRotation = Quaternion.Lerp(transform.localRotation, Quaternion.Euler(pitch, yaw, 0), smooth / 2);
     }
 
     void StandaloneControl()
@@ -53,10 +50,10 @@ public class SimpleLookAround : MonoBehaviour
 
         // The mouse at the bottom gives xMax pitch and at the top gives xMin. The left edge gives
         // yMin yaw and the right edge yMax.
-        float bX = Mathf.Lerp(xMax, xMin, Input.mousePosition.y / Screen.height);
-        float bY = Mathf.Lerp(yMin, yMax, Input.mousePosition.x / Screen.width);
+        float pitch = Mathf.Lerp(xMax, xMin, Input.mousePosition.y / Screen.height);
+        float yaw = Mathf.Lerp(yMin, yMax, Input.mousePosition.x / Screen.width);
 
-        transform.localRotation = Quaternion.Lerp(transform.localRotation, Quaternion.Euler(bX, bY, 0), smooth);
+        transform.localRotation = Quaternion.Lerp(transform.localRotation, Quaternion.Euler(pitch, yaw, 0), smooth);
     }
 
 }

@@ -8,24 +8,24 @@ public class TexBreathEffect : MonoBehaviour
     public List<Texture> texs;
 
     bool changed = false;
-    int i = 0;
+    int textureIndex = 0;
     private void Update()
     {
         // Alpha swings from -0.05 to 0.95. The texture swaps once per dip to 0 or below, and is
         // re-armed after alpha reaches 0.5.
-        float v = Mathf.Sin(Time.time * rate) / 2 + 0.45f;
-        target.alpha = v;
-        if (v <= 0 && !changed)
+        float alpha = Mathf.Sin(Time.time * rate) / 2 + 0.45f;
+        target.alpha = alpha;
+        if (alpha <= 0 && !changed)
         {
             changed = true;
-            i++;
-            if (i >= texs.Count)
+            textureIndex++;
+            if (textureIndex >= texs.Count)
             {
-                i = 0;
+                textureIndex = 0;
             }
-            target.mainTexture = texs[i];
+            target.mainTexture = texs[textureIndex];
         }
-        if (v >= 0.5f)
+        if (alpha >= 0.5f)
         {
             changed = false;
         }

@@ -30,10 +30,10 @@ public class ToggledPanels : UIItem
         argList = args as IList;
         // This is ceiling division; for example, 7 args with 3 items gives 3 pages. It assumes
         // items is not empty.
-        int havePages = (argList.Count - 1) / items.Count + 1;
+        int pageCount = (argList.Count - 1) / items.Count + 1;
         for (int i = 0; i < toggles.Length; i++)
         {
-            if (i < havePages)
+            if (i < pageCount)
             {
                 toggles[i].gameObject.SetActive(true);
                 // Each call adds another handler, so calling Init again on the same toggles stacks

@@ -28,15 +28,15 @@ public class Triggers : MonoBehaviour
         public KeyCode key;
         public string target;
 
-        public void WaitKey(Triggers s)
+        public void WaitKey(Triggers owner)
         {
             if (Input.GetKeyDown(key))
             {
                 Messager.Broadcast("Select", target);
-                if (s.oneshot)
+                if (owner.oneshot)
                 {
-                    s.waitKey = false;
-                    s.waitClick = false;
+                    owner.waitKey = false;
+                    owner.waitClick = false;
                     Messager.Broadcast("ShowTips", "");
                 }
             }
@@ -130,7 +130,7 @@ public class Triggers : MonoBehaviour
     {
         // Same list format as SetObjects: this object stays active only if its own name is listed.
         if (string.IsNullOrEmpty(list) || list == "null") { gameObject.SetActive(false); return; }
-        var array = list.Split('|');
-        gameObject.SetActive(Array.Exists(array, item => item == this.name));
+        var names = list.Split('|');
+        gameObject.SetActive(Array.Exists(names, item => item == this.name));
     }
 }

@@ -99,39 +99,39 @@ public class UGCItem : MonoBehaviour
             var athorId = (CSteamID) data.m_ulSteamIDOwner;
             arthorName = SteamFriends.GetFriendPersonaName(athorId);
             athor.text = "by: " + arthorName;
-            string des = data.m_rgchDescription;
-            if (string.IsNullOrEmpty(des))
+            string description = data.m_rgchDescription;
+            if (string.IsNullOrEmpty(description))
             {
-                des = defaultDesc;
+                description = defaultDesc;
             }
 
-            desc.text = des;
+            desc.text = description;
 
             recomm = data.m_unVotesUp;
             nonrecomm = data.m_unVotesDown;
             voteUp.text = data.m_unVotesUp.ToString();
             voteDown.text = data.m_unVotesDown.ToString();
             //size
-            int size = data.m_nFileSize / 1024;
-            if (size > 1024)
+            int kb = data.m_nFileSize / 1024;
+            if (kb > 1024)
             {
-                int G = size / 1024;
-                if (G > 1024)
+                int mb = kb / 1024;
+                if (mb > 1024)
                 {
-                    int T = G / 1024;
-                    G = (G - T*1024) / 100;
-                    sizeLabel.text = string.Format("{0}.{1}G", T, G);
+                    int gb = mb / 1024;
+                    mb = (mb - gb*1024) / 100;
+                    sizeLabel.text = string.Format("{0}.{1}G", gb, mb);
                 }
                 else
                 {
-                    size = (size - G * 1024) / 100;
-                    sizeLabel.text = string.Format("{0}.{1}M", G, size);
+                    kb = (kb - mb * 1024) / 100;
+                    sizeLabel.text = string.Format("{0}.{1}M", mb, kb);
                 }
             }
             else
             {
-                int quc = (data.m_nFileSize - size*1024) / 100;
-                sizeLabel.text = string.Format("{0}.{1}k", size, quc);
+                int tenths = (data.m_nFileSize - kb*1024) / 100;
+                sizeLabel.text = string.Format("{0}.{1}k", kb, tenths);
             }
 
             //toggle
@@ -198,11 +198,11 @@ public class UGCItem : MonoBehaviour
         {
             WWW www = new WWW(url);
             yield return www;
-            Texture2D td = new Texture2D(204, 171);
-            td.LoadImage(www.bytes);
+            Texture2D picture = new Texture2D(204, 171);
+            picture.LoadImage(www.bytes);
             www.Dispose();
            
-            texture.mainTexture = td;
+            texture.mainTexture = picture;
             gameObject.SetActive(true);
             SendMessageUpwards("Reposition");
             // Steam returns "[unknown]" before a persona name is cached, so the loop requests it

@@ -39,9 +39,9 @@ public class ViewPanel : MonoBehaviour
         // delivered, so it is kept in a field.
         callResult = CallResult<SteamUGCQueryCompleted_t>.Create();
         // Asks for page 1 only, ranked by text match, with this app as both creator and consumer.
-        var UGCQueryHandle_t = SteamUGC.CreateQueryAllUGCRequest(EUGCQuery.k_EUGCQuery_RankedByTextSearch, EUGCMatchingUGCType.k_EUGCMatchingUGCType_Items, AppID, AppID, 1);
-        SteamUGC.SetSearchText(UGCQueryHandle_t, input.value);
-        SteamAPICall_t handle = SteamUGC.SendQueryUGCRequest(UGCQueryHandle_t);
+        var query = SteamUGC.CreateQueryAllUGCRequest(EUGCQuery.k_EUGCQuery_RankedByTextSearch, EUGCMatchingUGCType.k_EUGCMatchingUGCType_Items, AppID, AppID, 1);
+        SteamUGC.SetSearchText(query, input.value);
+        SteamAPICall_t handle = SteamUGC.SendQueryUGCRequest(query);
 
         state = State.Query;
         timer = 0;
@@ -50,7 +50,7 @@ public class ViewPanel : MonoBehaviour
         callResult.Set(handle, UGCQueryCompleted);
     }
 
-    private void UGCQueryCompleted(SteamUGCQueryCompleted_t result, bool bIOFalure)
+    private void UGCQueryCompleted(SteamUGCQueryCompleted_t result, bool bIOFailure)
     {
         state = State.Default;
         displayText.text = "";
@@ -66,15 +66,15 @@ public class ViewPanel : MonoBehaviour
             {
                 for (uint i = 0; i < count; i++)
                 {
-                    SteamUGC.GetQueryUGCResult(result.m_handle, i, out SteamUGCDetails_t Details);
+                    SteamUGC.GetQueryUGCResult(result.m_handle, i, out SteamUGCDetails_t details);
                     // Results under 3000 bytes are skipped, and their reused view is hidden.
-                    if (Details.m_nFileSize < 3000)
+                    if (details.m_nFileSize < 3000)
                     {
                         if (i < UGCItems.Count) UGCItems[(int)i].gameObject.SetActive(false);
                         continue;
                     }
 
-                    var request = SteamUGC.GetQueryUGCPreviewURL(result.m_handle, i, out string str, 200);
+                    SteamUGC.GetQueryUGCPreviewURL(result.m_handle, i, out string previewUrl, 200);
 
                     //情况1 数量超出原有，需要新增
                     while (i >= UGCItems.Count)
@@ -83,7 +83,7 @@ public class ViewPanel : MonoBehaviour
                         UGCItems.Add(item);
                     }
 
-                    UGCItems[(int)i].Set(Details, str);
+                    UGCItems[(int)i].Set(details, previewUrl);
                 }
             }
             else
@@ -94,15 +94,15 @@ public class ViewPanel : MonoBehaviour
                 {
                     if (i < count)
                     {
-                        SteamUGC.GetQueryUGCResult(result.m_handle, i, out SteamUGCDetails_t Details);
+                        SteamUGC.GetQueryUGCResult(result.m_handle, i, out SteamUGCDetails_t details);
 
-                        if (Details.m_nFileSize < 3000)
+                        if (details.m_nFileSize < 3000)
                         {
                             UGCItems[(int)i].gameObject.SetActive(false);
                             continue;
                         }
-                        var request = SteamUGC.GetQueryUGCPreviewURL(result.m_handle, i, out string str, 200);
-                        UGCItems[(int)i].Set(Details, str);
+                        SteamUGC.GetQueryUGCPreviewURL(result.m_handle, i, out string previewUrl, 200);
+                        UGCItems[(int)i].Set(details, previewUrl);
                     }
                     else
                     {

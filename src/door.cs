@@ -4,7 +4,7 @@ using UnityEngine;
 public class door : MonoBehaviour
 {
     public float smooth;
-    AudioSource s;
+    AudioSource audioSource;
     public AudioClip open;
     public AudioClip close;
 
@@ -15,10 +15,10 @@ public class door : MonoBehaviour
     public List<EventDelegate> onClosed;
 
     int target = 0;
-    bool flag = false;
+    bool swinging = false;
     void Start()
     {
-        s = GetComponent<AudioSource>();
+        audioSource = GetComponent<AudioSource>();
     }
 
     [ContextMenu("open")]
@@ -28,9 +28,9 @@ public class door : MonoBehaviour
         // target angle.
         if (target == 0)
         {
-            s.clip = open;
-            s.Play();
-            flag = true;
+            audioSource.clip = open;
+            audioSource.Play();
+            swinging = true;
         }
         // For example, angle 75 with direction -1 gives -75 degrees about y.
         target = angle * direction;
@@ -42,16 +42,16 @@ public class door : MonoBehaviour
         // The sound plays only when the door isn't already heading closed.
         if (target != 0)
         {
-            s.clip = close;
-            s.Play();
-            flag = true;
+            audioSource.clip = close;
+            audioSource.Play();
+            swinging = true;
         }
         target = 0;
     }
 
     void FixedUpdate()
     {
-        if (flag)
+        if (swinging)
         {
             // Smooth is the most degrees turned per physics step.
             transform.localRotation = Quaternion.RotateTowards(transform.localRotation, Quaternion.Euler(0, target, 0), smooth);
@@ -59,7 +59,7 @@ public class door : MonoBehaviour
             // the swing and fires onOpened or onClosed once.
             if (transform.localRotation == Quaternion.Euler(0, target, 0))
             {
-                flag = false;
+                swinging = false;
                 if (target == 0)
                 {
                     EventDelegate.Execute(onClosed);
