@@ -43,8 +43,8 @@ public static partial class Player
         Directory.CreateDirectory(Application.persistentDataPath);
         EngineLoop.Reset();
         // As in a new process, the game's static pool starts empty (its objects went with the reset).
-        var pool = typeof(PoolManager).GetField("pool", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
-        ((System.Collections.IDictionary)pool.GetValue(null)).Clear();
+        var poolField = typeof(PoolManager).GetField("pool", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+        ((System.Collections.IDictionary)poolField.GetValue(null)).Clear();
         Input.mousePosition = new Vector3(UnityEngine.Screen.width / 2, UnityEngine.Screen.height / 2);
         BuildScene();
         EngineLoop.Run(0.5f);
@@ -185,12 +185,12 @@ public static partial class Player
     }
 
     /// <summary>
-    /// More of what shows, added by the jobs' parts of the scene.
+    /// More of what shows, added by the other parts of the scene (Scene*.cs).
     /// </summary>
     public static List<Action<List<string>>> Looks = new List<Action<List<string>>>();
 
     /// <summary>
-    /// What "look NAME" tells of a component, added by the jobs' parts of the scene.
+    /// What "look NAME" tells of a component, added by the other parts of the scene (Scene*.cs).
     /// </summary>
     public static List<Func<Component, string>> Describers = new List<Func<Component, string>>();
 
@@ -215,7 +215,7 @@ public static partial class Player
     // ---- building the scene ----
 
     /// <summary>
-    /// The objects the game's scene holds; each job's file adds its part.
+    /// The objects the game's scene holds; each Scene*.cs file adds its part.
     /// </summary>
     static void BuildScene()
     {
@@ -297,7 +297,7 @@ public static partial class Player
         UI.SetActive(true);
     }
 
-    // Each job's part of the scene, in its own file.
+    // Each part of the scene, in its own Scene*.cs file.
     static partial void BuildStage();
     static partial void BuildSave();
     static partial void BuildConference();

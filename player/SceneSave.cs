@@ -12,7 +12,7 @@ public static partial class Player
         window.SetActive(false);
         var slots = window.AddComponent<SaveSlots>();
         slots.slots = new SavePrefab[3];
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < slots.slots.Length; i++)
         {
             var n = i + 1;
             var slot = Button(window, "Slot" + n, null, null).gameObject.AddComponent<SavePrefab>();

@@ -23,9 +23,7 @@ public class UIWidget : UIRect
         get { return mColor.a; }
         set
         {
-            Color c = mColor;
-            c.a = value;
-            mColor = c;
+            mColor.a = value;
         }
     }
 

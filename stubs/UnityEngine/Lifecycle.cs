@@ -257,7 +257,7 @@ namespace UnityEngine
             public string name;
             public double due;
             public int frame;
-            public bool cancelled;
+            public bool done;
         }
 
         static readonly List<Entry> list = new List<Entry>();
@@ -276,7 +276,7 @@ namespace UnityEngine
         {
             foreach (var e in list)
             {
-                if (ReferenceEquals(e.target, target)) e.cancelled = true;
+                if (ReferenceEquals(e.target, target)) e.done = true;
             }
         }
 
@@ -285,11 +285,11 @@ namespace UnityEngine
         {
             foreach (var e in list.ToArray())
             {
-                if (e.cancelled || e.frame >= Time.frameCount || !Time.Reached(e.due)) continue;
-                e.cancelled = true;
+                if (e.done || e.frame >= Time.frameCount || !Time.Reached(e.due)) continue;
+                e.done = true;
                 Lifecycle.Call(e.target, Lifecycle.Find(e.target.GetType(), e.name));
             }
-            list.RemoveAll(e => e.cancelled);
+            list.RemoveAll(e => e.done);
         }
 
         internal static void Clear() => list.Clear();

@@ -40,8 +40,8 @@ namespace UnityEngine
             {
                 return false;
             }
-            if (d.Length >= 24 && d[0] == 0x89 && d[1] == (byte)'P' && d[2] == (byte)'N' && d[3] == (byte)'G'
-                && d[12] == (byte)'I' && d[13] == (byte)'H' && d[14] == (byte)'D' && d[15] == (byte)'R')
+            if (d.Length >= 24 && d[0] == 0x89 && d[1] == 'P' && d[2] == 'N' && d[3] == 'G'
+                && d[12] == 'I' && d[13] == 'H' && d[14] == 'D' && d[15] == 'R')
             {
                 w = BigEndian(d, 16, 4);
                 h = BigEndian(d, 20, 4);

@@ -9,7 +9,7 @@ namespace UnityEngine
         /// <summary>Game time at the start of this frame, in seconds.</summary>
         public static float time => (float)m_time;
 
-        public static float deltaTime { get; private set; } = 0.02f;
+        public static float deltaTime { get; private set; } = EngineLoop.FrameTime;
 
         public static int frameCount { get; private set; }
 
